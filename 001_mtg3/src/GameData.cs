@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using GameEngineMTG;
+
+public class GameData : BaseGameData
+{
+    public Dictionary<String, Deck> deckList = new Dictionary<String, Deck>();
+    /// <summary>
+    /// Not serialized, so after loading it is empty until set again.
+    /// </summary>
+    [Newtonsoft.Json.JsonIgnore]
+    public String currentDeckId = "";
+
+    public DateTime subscriptionExpiryDate;
+    public DateTime subscriptionStartDate;
+
+    public SomeGame currentGame = null;
+    public ManaTune algorithmManaTune;
+
+    public void loadGameData()
+    {
+        base.loadGameData();
+    }
+
+}

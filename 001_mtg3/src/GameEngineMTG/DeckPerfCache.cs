@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+
+namespace GameEngineMTG
+{
+	/// <summary>
+	/// Keeps one record per deck guid, plus a priority queue keyed by mean score for reaching the
+	/// best deck; d and q must always hold the same records.
+	/// </summary>
+	public class DeckPerfCache
+	{
+		private Dictionary<byte[], DeckPerfRecord> d;
+		private PriorityQueue<DeckPerfRecord, double> q;
+
+		public double hr1k = .5;
+		public DeckPerfCache()
+		{
+			// Byte-array keys need content comparison; the default comparer would compare
+			// references.
+			d = new Dictionary<byte[], DeckPerfRecord>(new ByteArrayComparer());
+			q = new PriorityQueue<DeckPerfRecord, double>();
+		}
+
+		public int size()
+		{
+			if (d.Count != q.Count)
+				throw new ArgumentOutOfRangeException("debug me");
+			return this.d.Count;
+		}
+		public double bestScore()
+		{
+			var o = q.safePeek();
+			// Mean score sum_X / N; with N = 0 the result is NaN or infinity.
+			return o.sum_X / o.N;
+		}
+		public byte[] bestGuid()
+		{
+			return q.safePeek().guid;
+		}
+		public DeckPerfRecord copyOfBestDpr()
+		{
+			// Returns the stored record itself, so changes to it reach the cache.
+			return q.safePeek();
+		}
+		public bool containsKey(byte[] key)
+		{
+			return d.ContainsKey(key);
+		}
+
+		public DeckPerfRecord copyOfDprFromGuid(byte[] guid)
+		{
+			DeckPerfRecord dpr;
+			if (d.TryGetValue(guid, out dpr))
+				return dpr.getSafeCopy();
+			else
+				return null;
+		}
+		public void addOrUpdate(DeckPerfRecord dpr)
+		{
+
+			if (dpr == null || dpr.guid == null)
+				throw new ArgumentOutOfRangeException("implement me");
+
+			DeckPerfRecord dpr2;
+			if (d.TryGetValue(dpr.guid, out dpr2))
+			{
+				// An equal N is taken to mean these results are already stored, so the update is
+				// skipped.
+				if (dpr2.N != dpr.N)//== if we haven't already registered these data
+				{
+					dpr2.N = dpr.N;
+					dpr2.sum_X = dpr.sum_X;
+					dpr2.sum_X2 = dpr.sum_X2;
+
+					double score_before = dpr2.sum_X / dpr2.N;
+					// The record is removed from its queue slot and enqueued again, because its
+					// priority changed.
+					q.RemoveAt(dpr2.index);
+					dpr2.index = -1;
+					q.Enqueue(dpr2, score_before);
+				}//== endif
+			}
+			else//== this deck was not found in the cache
+			{
+				// Stores a copy, so later changes to the caller's record do not alter the cache.
+				DeckPerfRecord dpr3 = dpr.getSafeCopy();
+				double score_after = dpr3.sum_X / dpr3.N;
+				var pqi = new PriorityQueueItem<DeckPerfRecord, double>(dpr3, score_after);
+				q.Enqueue(pqi);
+				d[dpr3.guid] = dpr3;
+
+				if (q.Count != d.Count)
+					throw new ArgumentOutOfRangeException("debug me");
+			}
+
+
+
+		}
+
+	}//== end class
+}//== end namespace

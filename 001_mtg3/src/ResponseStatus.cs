@@ -1,0 +1,8 @@
+/// <summary>
+/// Result of a store request.
+/// </summary>
+public enum ResponseStatus
+{
+    SUCCESS,
+    FAILURE
+}

@@ -1,0 +1,6 @@
+namespace mtg2.decks
+{
+	public class CardConverterDB
+	{
+	}
+}

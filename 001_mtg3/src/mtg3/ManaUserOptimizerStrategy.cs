@@ -1,0 +1,51 @@
+using System;
+using mtg2;
+
+namespace mtg3
+{
+	/// <summary>
+	/// Strategy that reorders the library top to steer land draws toward a target count.
+	/// </summary>
+	public class ManaUserOptimizerStrategy : Strategy
+	{
+		public ManaUserOptimizerStrategy()
+		{
+		}
+		/// <summary>
+		/// Keeps or bottoms each of the top N cards based on whether lands are short or plentiful.
+		/// </summary>
+		public void scry(Player p,int N) {
+			if(p.library.cards.Count <= 1)
+				return;
+			// Target lands grow with turns: turn 0 gives 7.5*17.5/40, about 3.3.
+			double idealLand = (7.5 + p.myTurns)*17.5 / 40.0;
+				
+			double landsAvailable = 0;
+			foreach( Card c in p.board.cards) {
+				if(c.isLand)
+					landsAvailable++;
+			}
+			foreach( Card c in p.hand.cards) {
+				if(c.isLand)
+					landsAvailable++;
+			}
+			// Reads index 0 each pass, so kept cards are read again; N must not exceed library
+			// size.
+			for(int i=0;i<N;i++) {
+				Card c = p.library.cards[0];
+				if(c.isLand) {
+					landsAvailable++;
+					// A land is bottomed once lands exceed target; a spell is bottomed while lands
+					// are short.
+					if(landsAvailable > idealLand) {
+						p.library.cards.RemoveAt(0);
+						p.library.cards.Add(c);
+					}
+				} else if(landsAvailable < idealLand) {
+					p.library.cards.RemoveAt(0);
+					p.library.cards.Add(c);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using mtg2;
+
+namespace mtg3
+{
+	/// <summary>
+	/// Land that always enters play tapped.
+	/// </summary>
+	public class TranquilExpanse : Generated_Card_Permanent_Land_NonBasicLand
+	{
+		public TranquilExpanse() : base() {}
+		public override void ETB(Player controller)
+		{
+			base.ETB(controller);
+			isTapped = true;
+		}
+		public override bool wouldEnterTapped() {
+			return true;
+		}
+		public override bool wouldAlwaysEnterTapped() {
+			return true;
+		}
+	}
+}

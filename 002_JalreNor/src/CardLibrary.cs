@@ -1,0 +1,280 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using mtg2;
+
+public class CardLibrary : Singleton<CardLibrary> {
+
+	protected CardLibrary () {} 
+    private List<Card> allCards;
+
+    protected override void Initialization()
+    {
+        print("cardLibrary initialized");
+
+
+
+        string cardFile = Resources.Load<TextAsset>("Cards/CardsCSV").text;
+        float timeStart = Time.realtimeSinceStartup;
+        // Every card is loaded from the CSV once, when the singleton is initialised.
+        allCards = XrayFileReader.loadAllCardsFromCSV(cardFile);
+        print("LoadTime: " + (Time.realtimeSinceStartup - timeStart));
+
+
+        // Loaded here so rank lookups do not wait on it later.
+        Singleton<RankManager>.LoadSingleton();     //Load rank manager. We could do this later, but don't want to wait on loading a background thread when we ask for ranks.
+    }
+
+    public List<Card> getCardsbyName(string[] names, bool exactMatchOnly=false)
+	{
+		List<Card> result = new List<Card>();
+		foreach (string s in names)
+		{
+			// Names that are not found add a null entry, so the result always has one entry per
+			// input name.
+			result.Add(getCardbyName(s, exactMatchOnly));
+		}
+		return result;
+	}
+
+    public Card getCardbyName(string name, bool exactMatchOnly = false)
+    {
+
+        if (exactMatchOnly)
+            {
+                foreach (var card in allCards)
+                {
+                    // Case and surrounding whitespace are ignored; the first match wins.
+                    if (card.name.ToLowerInvariant().Trim() == name.ToLowerInvariant().Trim())
+                    {
+                        // A deep copy is returned so callers cannot change the catalogue.
+                        return card.deepCopy();
+                    }
+                }
+            Debug.Log("No Card named \"" + name + "\" was found");
+            return null;
+        }
+        else{
+
+            // A substring match, so "bolt" matches every card whose name contains it; only the
+            // first match in catalogue order is returned.
+            Card[] result = allCards.Where(c => c.name.ToLowerInvariant().Contains(name.ToLowerInvariant())).ToArray();
+            if(result.Length > 1){
+                Debug.Log(result.Length + " cards Containg '" + name + "' were found but only the first was returned.");
+            }else if(result.Length < 1){
+                Debug.Log("No Card named \"" + name + "\" was found");
+                return null;
+            }
+
+            return result[0].deepCopy();
+        }
+    }
+
+    public void setRank(double newRank, string CardName)
+    {
+        bool cardFound = false;
+
+        foreach (var card in allCards)
+        {
+            // Every card with this name is updated, not only the first, and the catalogue cards
+            // are changed in place.
+            if (card.name.ToLowerInvariant() == CardName.ToLowerInvariant())
+            {
+                card.rank = newRank;
+                cardFound = true;
+            }
+        }
+
+        if (!cardFound)
+            Debug.Log("No Card with that name was found");
+    }
+
+    public Card GetCardbyId(int id)
+    {
+
+        // Ids are expected to be unique; duplicates are logged and the first is returned.
+        Card[] result = allCards.Where(c => c.id == id).ToArray();
+        if (result.Length > 1)
+        {
+            Debug.Log(result.Length + " cards with that id was found but only the first was returned.");
+        }
+        else if (result.Length < 1)
+        {
+            Debug.Log("No Card with that id was found");
+            return null;
+        }
+
+        return result[0].deepCopy();
+    }
+
+    public List<Card> GetAllCards()
+    {
+        // Copies every card so callers get a list they can change freely.
+        IEnumerable<Card> tempResult = allCards.Select(c => c.deepCopy());
+        return tempResult.ToList();
+    }
+
+    /// <summary>
+    /// A null source filters the whole catalogue; the results are deep copies, which can be chained
+    /// in as the next source.
+    /// </summary>
+    public List<Card> GetCardsFilterColor(Constants.Card.Color[] colors = null, FilterMode filtermode = FilterMode.AtleastOne, List<Card> source = null){
+        if (source == null)
+        {
+            source = (allCards);
+        }
+
+        IEnumerable<Card> temp = source.Where(
+                c => this.ColorMatches(c, colors, filtermode)
+            ).Select(c => c.deepCopy());
+        return (temp.ToList());
+
+    }
+
+    public List<Card> GetCardsFilterType(Constants.Card.Type[] types=null, List<Card> source=null){
+        if (source == null)
+        {
+            source = (allCards);
+        }
+
+        List<Card> returnables = new List<Card>();
+
+        foreach (Card element in source)
+        {
+            // types must not be null despite its default; a card is added once even if it matches
+            // several types.
+            foreach (Constants.Card.Type type in types){
+                if(element.type == type.ToString()){
+                    returnables.Add(element.deepCopy());
+                    break;
+                }
+            }
+        }
+
+
+        return (returnables.ToList());
+
+    }
+    public List<Card> GetCardsFilterCMC(int[] Costs = null, List<Card> source = null){
+        if (source == null)
+        {
+            source = (allCards);
+        }
+
+        List<Card> returnables = new List<Card>();
+
+        foreach (Card element in source)
+        {
+            // A card without a cost counts as cost 0, so lands match a filter of 0.
+            foreach (int cost in Costs){
+                if((element.cost == null? 0 : element.cost.CMC()) == cost){
+                    returnables.Add(element.deepCopy());
+                    break;
+                }
+            }
+        }
+
+
+        return (returnables.ToList());
+
+    }
+
+	/// <summary>
+	/// Lands are judged by the colours of their first mana mode; a land without mana modes never
+	/// matches. colors must not be null.
+	/// </summary>
+	private bool ColorMatches(Card c, Constants.Card.Color[] colors = null, FilterMode filtermode = FilterMode.AtleastOne)
+	{
+		
+        string cost;
+        if (c.isLand)
+        {
+            if (c.hasManaModes())
+            {
+                cost = c.getManaModes()[0].manaProduced.colorPieToString();
+            }
+            else
+            {
+                return false;
+            }
+        }
+        else
+        {
+            cost = c.cost.ColoredManaToString();
+        }
+        bool allmatch = true;
+		bool atLeastOne = false;
+		bool unwanted = false;
+		foreach (Constants.Card.Color color in colors)
+		{
+			bool tempMatch = false;
+			for (int i = 0; i < cost.Length; i++){
+				// Colours are compared by the first letter of the enum name, which must match the
+				// letters in the cost string.
+				if (cost[i] == color.ToString()[0])
+				{
+					atLeastOne = true;
+					tempMatch = true;
+				}
+				else if (!unwanted){
+					bool tempunwanted = false;
+					foreach (Constants.Card.Color temp in colors){
+						if(cost[i] == temp.ToString()[0]){
+							tempunwanted = true;
+						}
+					}
+					if (!tempunwanted)
+						unwanted = true;
+				}
+			}
+			if (!tempMatch)
+				allmatch = false;
+		}
+
+        if (filtermode == FilterMode.All)
+        {
+            // For example, colours {R,G} with cost "RG": All and Exact are true; with cost "RGB",
+            // Exact and Only are false because of B.
+            return (allmatch && atLeastOne);
+        }
+        else if (filtermode == FilterMode.Exact)
+        {
+            return (allmatch && !unwanted);
+        }
+        else if (filtermode == FilterMode.Only)
+        {
+            return (!unwanted);
+        }
+        // AtleastOne, the default, needs any one requested colour.
+        return atLeastOne;
+    }
+
+    public string ToCardList(List<Card> List)
+    {
+        Dictionary<string, int> temp = new Dictionary<string, int>();
+
+        foreach (Card card in List)
+        {
+            // Repeated names are counted, so two copies print as "2 Name".
+            if (temp.ContainsKey(card.name))
+            {
+                temp[card.name]++;
+            }
+            else
+            {
+                temp.Add(card.name, 1);
+            }
+        }
+
+        string tempResult = string.Empty;
+        foreach (string cardName in temp.Keys)
+        {
+            // Each line ends with the platform newline.
+            tempResult = tempResult + temp[cardName] + " " + cardName + System.Environment.NewLine;
+        }
+
+        return tempResult;
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+using UnityEngine.Events;
+
+
+public class ClickPositive : MonoBehaviour
+{
+	private void Awake()
+	{
+		gameObject.GetComponent<Button>().onClick.AddListener(delegate()
+		{
+			
+		});
+    }	
+}

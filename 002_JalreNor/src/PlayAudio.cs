@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayAudio : MonoBehaviour {
+	private void playSound(string source)
+	{
+		
+	}
+}
