@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using mtg2;
 using GameEngineMTG;
 using u8 = System.Byte;
 using s8 = System.SByte;

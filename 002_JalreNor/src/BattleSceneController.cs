@@ -59,7 +59,7 @@ public class BattleSceneController : MonoBehaviour
         GameStateManagerFactory.instance.getGameData().currentGame = new MyGame();
         setCardLogText(string.Empty);
         setCardLogText(string.Empty);
-        refreshList(Game.Zone.Hand);
+        refreshList(Game.Zone.hand);
         setManaCostText();
         setLibraryCountText();
         setLifeCountText();
@@ -70,13 +70,13 @@ public class BattleSceneController : MonoBehaviour
     {
         switch (zone)
         {
-            case Game.Zone.Hand:
+            case Game.Zone.hand:
                 populateDeckList(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Hand, this.handContainer, handGOs, handCount);
                 break;
-            case Game.Zone.Battlefield:
+            case Game.Zone.battlefield:
                 populateDeckList(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Battlefield, this.battlefieldContainer, battlefieldGOs, battlefieldCount);
                 break;
-            case Game.Zone.Graveyard:
+            case Game.Zone.graveyard:
                 populateDeckList(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Graveyard, this.graveyardContainer, graveyardGOs, graveyardCount);
                 break;
             default:
@@ -138,13 +138,13 @@ public class BattleSceneController : MonoBehaviour
         Dictionary<string, List<GameObject>> zoneList = new Dictionary<string, List<GameObject>>();
         switch (zone)
         {
-            case Game.Zone.Hand:
+            case Game.Zone.hand:
                 zoneList = this.handGOs;
                 break;
-            case Game.Zone.Battlefield:
+            case Game.Zone.battlefield:
                 zoneList = this.battlefieldGOs;
                 break;
-            case Game.Zone.Graveyard:
+            case Game.Zone.graveyard:
                 zoneList = this.graveyardGOs;
                 break;
             default:
@@ -173,7 +173,7 @@ public class BattleSceneController : MonoBehaviour
         // Creatures sort first and every other type after them; within each group cards are
         // ordered by their type string. The sorted copy is used only for display and counting, and
         // the caller's list is never reordered.
-        cardList = cardList.OrderBy((o) => { return (o.card.type.Equals(Constants.Card.Type.Creature.ToString()) ? 1 : 2); }).ThenBy((o) => { return o.card.type; }).ToList();
+        cardList = cardList.OrderBy((o) => { return (o.card.type.Equals(Constants.Card.Type.creature.ToString()) ? 1 : 2); }).ThenBy((o) => { return o.card.type; }).ToList();
         if (isNewList)
         {
             //populate the deck container with cardObjects
@@ -281,18 +281,18 @@ public class BattleSceneController : MonoBehaviour
             // last. Mana must be generated before any spells can draw on it.
             switch (GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase)
             {
-                case Game.Phase.Untap:
-                case Game.Phase.Draw:
+                case Game.Phase.untap:
+                case Game.Phase.draw:
                     break;
-                case Game.Phase.Main1:
-                    yield return StartCoroutine(playCardList(Game.Zone.Hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playLandFromHand()));
-                    yield return StartCoroutine(playCardList(Game.Zone.Battlefield, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().generatePossibleMana()));
-                    yield return StartCoroutine(playCardList(Game.Zone.Hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleSorceries(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Hand)));
-                    yield return StartCoroutine(playCardList(Game.Zone.Battlefield, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleSorceries(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Battlefield)));
-                    yield return StartCoroutine(playCardList(Game.Zone.Graveyard, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleSorceries(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Graveyard)));
-                    yield return StartCoroutine(playCardList(Game.Zone.Hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleInstants()));
+                case Game.Phase.main_first:
+                    yield return StartCoroutine(playCardList(Game.Zone.hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playLandFromHand()));
+                    yield return StartCoroutine(playCardList(Game.Zone.battlefield, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().generatePossibleMana()));
+                    yield return StartCoroutine(playCardList(Game.Zone.hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleSorceries(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Hand)));
+                    yield return StartCoroutine(playCardList(Game.Zone.battlefield, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleSorceries(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Battlefield)));
+                    yield return StartCoroutine(playCardList(Game.Zone.graveyard, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleSorceries(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Graveyard)));
+                    yield return StartCoroutine(playCardList(Game.Zone.hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleInstants()));
                     break;
-                case Game.Phase.Combat:
+                case Game.Phase.combat_begin:
                     string tempLog = GameStateManagerFactory.instance.getGameData().currentGame.combat();
                     setCardLogText(tempLog);
                     break;
@@ -341,28 +341,28 @@ public class BattleSceneController : MonoBehaviour
         autoNextPhase = false;
         switch (GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase)
         {
-            case Game.Phase.Cleanup:
-                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.Untap;
+            case Game.Phase.end_step:
+                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.untap;
                 GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().untapAllCards();
                 setCardLogText(string.Empty);
                 autoNextPhase = true;
                 break;
-            case Game.Phase.Untap:
-                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.Draw;
+            case Game.Phase.untap:
+                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.draw;
                 GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().draw(1);
                 setCardLogText(string.Empty);
                 autoNextPhase = true;
                 break;
-            case Game.Phase.Draw:
-                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.Main1;
+            case Game.Phase.draw:
+                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.main_first;
                 setActionText("Click on a card in your hand to Play.\nClick on a land in battlefield to Tap it.\nClick on a card in battlefield to cast its effect.");
                 break;
-            case Game.Phase.Main1:
-                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.Combat;
+            case Game.Phase.main_first:
+                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.combat_begin;
                 setCardLogText(string.Empty);
                 break;
-            case Game.Phase.Combat:
-                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.Cleanup;
+            case Game.Phase.combat_begin:
+                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.end_step;
                 GameStateManagerFactory.instance.getGameData().currentGame.nextTurn();
                 setCardLogText("TURN CHANGE: " + GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGameTurn());
                 autoNextPhase = true;
@@ -410,9 +410,9 @@ public class BattleSceneController : MonoBehaviour
 
     public void refreshAllLists()
     {
-        refreshList(Game.Zone.Hand);
-        refreshList(Game.Zone.Battlefield);
-        refreshList(Game.Zone.Graveyard);
+        refreshList(Game.Zone.hand);
+        refreshList(Game.Zone.battlefield);
+        refreshList(Game.Zone.graveyard);
     }
 
     public void onPlayLand()
@@ -478,7 +478,7 @@ public class BattleSceneController : MonoBehaviour
         {
             // One card is built per outer iteration, so the cost of construction is counted
             // iterations times, not iterations to the fourth power.
-            Card cardView = new Card("G", "1", "Card", Constants.Card.Type.Creature, "Card desc", 1, 1);
+            Card cardView = new Card("G", "1", "Card", Constants.Card.Type.creature, "Card desc", 1, 1);
 
             for (int ii = 0; ii < iterations; ii++)
             {

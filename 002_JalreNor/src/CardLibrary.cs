@@ -8,7 +8,7 @@ using mtg2;
 public class CardLibrary : Singleton<CardLibrary> {
 
 	protected CardLibrary () {} 
-    private List<Card> allCards;
+    private List<mtg2.Card> allCards;
 
     protected override void Initialization()
     {
@@ -27,9 +27,9 @@ public class CardLibrary : Singleton<CardLibrary> {
         Singleton<RankManager>.LoadSingleton();     //Load rank manager. We could do this later, but don't want to wait on loading a background thread when we ask for ranks.
     }
 
-    public List<Card> getCardsbyName(string[] names, bool exactMatchOnly=false)
+    public List<mtg2.Card> getCardsbyName(string[] names, bool exactMatchOnly=false)
 	{
-		List<Card> result = new List<Card>();
+		List<mtg2.Card> result = new List<mtg2.Card>();
 		foreach (string s in names)
 		{
 			// Names that are not found add a null entry, so the result always has one entry per
@@ -39,7 +39,7 @@ public class CardLibrary : Singleton<CardLibrary> {
 		return result;
 	}
 
-    public Card getCardbyName(string name, bool exactMatchOnly = false)
+    public mtg2.Card getCardbyName(string name, bool exactMatchOnly = false)
     {
 
         if (exactMatchOnly)
@@ -60,7 +60,7 @@ public class CardLibrary : Singleton<CardLibrary> {
 
             // A substring match, so "bolt" matches every card whose name contains it; only the
             // first match in catalogue order is returned.
-            Card[] result = allCards.Where(c => c.name.ToLowerInvariant().Contains(name.ToLowerInvariant())).ToArray();
+            mtg2.Card[] result = allCards.Where(c => c.name.ToLowerInvariant().Contains(name.ToLowerInvariant())).ToArray();
             if(result.Length > 1){
                 Debug.Log(result.Length + " cards Containg '" + name + "' were found but only the first was returned.");
             }else if(result.Length < 1){
@@ -91,11 +91,11 @@ public class CardLibrary : Singleton<CardLibrary> {
             Debug.Log("No Card with that name was found");
     }
 
-    public Card GetCardbyId(int id)
+    public mtg2.Card GetCardbyId(int id)
     {
 
         // Ids are expected to be unique; duplicates are logged and the first is returned.
-        Card[] result = allCards.Where(c => c.id == id).ToArray();
+        mtg2.Card[] result = allCards.Where(c => c.id == id).ToArray();
         if (result.Length > 1)
         {
             Debug.Log(result.Length + " cards with that id was found but only the first was returned.");
@@ -109,10 +109,10 @@ public class CardLibrary : Singleton<CardLibrary> {
         return result[0].deepCopy();
     }
 
-    public List<Card> GetAllCards()
+    public List<mtg2.Card> GetAllCards()
     {
         // Copies every card so callers get a list they can change freely.
-        IEnumerable<Card> tempResult = allCards.Select(c => c.deepCopy());
+        IEnumerable<mtg2.Card> tempResult = allCards.Select(c => c.deepCopy());
         return tempResult.ToList();
     }
 
@@ -120,28 +120,28 @@ public class CardLibrary : Singleton<CardLibrary> {
     /// A null source filters the whole catalogue; the results are deep copies, which can be chained
     /// in as the next source.
     /// </summary>
-    public List<Card> GetCardsFilterColor(Constants.Card.Color[] colors = null, FilterMode filtermode = FilterMode.AtleastOne, List<Card> source = null){
+    public List<mtg2.Card> GetCardsFilterColor(Constants.Card.Color[] colors = null, FilterMode filtermode = FilterMode.AtleastOne, List<mtg2.Card> source = null){
         if (source == null)
         {
             source = (allCards);
         }
 
-        IEnumerable<Card> temp = source.Where(
+        IEnumerable<mtg2.Card> temp = source.Where(
                 c => this.ColorMatches(c, colors, filtermode)
             ).Select(c => c.deepCopy());
         return (temp.ToList());
 
     }
 
-    public List<Card> GetCardsFilterType(Constants.Card.Type[] types=null, List<Card> source=null){
+    public List<mtg2.Card> GetCardsFilterType(Constants.Card.Type[] types=null, List<mtg2.Card> source=null){
         if (source == null)
         {
             source = (allCards);
         }
 
-        List<Card> returnables = new List<Card>();
+        List<mtg2.Card> returnables = new List<mtg2.Card>();
 
-        foreach (Card element in source)
+        foreach (mtg2.Card element in source)
         {
             // types must not be null despite its default; a card is added once even if it matches
             // several types.
@@ -157,15 +157,15 @@ public class CardLibrary : Singleton<CardLibrary> {
         return (returnables.ToList());
 
     }
-    public List<Card> GetCardsFilterCMC(int[] Costs = null, List<Card> source = null){
+    public List<mtg2.Card> GetCardsFilterCMC(int[] Costs = null, List<mtg2.Card> source = null){
         if (source == null)
         {
             source = (allCards);
         }
 
-        List<Card> returnables = new List<Card>();
+        List<mtg2.Card> returnables = new List<mtg2.Card>();
 
-        foreach (Card element in source)
+        foreach (mtg2.Card element in source)
         {
             // A card without a cost counts as cost 0, so lands match a filter of 0.
             foreach (int cost in Costs){
@@ -185,7 +185,7 @@ public class CardLibrary : Singleton<CardLibrary> {
 	/// Lands are judged by the colours of their first mana mode; a land without mana modes never
 	/// matches. colors must not be null.
 	/// </summary>
-	private bool ColorMatches(Card c, Constants.Card.Color[] colors = null, FilterMode filtermode = FilterMode.AtleastOne)
+	private bool ColorMatches(mtg2.Card c, Constants.Card.Color[] colors = null, FilterMode filtermode = FilterMode.AtleastOne)
 	{
 		
         string cost;
@@ -251,11 +251,11 @@ public class CardLibrary : Singleton<CardLibrary> {
         return atLeastOne;
     }
 
-    public string ToCardList(List<Card> List)
+    public string ToCardList(List<mtg2.Card> List)
     {
         Dictionary<string, int> temp = new Dictionary<string, int>();
 
-        foreach (Card card in List)
+        foreach (mtg2.Card card in List)
         {
             // Repeated names are counted, so two copies print as "2 Name".
             if (temp.ContainsKey(card.name))

@@ -179,7 +179,7 @@ public class CardPrefabController : MonoBehaviour
         cardTypeText.text = card.type;
         // Power and toughness are shown only when the lower-cased type equals the CREATURE
         // constant's name.
-        cardPowerToughnessText.text = card.type.ToLower().Equals(Constants.Card.Type.CREATURE.ToString()) ? card.power + "/" + card.toughness : string.Empty;
+        cardPowerToughnessText.text = card.type.ToLower().Equals(Constants.Card.Type.creature.ToString()) ? card.power + "/" + card.toughness : string.Empty;
     }
 
     //sets the card NOT the localized language card. keeps color regardless of language!

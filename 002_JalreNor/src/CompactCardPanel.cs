@@ -6,7 +6,7 @@ using mtg2;
 
 public class CompactCardPanel : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
-    public Card cardData;
+    public mtg2.Card cardData;
 
     public Text NameText
     {
@@ -49,7 +49,7 @@ public class CompactCardPanel : MonoBehaviour, IPointerEnterHandler, IPointerExi
     Text _nameText = null;
     Text _typeText = null;
 
-    public void SetUpUI(Card Card)
+    public void SetUpUI(mtg2.Card Card)
     {
         cardData = Card;
 

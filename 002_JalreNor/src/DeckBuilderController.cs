@@ -386,19 +386,19 @@ public class DeckBuilderController : MonoBehaviour {
 		// Clearing a toggle returns an empty value. That refilters from the full list with all
 		// filters, so removing one filter can widen the result. Setting a filter only narrows the
 		// list already filtered.
-		StartCoroutine(toggleCoroutine(numberFilter.Equals(string.Empty) ? Constants.FilterType.FILTER_ALL : Constants.FilterType.FILTER_NUMBER));
+		StartCoroutine(toggleCoroutine(numberFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.number));
 	}
 
 	public void toggleColor(GameObject colorToggleButton)
 	{
 		colorFilter = getToggleValue(colorToggleButton);
-		StartCoroutine(toggleCoroutine(colorFilter.Equals(string.Empty) ? Constants.FilterType.FILTER_ALL : Constants.FilterType.FILTER_COLOR));
+		StartCoroutine(toggleCoroutine(colorFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.color));
 	}
 
 	public void toggleType(GameObject typeToggleButton)
 	{
 		typeFilter = getToggleValue(typeToggleButton);
-		StartCoroutine(toggleCoroutine(typeFilter.Equals(string.Empty) ? Constants.FilterType.FILTER_ALL : Constants.FilterType.FILTER_TYPE));
+		StartCoroutine(toggleCoroutine(typeFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.type));
 	}
 
 	public void onTextSearchEdit(GameObject textSearchBox) {
@@ -411,7 +411,7 @@ public class DeckBuilderController : MonoBehaviour {
 		clearTextButton.SetActive(false);
 		textBox.Select();
 		textSearchFilter = textBox.text = string.Empty;
-		StartCoroutine(toggleCoroutine(Constants.FilterType.FILTER_ALL));
+		StartCoroutine(toggleCoroutine(Constants.FilterType.clear));
 	}
 
 	public void onTextSearch(GameObject textSearchBox)
@@ -424,7 +424,7 @@ public class DeckBuilderController : MonoBehaviour {
 		}
 
 		textSearchFilter = textSearchBox.GetComponent<InputField>().text;
-		StartCoroutine(toggleCoroutine(textSearchFilter.Equals(string.Empty) ? Constants.FilterType.FILTER_ALL : Constants.FilterType.FILTER_TEXT));
+		StartCoroutine(toggleCoroutine(textSearchFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.text));
 	}
 
 	/// <summary>
@@ -443,7 +443,7 @@ public class DeckBuilderController : MonoBehaviour {
 		
 		// LOADMORE adds the next page to the visible items. Any other filter hides the current
 		// items before showing its first page.
-		var isLoadMore = filterType.Equals(Constants.FilterType.FILTER_LOADMORE) ? true : false;
+		var isLoadMore = filterType.Equals(Constants.FilterType.loadMore) ? true : false;
 		//load filtered cards
 		loadMore(filteredCardList, false, isLoadMore);
 
@@ -486,7 +486,7 @@ public class DeckBuilderController : MonoBehaviour {
 			isLoadingMore = true;
 			if(cardListIndex < filteredCardList.Count)
 			{
-				StartCoroutine(toggleCoroutine(Constants.FilterType.FILTER_LOADMORE));
+				StartCoroutine(toggleCoroutine(Constants.FilterType.loadMore));
 			}
 		}
 	}
@@ -503,29 +503,29 @@ public class DeckBuilderController : MonoBehaviour {
 		int manaCount = 0;
 		switch (filterType)
 		{
-			case Constants.FilterType.FILTER_COLOR:
+			case Constants.FilterType.color:
 				this.cardListIndex = 0;
 				// Color and type matching are case-insensitive substring checks. The text search
 				// lowercases only the query, so allCardText() has to return lowercase text for
 				// matches to work.
 				filteredCardList = filteredCardList.FindAll(card => card.manaColored.ToLower().Contains(colorFilter.ToLower()));
 				break;
-			case Constants.FilterType.FILTER_NUMBER:
+			case Constants.FilterType.number:
 				this.cardListIndex = 0;
 				int.TryParse(numberFilter, out manaCount);
 				// Mana value 5 means "5 or more". If the label does not parse, manaCount stays 0
 				// and only zero-cost cards match.
 				filteredCardList = filteredCardList.FindAll(card =>(manaCount.Equals(5)) ? (card.convertedManaCost() >= 5) : (card.convertedManaCost().Equals(manaCount)));
 				break;
-			case Constants.FilterType.FILTER_TYPE:
+			case Constants.FilterType.type:
 				this.cardListIndex = 0;
 				filteredCardList = filteredCardList.FindAll(card => card.type.ToLower().Contains(typeFilter.ToLower()));
 				break;
-			case Constants.FilterType.FILTER_TEXT:
+			case Constants.FilterType.text:
 				this.cardListIndex = 0;
 				filteredCardList = filteredCardList.FindAll(card => card.allCardText().Contains(textSearchFilter.ToLower()));
 				break;
-			case Constants.FilterType.FILTER_ALL:
+			case Constants.FilterType.clear:
 				this.cardListIndex = 0;
 				int.TryParse(numberFilter, out manaCount);
 				// All active filters are combined here. An empty color, type or text filter
@@ -541,7 +541,7 @@ public class DeckBuilderController : MonoBehaviour {
 															: 
 															(true)));
 				break;
-			case Constants.FilterType.FILTER_LOADMORE:
+			case Constants.FilterType.loadMore:
 				break;
 		}
 
@@ -685,7 +685,7 @@ public class DeckBuilderController : MonoBehaviour {
 
 				// Sideboard items get the "SB" key suffix, so they stay separate from the
 				// mainboard item of the same card.
-				if(cardType.Equals(Constants.Card.Type.SIDEBOARD.ToString())){
+				if(cardType.Equals(Constants.Card.Type.sideboard.ToString())){
 					cardName += "SB";
 					isSideboard = true;
 				}
@@ -704,7 +704,7 @@ public class DeckBuilderController : MonoBehaviour {
 				}
 
 				cardGO.name = cardName;
-				if(cardType.Equals(Constants.Card.Type.SIDEBOARD.ToString())){
+				if(cardType.Equals(Constants.Card.Type.sideboard.ToString())){
 
 					cardGO.GetComponent<CardPrefabController>().init(deckCard.card, gameObject, true, true);
 					cardGO.transform.SetParent(deckContainer.transform.Find("SIDEBOARD"));
@@ -927,7 +927,7 @@ public class DeckBuilderController : MonoBehaviour {
 
 		if (addToSideboard) {
 			this.currentDeck.addCardToDeck (cardGO.GetComponent<CardPrefabController> ().Card, true);
-			bumpTypeCount (Constants.Card.Type.SIDEBOARD.ToString(), 1);
+			bumpTypeCount (Constants.Card.Type.sideboard.ToString(), 1);
 		} else {
 			this.currentDeck.addCardToDeck (cardGO.GetComponent<CardPrefabController> ().Card, false);
 			bumpTypeCount (cardGO.GetComponent<CardPrefabController> ().Card.type, 1);
@@ -974,7 +974,7 @@ public class DeckBuilderController : MonoBehaviour {
 
 		if (removeFromSideboard) {
 			this.currentDeck.removeCardFromDeck (cardGO.GetComponent<CardPrefabController> ().Card, true);
-			bumpTypeCount (Constants.Card.Type.SIDEBOARD.ToString(), -1);
+			bumpTypeCount (Constants.Card.Type.sideboard.ToString(), -1);
 		} else {
 			this.currentDeck.removeCardFromDeck (cardGO.GetComponent<CardPrefabController> ().Card, false);
 			bumpTypeCount (cardGO.GetComponent<CardPrefabController> ().Card.type, -1);
@@ -1160,28 +1160,28 @@ public class DeckBuilderController : MonoBehaviour {
 
 		switch (((Constants.Card.Type)Enum.Parse(typeof(Constants.Card.Type), cardType, true)))
 		{
-		case Constants.Card.Type.LAND:
+		case Constants.Card.Type.land:
 			deckTypeHeader = this.landCardListHeader.transform;
 			break;
-		case Constants.Card.Type.CREATURE:
+		case Constants.Card.Type.creature:
 			deckTypeHeader = this.creatureCardListHeader.transform;
 			break;
-		case Constants.Card.Type.ARTIFACT:
+		case Constants.Card.Type.artifact:
 			deckTypeHeader = this.artifactCardListHeader.transform;
 			break;
-		case Constants.Card.Type.ENCHANTMENT:
+		case Constants.Card.Type.enchantment:
 			deckTypeHeader = this.enchantmentCardListHeader.transform;
 			break;
-		case Constants.Card.Type.INSTANT:
+		case Constants.Card.Type.instant:
 			deckTypeHeader = this.instantCardListHeader.transform;
 			break;
-		case Constants.Card.Type.PLANESWALKER:
+		case Constants.Card.Type.planeswalker:
 			deckTypeHeader = this.planeswalkerCardListHeader.transform;
 			break;
-		case Constants.Card.Type.SORCERY:
+		case Constants.Card.Type.sorcery:
 			deckTypeHeader = this.sorceryCardListHeader.transform;
 			break;
-		case Constants.Card.Type.SIDEBOARD:
+		case Constants.Card.Type.sideboard:
 			deckTypeHeader = this.sideboardHeader.transform;
 			break;
 		default:
@@ -1202,28 +1202,28 @@ public class DeckBuilderController : MonoBehaviour {
 
 		switch (((Constants.Card.Type)Enum.Parse(typeof(Constants.Card.Type), cardType, true)))
 		{
-		case Constants.Card.Type.LAND:
+		case Constants.Card.Type.land:
 			countText = this.landCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.CREATURE:
+		case Constants.Card.Type.creature:
 			countText = this.creatureCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.ARTIFACT:
+		case Constants.Card.Type.artifact:
 			countText = this.artifactCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.ENCHANTMENT:
+		case Constants.Card.Type.enchantment:
 			countText = this.enchantmentCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.INSTANT:
+		case Constants.Card.Type.instant:
 			countText = this.instantCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.PLANESWALKER:
+		case Constants.Card.Type.planeswalker:
 			countText = this.planeswalkerCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.SORCERY:
+		case Constants.Card.Type.sorcery:
 			countText = this.sorceryCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.SIDEBOARD:
+		case Constants.Card.Type.sideboard:
 			countText = this.sideboardHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
 		default:
@@ -1246,28 +1246,28 @@ public class DeckBuilderController : MonoBehaviour {
 
 		switch (((Constants.Card.Type)Enum.Parse(typeof(Constants.Card.Type), cardType, true)))
 		{
-		case Constants.Card.Type.LAND:
+		case Constants.Card.Type.land:
 			countText = this.landCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.CREATURE:
+		case Constants.Card.Type.creature:
 			countText = this.creatureCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.ARTIFACT:
+		case Constants.Card.Type.artifact:
 			countText = this.artifactCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.ENCHANTMENT:
+		case Constants.Card.Type.enchantment:
 			countText = this.enchantmentCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.INSTANT:
+		case Constants.Card.Type.instant:
 			countText = this.instantCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.PLANESWALKER:
+		case Constants.Card.Type.planeswalker:
 			countText = this.planeswalkerCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.SORCERY:
+		case Constants.Card.Type.sorcery:
 			countText = this.sorceryCardListHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
-		case Constants.Card.Type.SIDEBOARD:
+		case Constants.Card.Type.sideboard:
 			countText = this.sideboardHeader.transform.Find("CountText").GetComponent<Text>();
 			break;
 		default:
@@ -1296,14 +1296,14 @@ public class DeckBuilderController : MonoBehaviour {
 
 	private void initDeckTypeHeaders()
 	{
-		initHeader(out landCardListHeader, cardListHeaderPrefab,  Constants.Card.Type.LAND.ToString().ToUpper());
-		initHeader(out creatureCardListHeader, cardListHeaderPrefab, Constants.Card.Type.CREATURE.ToString().ToUpper());
-		initHeader(out artifactCardListHeader, cardListHeaderPrefab, Constants.Card.Type.ARTIFACT.ToString().ToUpper());
-		initHeader(out enchantmentCardListHeader, cardListHeaderPrefab, Constants.Card.Type.ENCHANTMENT.ToString().ToUpper());
-		initHeader(out instantCardListHeader, cardListHeaderPrefab, Constants.Card.Type.INSTANT.ToString().ToUpper());
-		initHeader(out planeswalkerCardListHeader, cardListHeaderPrefab, Constants.Card.Type.PLANESWALKER.ToString().ToUpper());
-		initHeader(out sorceryCardListHeader, cardListHeaderPrefab, Constants.Card.Type.SORCERY.ToString().ToUpper());
-		initHeader(out sideboardHeader, cardListHeaderPrefab, Constants.Card.Type.SIDEBOARD.ToString().ToUpper());
+		initHeader(out landCardListHeader, cardListHeaderPrefab,  Constants.Card.Type.land.ToString().ToUpper());
+		initHeader(out creatureCardListHeader, cardListHeaderPrefab, Constants.Card.Type.creature.ToString().ToUpper());
+		initHeader(out artifactCardListHeader, cardListHeaderPrefab, Constants.Card.Type.artifact.ToString().ToUpper());
+		initHeader(out enchantmentCardListHeader, cardListHeaderPrefab, Constants.Card.Type.enchantment.ToString().ToUpper());
+		initHeader(out instantCardListHeader, cardListHeaderPrefab, Constants.Card.Type.instant.ToString().ToUpper());
+		initHeader(out planeswalkerCardListHeader, cardListHeaderPrefab, Constants.Card.Type.planeswalker.ToString().ToUpper());
+		initHeader(out sorceryCardListHeader, cardListHeaderPrefab, Constants.Card.Type.sorcery.ToString().ToUpper());
+		initHeader(out sideboardHeader, cardListHeaderPrefab, Constants.Card.Type.sideboard.ToString().ToUpper());
 	}
 
 	/// <summary>
@@ -1837,8 +1837,8 @@ public class DeckBuilderController : MonoBehaviour {
 				thinkSecs = 7200;
 			}
 
-			ManaUseOptimizer3 muo = null;
-			muo = new ManaUseOptimizer3 ();
+			mtg2.ManaUseOptimizer3 muo = null;
+			muo = new mtg2.ManaUseOptimizer3 ();
 
 			// About one pass per 4 seconds, between 5 and 100 passes. For example, 7200 s gives
 			// 1800, which is capped at 100.
@@ -2038,7 +2038,7 @@ public class DeckBuilderController : MonoBehaviour {
 	/// and screw. A dpr that is null or empty leaves them at 0. The zero checks skip text that
 	/// would divide by zero.
 	/// </summary>
-	private void updateScoreText(ManaUseOptimizer3 muo, GameEngineMTG.ManaUseOptimizerState state, TimeSpan duration, double cpuSpeedFactor, int thinkSecs, int loopIteration, int loopCountGoal)
+	private void updateScoreText(mtg2.ManaUseOptimizer3 muo, GameEngineMTG.ManaUseOptimizerState state, TimeSpan duration, double cpuSpeedFactor, int thinkSecs, int loopIteration, int loopCountGoal)
 	{
 		double speed = muo.count / duration.TotalSeconds;
 		double mycount = state.perfCache.size () / duration.TotalSeconds;

@@ -5,10 +5,10 @@ using System.Linq;
 public class DeckGenerator : Singleton<DeckGenerator> {
 
 	private static Constants.Card.Type[] defaultOtherTypes = new Constants.Card.Type[] {
-		Constants.Card.Type.Instant,
-		Constants.Card.Type.Sorcery,
-		Constants.Card.Type.Enchantment,
-		Constants.Card.Type.Artifact
+		Constants.Card.Type.instant,
+		Constants.Card.Type.sorcery,
+		Constants.Card.Type.enchantment,
+		Constants.Card.Type.artifact
 	};
 
 	void Start () {
@@ -66,12 +66,12 @@ public class DeckGenerator : Singleton<DeckGenerator> {
 	public List<mtg2.Card> ProcedurallyGeneratedDeck(int landsCount, int[] CreatureCurve, Constants.Card.Color[] colors, int[] otherCardsCurve = null, Constants.Card.Type[] otherTypes = null) {
 		List<mtg2.Card> deck = new List<mtg2.Card>();
 
-		List<mtg2.Card> lands = Singleton<CardLibrary>.Instance.GetCardsFilterType(new Constants.Card.Type[] { Constants.Card.Type.Land }, null);
+		List<mtg2.Card> lands = Singleton<CardLibrary>.Instance.GetCardsFilterType(new Constants.Card.Type[] { Constants.Card.Type.land }, null);
 		// Lands are filtered by the same colors as the spells, so the mana matches the deck.
 		lands = Singleton<CardLibrary>.Instance.GetCardsFilterColor(colors, FilterMode.Only, lands);
 		deck.AddRange(getRandomFromList<mtg2.Card>(landsCount, lands));
 
-		List<mtg2.Card> creatures = Singleton<CardLibrary>.Instance.GetCardsFilterType(new Constants.Card.Type[] { Constants.Card.Type.Creature }, null);
+		List<mtg2.Card> creatures = Singleton<CardLibrary>.Instance.GetCardsFilterType(new Constants.Card.Type[] { Constants.Card.Type.creature }, null);
 		creatures = Singleton<CardLibrary>.Instance.GetCardsFilterColor(colors, FilterMode.Only, creatures);
 		// Each entry but the last matches one exact cost; a cost with no cards is skipped
 		// silently, so the deck can come out smaller than the curve asks.
@@ -124,7 +124,7 @@ public class DeckGenerator : Singleton<DeckGenerator> {
 	public Constants.Card.Color[] getRandomColors(int howMany) {
 		List<Constants.Card.Color> picked = new List<Constants.Card.Color>();
 		List<Constants.Card.Color> available = System.Enum.GetValues(typeof(Constants.Card.Color)).Cast<Constants.Card.Color>().ToList();
-		available.Remove(Constants.Card.Color.Colorless);
+		available.Remove(Constants.Card.Color.C);
 
 		// Asking for more colors than exist returns all of them, in enum order and not shuffled.
 		if (howMany > available.Count()) {

@@ -8,20 +8,20 @@ public class DialogController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// hide the dialog
-		GCPluginUtils.ShowDialog (this.gameObject, false);
+		GCSceneManager.ShowDialog (this.gameObject, false);
 
 		// set the message
-		textBox = GCPluginUtils.getChildGameObject (this.gameObject, "MessageText").GetComponent<Text>();
+		textBox = CommonUtils.getChildGameObject (this.gameObject, "MessageText").GetComponent<Text>();
 		textBox.text = message;
 	}
 
 	// methods for dialog controller
 	public void showDialog() {
-		GCPluginUtils.ShowDialog (this.gameObject, true);
+		GCSceneManager.ShowDialog (this.gameObject, true);
 	}
 
 	public void hideDialog() {
-		GCPluginUtils.ShowDialog (this.gameObject, false);
+		GCSceneManager.ShowDialog (this.gameObject, false);
 	}
 
 	public void okClicked() {

@@ -56,7 +56,7 @@ public class GameCardPrefabController : MonoBehaviour
     {
         cardNameText.text = gameCard.card.name;
         cardTypeText.text = gameCard.card.type;
-        cardPowerToughnessText.text = gameCard.card.type.ToLower().Equals(Constants.Card.Type.CREATURE.ToString()) ? gameCard.card.power + "/" + gameCard.card.toughness : string.Empty;
+        cardPowerToughnessText.text = gameCard.card.type.ToLower().Equals(Constants.Card.Type.creature.ToString()) ? gameCard.card.power + "/" + gameCard.card.toughness : string.Empty;
     }
 
     //sets the card NOT the localized language card. keeps color regardless of language!

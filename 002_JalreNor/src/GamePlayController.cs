@@ -100,17 +100,17 @@ public class GamePlayController : MonoBehaviour {
         numberFilter = getToggleValue(numberToggleButton);
         // Unticking a toggle yields an empty value, which maps to CLOSE. CLOSE rebuilds from the
         // full list, because the other filter types can only narrow the current result.
-        StartCoroutine(toggleCoroutine(numberFilter.Equals(string.Empty) ? Constants.FilterType.CLOSE : Constants.FilterType.MANA));
+        StartCoroutine(toggleCoroutine(numberFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.number));
     }
 
     public void toggleColor(GameObject colorToggleButton) {
         colorFilter = getToggleValue(colorToggleButton);
-        StartCoroutine(toggleCoroutine(colorFilter.Equals(string.Empty) ? Constants.FilterType.CLOSE : Constants.FilterType.COLOR));
+        StartCoroutine(toggleCoroutine(colorFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.color));
     }
 
     public void toggleType(GameObject typeToggleButton) {
         typeFilter = getToggleValue(typeToggleButton);
-        StartCoroutine(toggleCoroutine(typeFilter.Equals(string.Empty) ? Constants.FilterType.CLOSE : Constants.FilterType.TYPE));
+        StartCoroutine(toggleCoroutine(typeFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.type));
     }
 
     public void onTextSearchEdit(GameObject textSearchBox) {
@@ -124,7 +124,7 @@ public class GamePlayController : MonoBehaviour {
         // are emptied in one assignment.
         this.textSearchFilter = textSearchBox.GetComponent<InputField>().text = string.Empty;
 
-        StartCoroutine(toggleCoroutine(Constants.FilterType.CLOSE));
+        StartCoroutine(toggleCoroutine(Constants.FilterType.clear));
     }
 
     public void onTextSearch(GameObject textSearchBox) {
@@ -133,7 +133,7 @@ public class GamePlayController : MonoBehaviour {
             this.clearTextButton.SetActive(true);
         }
         this.textSearchFilter = textSearchBox.GetComponent<InputField>().text;
-        StartCoroutine(toggleCoroutine(textSearchFilter.Equals(String.Empty) ? Constants.FilterType.CLOSE : Constants.FilterType.TEXT));
+        StartCoroutine(toggleCoroutine(textSearchFilter.Equals(String.Empty) ? Constants.FilterType.clear : Constants.FilterType.text));
     }
 
     private IEnumerator toggleCoroutine(Constants.FilterType filterType) {
@@ -144,7 +144,7 @@ public class GamePlayController : MonoBehaviour {
             List<Card> newCardList = filterCardList(filterType);
             // Only LOAD appends the next page to what is already shown. Every other filter type
             // hides the current items before showing page one.
-            bool loadMore = filterType.Equals(Constants.FilterType.LOAD) ? true : false;
+            bool loadMore = filterType.Equals(Constants.FilterType.loadMore) ? true : false;
             this.loadMore(newCardList, false, loadMore);
         }
         yield return null;
@@ -171,7 +171,7 @@ public class GamePlayController : MonoBehaviour {
         if (scrollRect.verticalNormalizedPosition < 0.01f && !this.isLoadingMore) {
             this.isLoadingMore = true;
             if (this.cardListIndex <= this.filteredCardList.Count) {
-                StartCoroutine(toggleCoroutine(Constants.FilterType.LOAD));
+                StartCoroutine(toggleCoroutine(Constants.FilterType.loadMore));
             }            
         }
     }
@@ -179,30 +179,30 @@ public class GamePlayController : MonoBehaviour {
     private List<Card> filterCardList(Constants.FilterType filterType) {
         int manaCount = 0;
         switch (filterType) {
-            case Constants.FilterType.COLOR:
+            case Constants.FilterType.color:
                 this.cardListIndex = 0;
                 // COLOR, MANA, TYPE and TEXT filter the current filteredCardList, so each one
                 // narrows the previous result. Each also resets paging to the first page.
                 this.filteredCardList = filteredCardList.FindAll(card => card.manaColored.ToLower().Contains(colorFilter.ToLower()));
                 break;
-            case Constants.FilterType.MANA:
+            case Constants.FilterType.number:
                 this.cardListIndex = 0;
                 int.TryParse(this.numberFilter, out manaCount);
                 // A value of 5 means "5 or more". For example, "5" matches costs 5, 6 and 7, while
                 // "3" matches only cost 3. A value that does not parse leaves manaCount at 0.
                 this.filteredCardList = filteredCardList.FindAll(card => (manaCount.Equals(5) && card.convertedManaCost() >= 5 ) || card.convertedManaCost().Equals(manaCount));
                 break;
-            case Constants.FilterType.TYPE:
+            case Constants.FilterType.type:
                 this.cardListIndex = 0;
                 this.filteredCardList = filteredCardList.FindAll(card => card.type.ToLower().Contains(typeFilter.ToLower()));
                 break;
-            case Constants.FilterType.TEXT:
+            case Constants.FilterType.text:
                 this.cardListIndex = 0;
                 // Only the search term is lowercased here; the card side is compared as
                 // allCardText returns it.
                 this.filteredCardList = filteredCardList.FindAll(card => card.allCardText().Contains(textSearchFilter.ToLower()));
                 break;
-            case Constants.FilterType.CLOSE:
+            case Constants.FilterType.clear:
                 this.cardListIndex = 0;
                 int.TryParse(this.numberFilter, out manaCount);
                 // CLOSE rebuilds from completeCardList with every filter that is still set; empty
@@ -214,7 +214,7 @@ public class GamePlayController : MonoBehaviour {
                 break;
             // LOAD leaves filteredCardList and cardListIndex as they are, so loadMore continues
             // from the current page.
-            case Constants.FilterType.LOAD:
+            case Constants.FilterType.loadMore:
                 // load more cards to card list
                 break;
         }
@@ -316,7 +316,7 @@ public class GamePlayController : MonoBehaviour {
             int typeCount = 0;
             foreach (DeckCard deckCard in cardList.Values) {
                 prefabName = deckCard.card.name;
-                if (cardType.Equals(Constants.Card.Type.SB.ToString())) {
+                if (cardType.Equals(Constants.Card.Type.sideboard.ToString())) {
                     prefabName += "SB";
                 }
                 if (!deckCards.ContainsKey(prefabName)) {
@@ -326,7 +326,7 @@ public class GamePlayController : MonoBehaviour {
                     // Header index + 1 puts the card directly under its type header, pushing
                     // earlier cards of that type down.
                     cardInstance.transform.SetSiblingIndex(index);
-                    if (cardType.Equals(Constants.Card.Type.SB.ToString())) {
+                    if (cardType.Equals(Constants.Card.Type.sideboard.ToString())) {
                         cardInstance.GetComponent<CardPrefabController>().init(deckCard.card, this.gameObject, true, true);
                     } else {
                         cardInstance.GetComponent<CardPrefabController>().init(deckCard.card, this.gameObject, true, false);
@@ -369,7 +369,7 @@ public class GamePlayController : MonoBehaviour {
                 cardInstance.name = prefabName;                
                 // Sideboard copies are renamed with the suffix so their name matches their key;
                 // main-deck copies keep the cloned name.
-                cardInstance.transform.SetSiblingIndex(getIndex(Constants.Card.Type.SB.ToString()));
+                cardInstance.transform.SetSiblingIndex(getIndex(Constants.Card.Type.sideboard.ToString()));
                 cardInstance.GetComponent<CardPrefabController>().init(cardGO.GetComponent<CardPrefabController>().Card, this.gameObject, true, true);
             } else {
                 cardInstance.transform.SetSiblingIndex(getIndex(cardGO.GetComponent<CardPrefabController>().Card.type));
@@ -399,7 +399,7 @@ public class GamePlayController : MonoBehaviour {
         // Add card to current deck
         if (addToSideboard) {
             currentDeck.addCardToDeck(cardGO.GetComponent<CardPrefabController>().Card, true);
-            bumpTypeCount(Constants.Card.Type.SB.ToString(), 1);
+            bumpTypeCount(Constants.Card.Type.sideboard.ToString(), 1);
         }
         else {
             currentDeck.addCardToDeck(cardGO.GetComponent<CardPrefabController>().Card, false);
@@ -433,7 +433,7 @@ public class GamePlayController : MonoBehaviour {
             // cardGO is still readable here because Unity's Destroy takes effect at the end of the
             // frame.
             currentDeck.removeCardFromDeck(cardGO.GetComponent<CardPrefabController>().Card, true);
-            bumpTypeCount(Constants.Card.Type.SB.ToString(), -1);
+            bumpTypeCount(Constants.Card.Type.sideboard.ToString(), -1);
         } else {
             currentDeck.removeCardFromDeck(cardGO.GetComponent<CardPrefabController>().Card, false);
             bumpTypeCount(cardGO.GetComponent<CardPrefabController>().Card.type, -1);            
@@ -472,28 +472,28 @@ public class GamePlayController : MonoBehaviour {
         // Enum.Parse ignores case but throws on any string that is not a member name, so card
         // types must match the enum exactly.
         switch ((Constants.Card.Type)Enum.Parse(typeof(Constants.Card.Type), cardType, true)) {
-            case Constants.Card.Type.LAND:
+            case Constants.Card.Type.land:
                 typeCardListHeader = this.landCardListHeader.transform;
                 break;
-            case Constants.Card.Type.CREATURE:
+            case Constants.Card.Type.creature:
                 typeCardListHeader = this.creatureCardListHeader.transform;
                 break;
-            case Constants.Card.Type.ARTIFACT:
+            case Constants.Card.Type.artifact:
                 typeCardListHeader = this.artifactCardListHeader.transform;
                 break;
-            case Constants.Card.Type.ENCHANTMENT:
+            case Constants.Card.Type.enchantment:
                 typeCardListHeader = this.enchantmentCardListHeader.transform;
                 break;
-            case Constants.Card.Type.INSTANT:
+            case Constants.Card.Type.instant:
                 typeCardListHeader = this.instantCardListHeader.transform;
                 break;
-            case Constants.Card.Type.PLANESWALKER:
+            case Constants.Card.Type.planeswalker:
                 typeCardListHeader = this.planeswalkerCardListHeader.transform;
                 break;
-            case Constants.Card.Type.SORCERY:
+            case Constants.Card.Type.sorcery:
                 typeCardListHeader = this.sorceryCardListHeader.transform;
                 break;
-            case Constants.Card.Type.SB:
+            case Constants.Card.Type.sideboard:
                 typeCardListHeader = this.sideboardHeader.transform;
                 break;
         }
@@ -509,28 +509,28 @@ public class GamePlayController : MonoBehaviour {
     private void setTypeCount(string cardType, int count) {
         Text cardCountText = null;
         switch ((Constants.Card.Type)Enum.Parse(typeof(Constants.Card.Type), cardType, true)) {
-            case Constants.Card.Type.LAND:
+            case Constants.Card.Type.land:
                 cardCountText = this.landCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.CREATURE:
+            case Constants.Card.Type.creature:
                 cardCountText = this.creatureCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.ARTIFACT:
+            case Constants.Card.Type.artifact:
                 cardCountText = this.artifactCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.ENCHANTMENT:
+            case Constants.Card.Type.enchantment:
                 cardCountText = this.enchantmentCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.INSTANT:
+            case Constants.Card.Type.instant:
                 cardCountText = this.instantCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.PLANESWALKER:
+            case Constants.Card.Type.planeswalker:
                 cardCountText = this.planeswalkerCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.SORCERY:
+            case Constants.Card.Type.sorcery:
                 cardCountText = this.sorceryCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.SB:
+            case Constants.Card.Type.sideboard:
                 cardCountText = this.sideboardHeader.transform.Find("CountText").GetComponent<Text>();
                 break;           
         }
@@ -543,28 +543,28 @@ public class GamePlayController : MonoBehaviour {
     private void bumpTypeCount(string cardType, int amount = 1) {
         Text cardCountText = null;
         switch ((Constants.Card.Type)Enum.Parse(typeof(Constants.Card.Type), cardType, true)) {
-            case Constants.Card.Type.LAND:
+            case Constants.Card.Type.land:
                 cardCountText = this.landCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.CREATURE:
+            case Constants.Card.Type.creature:
                 cardCountText = this.creatureCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.ARTIFACT:
+            case Constants.Card.Type.artifact:
                 cardCountText = this.artifactCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.ENCHANTMENT:
+            case Constants.Card.Type.enchantment:
                 cardCountText = this.enchantmentCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.INSTANT:
+            case Constants.Card.Type.instant:
                 cardCountText = this.instantCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.PLANESWALKER:
+            case Constants.Card.Type.planeswalker:
                 cardCountText = this.planeswalkerCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.SORCERY:
+            case Constants.Card.Type.sorcery:
                 cardCountText = this.sorceryCardListHeader.transform.Find("CountText").GetComponent<Text>();
                 break;
-            case Constants.Card.Type.SB:
+            case Constants.Card.Type.sideboard:
                 cardCountText = this.sideboardHeader.transform.Find("CountText").GetComponent<Text>();
                 break;           
         }
@@ -586,14 +586,14 @@ public class GamePlayController : MonoBehaviour {
 
     private void initDeckTypeHeaders() {
         // Initialize the card lists with their headers
-        initHeader(out this.landCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.LAND.ToString().ToUpper());
-        initHeader(out this.creatureCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.CREATURE.ToString().ToUpper());
-        initHeader(out this.artifactCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.ARTIFACT.ToString().ToUpper());
-        initHeader(out this.enchantmentCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.ENCHANTMENT.ToString().ToUpper());
-        initHeader(out this.instantCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.INSTANT.ToString().ToUpper());
-        initHeader(out this.planeswalkerCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.PLANESWALKER.ToString().ToUpper());
-        initHeader(out this.sorceryCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.SORCERY.ToString().ToUpper());
-        initHeader(out this.sideboardHeader, this.cardListHeaderPrefab, Constants.Card.Type.SB.ToString().ToUpper());
+        initHeader(out this.landCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.land.ToString().ToUpper());
+        initHeader(out this.creatureCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.creature.ToString().ToUpper());
+        initHeader(out this.artifactCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.artifact.ToString().ToUpper());
+        initHeader(out this.enchantmentCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.enchantment.ToString().ToUpper());
+        initHeader(out this.instantCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.instant.ToString().ToUpper());
+        initHeader(out this.planeswalkerCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.planeswalker.ToString().ToUpper());
+        initHeader(out this.sorceryCardListHeader, this.cardListHeaderPrefab, Constants.Card.Type.sorcery.ToString().ToUpper());
+        initHeader(out this.sideboardHeader, this.cardListHeaderPrefab, Constants.Card.Type.sideboard.ToString().ToUpper());
 
         // Resize the container
         Vector2 originalCardListSize = this.deckContainer.GetComponent<RectTransform>().sizeDelta;

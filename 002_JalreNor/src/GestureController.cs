@@ -38,7 +38,7 @@ public class GestureController : MonoBehaviour
     // Update for all touch input events.
     void Update()
     {
-        if (GCPluginUtils.registerGesture != true)
+        if (GCSceneManager.registerGesture != true)
         {
             return;
         }

@@ -41,7 +41,7 @@ public class InfoPanelManager : MonoBehaviour {
                 stars.Add(child.gameObject);
             }
         }
-        StarsSlider.maxValue = RankManager.MaxRank;
+        StarsSlider.maxValue = (float)RankManager.MaxRank;
 	}
 	
 	// Update is called once per frame
@@ -52,7 +52,7 @@ public class InfoPanelManager : MonoBehaviour {
     public void ShowStars(float rank)
     {   
         
-        float perc = Mathf.InverseLerp(0, RankManager.MaxRank, rank);
+        float perc = Mathf.InverseLerp(0, (float)RankManager.MaxRank, rank);
         // Maps rank onto a count of lit stars. InverseLerp clamps, so out-of-range ranks give none
         // or all. With MaxRank 10, ten stars and rank 4.6, five stars show.
         int idx = Mathf.RoundToInt(Mathf.Lerp(0, stars.Count,perc));

@@ -187,8 +187,8 @@ public class StatsSceneController : MonoBehaviour {
         /****************************
          * ASSIGN INPUT PARAMETERS
          ****************************/
-        ManaUseOptimizer3 muo = null;
-        muo = new ManaUseOptimizer3 ();
+        mtg2.ManaUseOptimizer3 muo = null;
+        muo = new mtg2.ManaUseOptimizer3 ();
         // These defaults hold when the dropdown index is outside 0 to 3.
         int deckSize = 40;
         int gameLength = 15;

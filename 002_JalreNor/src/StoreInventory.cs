@@ -14,7 +14,7 @@ public class StoreInventory : Dictionary<ItemCategory, StoreItem>
 
         //productItem1
         StoreItem product1Holder = new StoreItem();
-        product1Holder.itemCoreData.productKey = (ItemCategory)ItemCategory.RemoveAdsItem;
+        product1Holder.itemCoreData.productKey = (ItemCategory)ItemCategory.monthly_subscription;
         product1Holder.itemCoreData.itemName = "Remove Ads";
         // will set the description in the init call to the store
         product1Holder.priceType = PriceType.RealMoney;

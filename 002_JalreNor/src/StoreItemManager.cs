@@ -10,7 +10,7 @@ public class StoreItemManager : MonoBehaviour
 
     private void Start()
     {
-        itemPrice = GCPluginUtils.getChildGameObject(gameObject, "ItemPriceText").GetComponent<Text>();
+        itemPrice = CommonUtils.getChildGameObject(gameObject, "ItemPriceText").GetComponent<Text>();
     }
 
     private void Update()

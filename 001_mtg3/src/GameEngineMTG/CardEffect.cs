@@ -18,7 +18,7 @@ namespace GameEngineMTG
 
 		//== SPEED AND PHASE
 		public Constants.Game.Speed speed = Constants.Game.Speed.sorcery;
-		public Constants.Game.Phase allowedPhase = (Constants.Game.Phase.main0 | Constants.Game.Phase.main1 | Constants.Game.Phase.main2);
+		public Constants.Game.Phase allowedPhase = Constants.Game.Phase.main_first;
 
 		//== CASTING / ACTIVATION COSTS
 		public ManaShard costToPlay;
@@ -193,7 +193,7 @@ namespace GameEngineMTG
 
 			if ((this.toWhom & Constants.Effect.Owner.all_your_cards) != 0)
 			{
-				mtg2.Card[] cardArray = gameState.active.board.containsCardByBitMask(this.cardFilter);
+				var cardArray = gameState.active.board.containsCardByBitMask(this.cardFilter);
 				foreach (mtg2.Card card in cardArray)
 				{
 					card._damageTaken = card._damageTaken + this.param2EffectAmount;
@@ -205,7 +205,7 @@ namespace GameEngineMTG
 
 			if ((this.toWhom & Constants.Effect.Owner.all_opponents_cards) != 0)
 			{
-				mtg2.Card[] cardArray = gameState.opponent.board.containsCardByBitMask(this.cardFilter);
+				var cardArray = gameState.opponent.board.containsCardByBitMask(this.cardFilter);
 				foreach (mtg2.Card card in cardArray)
 				{
 					card._damageTaken = card._damageTaken + this.param2EffectAmount;
@@ -240,7 +240,7 @@ namespace GameEngineMTG
 
 			if ((this.toWhom & Constants.Effect.Owner.all_your_cards) != 0)
 			{
-				mtg2.Card[] cardArray = gameState.active.board.containsCardByBitMask(this.cardFilter);
+				var cardArray = gameState.active.board.containsCardByBitMask(this.cardFilter);
 				foreach (mtg2.Card card in cardArray)
 				{
 					card._isDestroyed = true;
@@ -252,7 +252,7 @@ namespace GameEngineMTG
 
 			if ((this.toWhom & Constants.Effect.Owner.all_opponents_cards) != 0)
 			{
-				mtg2.Card[] cardArray = gameState.opponent.board.containsCardByBitMask(this.cardFilter);
+				var cardArray = gameState.opponent.board.containsCardByBitMask(this.cardFilter);
 				foreach (mtg2.Card card in cardArray)
 				{
 					card._isDestroyed = true;

@@ -7,6 +7,8 @@ using mtg3;
 
 namespace GameEngineMTG
 {
+	using Card = mtg2.Card;
+	using Deck = mtg2.Deck;
     /// <summary>
     /// Chooses the land drop for the computer player and the spell to cast alongside it. All
     /// results are returned through LandPlayInfo.

@@ -10,6 +10,8 @@ using mtg2;
 
 namespace GameEngineMTG
 {
+	using Card = mtg2.Card;
+	using Deck = mtg2.Deck;
     /// <summary>
     /// Tunes a deck by swapping cards with the sideboard, keeping each deck's key as (sideboard
     /// offset, count) byte pairs.

@@ -904,31 +904,31 @@ namespace mtg2
 
             foreach (Card i in cards)
             {
-                if ((((int)cardT) & (int)Constants.Card.Type.Artifact) != 0 && i.isArtifact)
+                if ((((int)cardT) & (int)Constants.Card.Type.artifact) != 0 && i.isArtifact)
                 {
                     cardList.Add(i);
                 }
-                if ((((int)cardT) & (int)Constants.Card.Type.Creature) != 0 && i.isCreature)
+                if ((((int)cardT) & (int)Constants.Card.Type.creature) != 0 && i.isCreature)
                 {
                     cardList.Add(i);
                 }
-                if ((((int)cardT) & (int)Constants.Card.Type.Enchantment) != 0 && (i.isEnchantment || i.isAura))
+                if ((((int)cardT) & (int)Constants.Card.Type.enchantment) != 0 && (i.isEnchantment || i.isAura))
                 {
                     cardList.Add(i);
                 }
-                if ((((int)cardT) & (int)Constants.Card.Type.Instant) != 0 && i.isInstant)
+                if ((((int)cardT) & (int)Constants.Card.Type.instant) != 0 && i.isInstant)
                 {
                     cardList.Add(i);
                 }
-                if ((((int)cardT) & (int)Constants.Card.Type.Sorcery) != 0 && i.isSorcery)
+                if ((((int)cardT) & (int)Constants.Card.Type.sorcery) != 0 && i.isSorcery)
                 {
                     cardList.Add(i);
                 }
-                if ((((int)cardT) & (int)Constants.Card.Type.Land) != 0 && i.isLand)
+                if ((((int)cardT) & (int)Constants.Card.Type.land) != 0 && i.isLand)
                 {
                     cardList.Add(i);
                 }
-                if ((((int)cardT) & (int)Constants.Card.Type.Token) != 0 && i.isToken)
+                if ((((int)cardT) & (int)Constants.Card.Type.token) != 0 && i.isToken)
                 {
                     cardList.Add(i);
                 }

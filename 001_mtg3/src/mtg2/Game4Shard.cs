@@ -150,12 +150,11 @@ namespace mtg2
 			bool logIsActive = false;
 			deck1 = d1;
 			deck2 = d2;
-			p1EndOfTurnActions = new List<DelayedAction>();
-			p2EndOfTurnActions = new List<DelayedAction>();
-
 			
 			for (int gameLoop = 1; gameLoop <= numGames; gameLoop++)
 			{
+				p1EndOfTurnActions = new List<DelayedAction>();
+				p2EndOfTurnActions = new List<DelayedAction>();
 				// Only the final game sets logIsActive, which gates the mulligan percentages and
 				// creature/land ratio in the report.
 				if (gameLoop == numGames)
@@ -288,6 +287,7 @@ namespace mtg2
 						isSim = false;
 						active.declarAttackers(sim_results);
 						Player.declareBlockers2(active, opponent);
+						calculateCombatDamage();
 						int goToOpponent = calculateDamageToPlayer();
 						if (goToOpponent > 0)
 						{
@@ -378,8 +378,8 @@ namespace mtg2
 					}
 					creatures_that_die.Clear();
 
-					// Only p1's delayed actions run, at the end of every player's turn.
-					foreach (DelayedAction a in p1EndOfTurnActions)
+					// The active player's delayed actions run at the end of its turn.
+					foreach (DelayedAction a in (active == p1 ? p1EndOfTurnActions : p2EndOfTurnActions))
 					{
 						a(this);
 					}

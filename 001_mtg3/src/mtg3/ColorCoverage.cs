@@ -23,11 +23,11 @@ namespace mtg3
 		/// <summary>
 		/// Builds demand from card costs; null input yields an empty tally.
 		/// </summary>
-		public ColorCoverage(List<Card> cards) {
+		public ColorCoverage(List<mtg2.Card> cards) {
 			colorCount = new Dictionary<string,int>();
 			if(cards == null)
 				return;
-			foreach(Card card in cards) {
+			foreach(mtg2.Card card in cards) {
 				if(card.cost != null) {
 					int cmc;
 					// X spells count as cmc 3 because their real cost is unknown.
@@ -107,14 +107,14 @@ namespace mtg3
 		/// Removes and returns a basic land from the library, preferring the most needed colour,
 		/// else any basic, else null.
 		/// </summary>
-		public static Card getBasicLandFromLibrary(Player player,
+		public static mtg2.Card getBasicLandFromLibrary(Player player,
 			ColorCoverage hand_coverage,ColorCoverage deck_coverage) {
 			// An empty string means no colour was chosen and only the any-basic fallback runs.
 			string targetColor = ""; // default to "Do nothing"
 			
 			Dictionary<string,int> canMake = new Dictionary<string,int>();
-			foreach(List<Card> zone in new List<Card>[]{player.hand.cards,player.board.cards}) {
-				foreach(Card card in zone) {
+			foreach(List<mtg2.Card> zone in new List<mtg2.Card>[]{player.hand.cards,player.board.cards}) {
+				foreach(mtg2.Card card in zone) {
 					ManaMode[] manaModes = card.getManaModes();
 					if(manaModes != null) {
 						// Only the first mana mode is read, and only tap-only costs count as
@@ -161,7 +161,7 @@ namespace mtg3
 			if(targetColor == null)
 				targetColor = getColorFromNeedsAndAbilites(canMake,deck_coverage);
 			
-			Card result = null;
+			mtg2.Card result = null;
 			// A null target still enters here, maps to no land type, and then falls back.
 			if(targetColor != "") {
 				string targetLandType = "";
@@ -178,9 +178,9 @@ namespace mtg3
 				} else if("C" == targetColor) {
 					targetLandType = "Wastes";
 				}
-				Card tmpResult = null;
+				mtg2.Card tmpResult = null;
 				int index = 0;
-				foreach(Card card in player.library.cards) {
+				foreach(mtg2.Card card in player.library.cards) {
 					if(card.name == targetLandType) {
 						tmpResult = card;
 						break;
@@ -196,9 +196,9 @@ namespace mtg3
 			}
 			// Fallback takes the first basic land in library order, whatever its colour.
 			if(result == null) {
-				Card tmpResult = null;
+				mtg2.Card tmpResult = null;
 				int index = 0;
-				foreach(Card card in player.library.cards) {
+				foreach(mtg2.Card card in player.library.cards) {
 					if(card.IsA("BasicLand")) {
 						tmpResult = card;
 						break;
@@ -292,7 +292,7 @@ namespace mtg3
 			string desiredColor = null;
 			
 			Dictionary<string,int> canMake = new Dictionary<string,int>();
-			foreach(Card card in player.board.cards) {
+			foreach(mtg2.Card card in player.board.cards) {
 				ManaMode[] manaModes = card.getManaModes();
 				if(manaModes != null) {
 					ManaMode mode = manaModes[0];

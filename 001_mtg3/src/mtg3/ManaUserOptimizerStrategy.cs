@@ -21,18 +21,18 @@ namespace mtg3
 			double idealLand = (7.5 + p.myTurns)*17.5 / 40.0;
 				
 			double landsAvailable = 0;
-			foreach( Card c in p.board.cards) {
+			foreach( mtg2.Card c in p.board.cards) {
 				if(c.isLand)
 					landsAvailable++;
 			}
-			foreach( Card c in p.hand.cards) {
+			foreach( mtg2.Card c in p.hand.cards) {
 				if(c.isLand)
 					landsAvailable++;
 			}
 			// Reads index 0 each pass, so kept cards are read again; N must not exceed library
 			// size.
 			for(int i=0;i<N;i++) {
-				Card c = p.library.cards[0];
+				mtg2.Card c = p.library.cards[0];
 				if(c.isLand) {
 					landsAvailable++;
 					// A land is bottomed once lands exceed target; a spell is bottomed while lands

@@ -9,7 +9,7 @@ namespace mtg3
 		{
 		}
 
-		public override void Equip(Game4Shard g,mtg2.Card target){
+		public override void Equip(Game4Shard g,Card target){
 
 			// Not implemented; equipping this card throws.
 			throw new Exception ("implement me");

@@ -25,7 +25,7 @@ namespace mtg3
 				}
 				// Counts producers in play plus at most one from hand, as one land drop.
 				int SuppliedMana = me.getManaProducers().Count; // No energy yet
-				foreach(Card handCard in me.hand.cards) {
+				foreach(mtg2.Card handCard in me.hand.cards) {
 					if(handCard.getManaModes() != null) {
 						SuppliedMana++; // If any card in hand can produce mana, add 1 to the count
 						break;
@@ -40,12 +40,12 @@ namespace mtg3
 						maxIndex = i;
 					}
 				}
-				Card topCard = me.library.cards[maxIndex];
+				mtg2.Card topCard = me.library.cards[maxIndex];
 				me.library.cards.RemoveAt(maxIndex);
 				me.hand.cards.Add(topCard);
 				// The other three go to the bottom in their old order.
 				for(int i=0;i<3;i++) {
-					Card revealed = me.library.cards[0];
+					mtg2.Card revealed = me.library.cards[0];
 					me.library.cards.RemoveAt(0); // remove the top card
 					me.library.cards.Add(revealed);  // and put it back.
 				}

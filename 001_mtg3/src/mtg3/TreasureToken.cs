@@ -15,6 +15,7 @@ namespace mtg3
             m1.activationCosts = new ManaMode.Cost[] { ManaMode.Cost.TAP, ManaMode.Cost.SACRIFICE };
             m1.manaProduced = new ManaShard(0, 0, 0, 0, 0, 0, 0, 31, 1);
             setManaMode(m1);
+            setCanManaTap(true);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace mtg3.Infrastructure
         public override bool wouldEnterTapped()
         {
             bool yesCheck = false;
-            foreach (Card c in controller.board.cards)
+            foreach (mtg2.Card c in controller.board.cards)
             {
                 if (c.IsA(type1) || c.IsA(type2))
                 {
@@ -43,7 +43,7 @@ namespace mtg3.Infrastructure
             bool yesCheck = false;
             // The scan runs before base.ETB, so this land cannot satisfy its own check if base.ETB
             // places it on the board.
-            foreach (Card c in controller.board.cards)
+            foreach (mtg2.Card c in controller.board.cards)
             {
                 if (c.IsA(type1) || c.IsA(type2))
                 {

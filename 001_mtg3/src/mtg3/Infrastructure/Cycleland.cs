@@ -49,7 +49,7 @@ namespace mtg3.Infrastructure
             int totalMax = -1;
             int numMana = 0;
             int numLands = 0;
-            foreach (Card c in owner.hand.cards)
+            foreach (mtg2.Card c in owner.hand.cards)
             {
                 if (c.getManaModes() != null)
                 {
@@ -73,7 +73,7 @@ namespace mtg3.Infrastructure
             {
                 return true;
             }
-            foreach (Card c in owner.board.cards)
+            foreach (mtg2.Card c in owner.board.cards)
             {
                 if (c.getManaModes() != null)
                 {

@@ -31,14 +31,14 @@ namespace mtg3.Infrastructure
             {
                 card.p1p1Counters = card.p1p1Counters + 1;
                 int num_lands = 0;
-                foreach (Card c in controller.board.cards)
+                foreach (mtg2.Card c in controller.board.cards)
                 {
                     if (c.isLand)
                     {
                         num_lands++;
                     }
                 }
-                foreach (Card c in controller.hand.cards)
+                foreach (mtg2.Card c in controller.hand.cards)
                 {
                     if (c.isLand)
                     {

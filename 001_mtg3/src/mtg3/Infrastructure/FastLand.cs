@@ -35,7 +35,7 @@ namespace mtg3.Infrastructure
             // Counting happens before base.ETB so the arriving land is not included, which matches
             // wouldEnterTapped.
             int numLands = 0;
-            foreach (Card c in owner.board.cards)
+            foreach (mtg2.Card c in owner.board.cards)
             {
                 if (c.isLand)
                 {

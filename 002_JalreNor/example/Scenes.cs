@@ -1,0 +1,181 @@
+// The host's scenes: for each scene the app loads, the objects, components and references that its
+// scripts look up or bind, as the scene files would give them; and the prefabs Resources.Load asks for.
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	/// <summary>Registers every scene by name and the prefabs that the scripts load.</summary>
+	public static void Register()
+	{
+		RegisterDialogs();
+		StandIn.RegisterScene("Splash", Splash);
+		StandIn.RegisterScene("Home", Home);
+	}
+
+	// ---- building blocks -------------------------------------------------------------------
+
+	public static GameObject Obj(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	public static T Add<T>(string name, GameObject parent) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	public static Text Label(string name, GameObject parent, string text = "")
+	{
+		Text label = Add<Text>(name, parent);
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>A button with a "Text" label, its onClick bound to target's method as a scene binds it.</summary>
+	public static Button Button(string name, GameObject parent, UnityEngine.Object target, string method, object argument = null)
+	{
+		Button button = Add<Button>(name, parent);
+		Label("Text", button.gameObject, name);
+		if (target != null)
+			StandIn.Bind(button.onClick, target, method, argument);
+		return button;
+	}
+
+	/// <summary>A toggle with a "Label" text; its onValueChanged bound to target's method.</summary>
+	public static Toggle Toggle(string name, GameObject parent, UnityEngine.Object target, string method, object argument = null, bool isOn = false)
+	{
+		Toggle toggle = Add<Toggle>(name, parent);
+		toggle.isOn = isOn;
+		Label("Label", toggle.gameObject, name);
+		if (target != null)
+			StandIn.Bind(toggle.onValueChanged, target, method, argument);
+		return toggle;
+	}
+
+	/// <summary>An input field with a "Text" child.</summary>
+	public static InputField Input(string name, GameObject parent)
+	{
+		InputField field = Add<InputField>(name, parent);
+		Label("Text", field.gameObject);
+		return field;
+	}
+
+	public static Slider Slider(string name, GameObject parent, float min, float max, float value)
+	{
+		Slider slider = Add<Slider>(name, parent);
+		slider.minValue = min;
+		slider.maxValue = max;
+		slider.value = value;
+		return slider;
+	}
+
+	public static Dropdown Dropdown(string name, GameObject parent, params string[] options)
+	{
+		Dropdown dropdown = Add<Dropdown>(name, parent);
+		foreach (string option in options)
+			dropdown.options.Add(new Dropdown.OptionData(option));
+		return dropdown;
+	}
+
+	/// <summary>The scene's "Canvas" root with its GCSceneManager, as every scene of the app has.</summary>
+	public static GameObject Canvas(string sceneName)
+	{
+		GameObject canvas = new GameObject("Canvas");
+		canvas.AddComponent<Canvas>();
+		canvas.AddComponent<GCSceneManager>().sceneName = sceneName;
+		return canvas;
+	}
+
+	/// <summary>Five coloured slots (Image with a "Text" child) that show a deck's or card's colours.</summary>
+	public static GameObject ColorPanel(string name, GameObject parent)
+	{
+		GameObject panel = Obj(name, parent);
+		for (int i = 0; i < 5; i++)
+			Label("Text", Add<Image>("Color" + i, panel).gameObject);
+		return panel;
+	}
+
+	// ---- prefabs -----------------------------------------------------------------------------
+
+	static void RegisterDialogs()
+	{
+		foreach (string kind in new[] { "TwoButtonDialogPreFab", "OneButtonDialogPreFab", "WaitingPreFab" })
+			StandIn.RegisterResource("UIElements/" + kind, StandIn.MakePrefab(kind, root => {
+				root.AddComponent<CanvasGroup>();
+				root.AddComponent<Animator>();
+				DialogManager dm = root.AddComponent<DialogManager>();
+				dm.messageText = Label("MessageText", root);
+				dm.firstBtnText = Button("FirstButton", root, dm, "firstButtonClicked").GetComponentInChildren<Text>();
+				if (kind == "TwoButtonDialogPreFab")
+					dm.secondBtnText = Button("SecondButton", root, dm, "secondButtonClicked").GetComponentInChildren<Text>();
+			}));
+		StandIn.RegisterResource("UIElements/RateThisAppDialogPreFab", StandIn.MakePrefab("RateThisAppDialogPreFab", root => {
+			root.AddComponent<CanvasGroup>();
+			root.AddComponent<Animator>();
+			RateThisAppDialogManager rate = root.AddComponent<RateThisAppDialogManager>();
+			Label("MessageText", root, "Enjoying the app? Please rate it.");
+			Button("RateNowButton", root, rate, "rateNow");
+			Button("AskLaterButton", root, rate, "askLater");
+			Button("NeverButton", root, rate, "neverRate");
+		}));
+		StandIn.RegisterResource("UIElements/ShowAdsDialogPreFab", StandIn.MakePrefab("ShowAdsDialogPreFab", root => {
+			root.AddComponent<CanvasGroup>();
+			root.AddComponent<Animator>();
+			ShowAdDialogManager ad = root.AddComponent<ShowAdDialogManager>();
+			Label("MessageText", root, "Watch an ad?");
+			foreach (var m in typeof(ShowAdDialogManager).GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+				if (m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
+					Button(m.Name + "Button", root, ad, m.Name);
+		}));
+		foreach (string kind in new[] { "LoadingPanelSpinner", "LoadingPanel" })
+			StandIn.RegisterResource("Prefabs/" + kind, StandIn.MakePrefab(kind, root => {
+				root.AddComponent<SpinnerManager>().spinnerDisplayPanel = Label("Spinner", root, "Loading...").gameObject;
+			}));
+	}
+
+	// ---- Splash and Home -----------------------------------------------------------------------
+
+	/// <summary>The first scene: the persistent managers come up here, then the splash goes on to Home.</summary>
+	static void Splash()
+	{
+		GameObject canvas = Canvas("Splash");
+		canvas.AddComponent<GCSplashController>().nextScene = "Home";
+		new GameObject("GameStateManager").AddComponent<GameStateManagerUnity>();
+		new GameObject("StoreManager").AddComponent<GCStoreManager>();
+	}
+
+	static void Home()
+	{
+		GameObject canvas = Canvas("Home");
+		canvas.AddComponent<BackButtonController>();
+		HomeSceneController home = canvas.AddComponent<HomeSceneController>();
+		home.deckContainerPanel = Obj("DeckContainerPanel", canvas);
+		home.deckListContainer = Obj("DeckList", home.deckContainerPanel);
+		home.deckListContainer.AddComponent<AspectRatioGroup>();
+		home.deckCountText = Label("DeckCountText", canvas);
+		home.deckPrefab = StandIn.MakePrefab("DeckPrefab", root => {
+			DeckPrefabController deck = root.AddComponent<DeckPrefabController>();
+			deck.nameText = Label("NameText", root);
+			deck.hiddenIdText = Label("HiddenIdText", root);
+			deck.totalDeckCardCount = Label("CountText", root);
+			deck.lastModifiedDateText = Label("DateText", root);
+			deck.deckColorPanel = ColorPanel("ColorPanel", root);
+			Button("ViewDetails", root, deck, "onViewDetailsClick");
+		});
+		GameObject filters = Obj("ColorFilters", canvas);
+		foreach (string color in new[] { "W", "U", "B", "R", "G", "C" }) {
+			Toggle toggle = Add<Toggle>(color, filters);
+			Label("LabelHidden", toggle.gameObject, color);
+			StandIn.Bind(toggle.onValueChanged, home, "onToggleColor", toggle.gameObject);
+		}
+		Button("NewDeckButton", canvas, home, "createNewDeck");
+		Button("ImportDeckButton", canvas, home, "ImportNewDeck");
+		Button("TestSceneButton", canvas, home, "LoadTestScene");
+	}
+}
