@@ -74,8 +74,9 @@ public static class Program
 			break;
 		case "type":
 			InputField field = Find(arg).GetComponent<InputField>();
+			field.Select();
 			field.text = rest;
-			field.onEndEdit.Invoke(rest);
+			field.DeactivateInputField();
 			break;
 		case "pick":
 			Find(arg).GetComponent<Dropdown>().value = int.Parse(rest);

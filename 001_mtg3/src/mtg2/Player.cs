@@ -270,9 +270,9 @@ namespace mtg2
 		//*******************************************************************
 
 		/// <summary>
-		/// Casts the land decider's planned spell, then the most expensive affordable spell in hand
-		/// again and again until none fits the budget. A turn counts as colour screwed when a spell
-		/// within the budget is left in hand for want of the right mana.
+		/// Casts the land decider's planned spell, then, from the costly end of the hand (Game4Shard
+		/// sorts it by CMC), each spell the budget can still pay, until none fits. A turn counts as
+		/// colour screwed when a spell within the budget is left in hand for want of the right mana.
 		/// </summary>
 		public List<Card> playAMAP(int turn, List<Card> sorted, ref int maxCMC, LandPlayInfo lpi)
 		{
@@ -292,9 +292,7 @@ namespace mtg2
 					Card c = hand.cards[i];
 					if (c.isLand || c.cost == null || (c.cost.x > 0 && !c.wantToCast(maxCMC)) || c.getCost().CMC() > maxCMC)
 						continue;
-					FakeResources fake = new FakeResources();
-					regenFakeResources(fake);
-					if (activate(playIfPossible(c, sorted, fake), ref maxCMC))
+					if (spend(c.getCost(), sorted, ref maxCMC))
 						played = c;
 					else
 						screwed = true;
