@@ -180,7 +180,9 @@ public class Card
                 }
             }
 
-            //check name for basic land and add the proper mana symbol
+            //check name for basic land and add the proper mana symbol, unless an addMana effect gave it
+            if (effects.Count == 0)
+            {
             if (this.name.ToLower().Contains("forest"))
             {
                 this.manaColored += "G";
@@ -206,6 +208,7 @@ public class Card
             {
                 this.manaColored += "C";
                 this.manaGeneric = "1";
+            }
             }
         }
     }

@@ -14,6 +14,10 @@ public class GameData : BaseGameData
     public DateTime subscriptionExpiryDate;
     public DateTime subscriptionStartDate;
 
+    /// <summary>
+    /// The game being played: not saved (an abstract type that JSON cannot read back).
+    /// </summary>
+    [Newtonsoft.Json.JsonIgnore]
     public SomeGame currentGame = null;
     public ManaTune algorithmManaTune;
 
