@@ -5,17 +5,20 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Program
 {
 	const string Help = "commands: load SCENE | click PATH | type PATH TEXT | pick PATH INDEX | slide PATH VALUE"
-		+ " | key KEYCODE | frames [N] | show | help | quit";
+		+ " | key KEYCODE | mouse BUTTON [PATH] | hover [PATH] | frames [N] | show | help | quit";
 
 	/// <summary>
-	/// Arguments: [--data FOLDER] [FILE]. FOLDER holds PlayerPrefs and persistentDataPath (default
-	/// ./JalreNorData); FILE is a deck file handed to the app, as an operating system would open it.
+	/// Arguments: [FILE] [--data FOLDER]. FOLDER holds PlayerPrefs and persistentDataPath (default
+	/// ./JalreNorData); FILE is a deck file handed to the app, as an operating system would open it:
+	/// first, where the app reads it (Environment.GetCommandLineArgs()[1]). --desktop runs the app as on a
+	/// desktop (right-click menus, tooltips without touch) rather than a handheld device.
 	/// </summary>
 	public static void Main(string[] args)
 	{
@@ -23,6 +26,8 @@ public static class Program
 		for (int i = 0; i < args.Length; i++) {
 			if (args[i] == "--data" && i + 1 < args.Length)
 				data = args[++i];
+			else if (args[i] == "--desktop")
+				StandIn.DeviceType = DeviceType.Desktop;
 			else
 				file = args[i];
 		}
@@ -70,12 +75,12 @@ public static class Program
 			SceneManager.LoadScene(arg);
 			break;
 		case "click":
-			Click(Find(arg));
+			Click(Find((arg + " " + rest).Trim()));
 			break;
 		case "type":
 			InputField field = Find(arg).GetComponent<InputField>();
 			field.Select();
-			field.text = rest;
+			field.text = rest.Replace("\\n", "\n");
 			field.DeactivateInputField();
 			break;
 		case "pick":
@@ -86,6 +91,16 @@ public static class Program
 			break;
 		case "key":
 			StandIn.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+			break;
+		case "mouse":
+			// Mouse button N pressed during the next frame; on an object (its collider), button 0 is its OnMouseDown.
+			GameObject pressed = rest.Length > 0 ? Find(rest) : null;
+			StandIn.PressMouseButton(int.Parse(arg), pressed == null ? Vector3.zero : pressed.transform.position);
+			if (pressed != null && arg == "0")
+				StandIn.Send(pressed, "OnMouseDown");
+			break;
+		case "hover":
+			Hover(arg == null ? null : Find((arg + " " + rest).Trim()), output);
 			break;
 		case "frames":
 			StandIn.RunFrames(arg == null ? 1 : int.Parse(arg));
@@ -145,6 +160,29 @@ public static class Program
 			target.GetComponent<Button>().onClick.Invoke();
 	}
 
+	static GameObject hovered;
+
+	/// <summary>
+	/// Moves the pointer onto target (null: off every object): OnPointerExit to the object it leaves,
+	/// OnPointerEnter to target; prints target's preferred height, which a hover may change.
+	/// </summary>
+	public static void Hover(GameObject target, TextWriter output)
+	{
+		PointerEventData pointer = new PointerEventData(EventSystem.current);
+		IPointerExitHandler exit = hovered == null ? null : hovered.GetComponent<IPointerExitHandler>();
+		if (exit != null)
+			exit.OnPointerExit(pointer);
+		hovered = target;
+		if (target == null)
+			return;
+		IPointerEnterHandler enter = target.GetComponent<IPointerEnterHandler>();
+		if (enter != null)
+			enter.OnPointerEnter(pointer);
+		LayoutElement layout = target.GetComponent<LayoutElement>();
+		if (layout != null)
+			output.WriteLine(target.name + " height " + layout.preferredHeight);
+	}
+
 	/// <summary>Prints the active scene: the tree of active objects with what they display.</summary>
 	public static void Show(TextWriter output)
 	{
@@ -173,6 +211,9 @@ public static class Program
 		Dropdown dropdown = t.GetComponent<Dropdown>();
 		if (dropdown != null && dropdown.options.Count > 0)
 			shown += " [" + dropdown.options[dropdown.value].text + "]";
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.color.ToString() != Color.white.ToString())
+			shown += " [" + image.color + "]";
 		Button button = t.GetComponent<Button>();
 		if (button != null)
 			shown += button.interactable ? " [button]" : " [button, off]";

@@ -13,7 +13,16 @@ public static partial class Scenes
 		RegisterDialogs();
 		StandIn.RegisterScene("Splash", Splash);
 		StandIn.RegisterScene("Home", Home);
+		StandIn.RegisterScene(GamePlayScene, GamePlay);
+		StandIn.RegisterScene(BattleScene, Battle);
+		StandIn.RegisterScene(StatsScene, Stats);
+		StandIn.RegisterScene("TestScene", TestScene);
+		StandIn.RegisterScene("CardLayout", CardLayout);
+		StandIn.RegisterScene("DeckBuilder", DeckBuilder);
 	}
+
+	/// <summary>Adds the store, dialog, tooltip and menu objects that a scene holds (Scenes.Store.cs).</summary>
+	static partial void Extras(string scene, GameObject canvas);
 
 	// ---- building blocks -------------------------------------------------------------------
 
@@ -110,8 +119,10 @@ public static partial class Scenes
 				root.AddComponent<CanvasGroup>();
 				root.AddComponent<Animator>();
 				DialogManager dm = root.AddComponent<DialogManager>();
-				dm.messageText = Label("MessageText", root);
-				dm.firstBtnText = Button("FirstButton", root, dm, "firstButtonClicked").GetComponentInChildren<Text>();
+				// The waiting overlay has no buttons: hideWaiting takes it down.
+				dm.messageText = Label("MessageText", root, kind == "WaitingPreFab" ? "Please wait..." : "");
+				if (kind != "WaitingPreFab")
+					dm.firstBtnText = Button("FirstButton", root, dm, "firstButtonClicked").GetComponentInChildren<Text>();
 				if (kind == "TwoButtonDialogPreFab")
 					dm.secondBtnText = Button("SecondButton", root, dm, "secondButtonClicked").GetComponentInChildren<Text>();
 			}));
@@ -136,6 +147,8 @@ public static partial class Scenes
 		foreach (string kind in new[] { "LoadingPanelSpinner", "LoadingPanel" })
 			StandIn.RegisterResource("Prefabs/" + kind, StandIn.MakePrefab(kind, root => {
 				root.AddComponent<SpinnerManager>().spinnerDisplayPanel = Label("Spinner", root, "Loading...").gameObject;
+				// Dialogs from resources: their callers close them through the DialogManager.
+				root.AddComponent<DialogManager>();
 			}));
 	}
 
@@ -177,5 +190,6 @@ public static partial class Scenes
 		Button("NewDeckButton", canvas, home, "createNewDeck");
 		Button("ImportDeckButton", canvas, home, "ImportNewDeck");
 		Button("TestSceneButton", canvas, home, "LoadTestScene");
+		Extras("Home", canvas);
 	}
 }

@@ -69,11 +69,11 @@ public class CardPrefabController : MonoBehaviour
             // inverted deck flag.
             if (isAddedToSideboard)
             {
-                deckBuilderControllerScript.GetComponent<DeckBuilderController>().addToDeck(gameObject, true, true);
+                deckBuilderControllerScript.GetComponent<IDeckEditor>().addToDeck(gameObject, true, true);
             }
             else
             {
-                deckBuilderControllerScript.GetComponent<DeckBuilderController>().addToDeck(gameObject, !isAddedToDeck, false);
+                deckBuilderControllerScript.GetComponent<IDeckEditor>().addToDeck(gameObject, !isAddedToDeck, false);
             }
              
         }
@@ -86,11 +86,11 @@ public class CardPrefabController : MonoBehaviour
         {
             if (isAddedToSideboard)
             {
-                deckBuilderControllerScript.GetComponent<DeckBuilderController>().removeFromDeck(gameObject, true);
+                deckBuilderControllerScript.GetComponent<IDeckEditor>().removeFromDeck(gameObject, true);
             }
             else
             {
-                deckBuilderControllerScript.GetComponent<DeckBuilderController>().removeFromDeck(gameObject, false);
+                deckBuilderControllerScript.GetComponent<IDeckEditor>().removeFromDeck(gameObject, false);
             }
             
         }
@@ -103,8 +103,8 @@ public class CardPrefabController : MonoBehaviour
     {
         if (deckBuilderControllerScript != null)
         {
-            deckBuilderControllerScript.GetComponent<DeckBuilderController>().addToDeck(gameObject, true, true);
-            deckBuilderControllerScript.GetComponent<DeckBuilderController>().removeFromDeck(gameObject, false);
+            deckBuilderControllerScript.GetComponent<IDeckEditor>().addToDeck(gameObject, true, true);
+            deckBuilderControllerScript.GetComponent<IDeckEditor>().removeFromDeck(gameObject, false);
         }
 
     }
@@ -113,8 +113,8 @@ public class CardPrefabController : MonoBehaviour
     {
         if (deckBuilderControllerScript != null)
         {
-            deckBuilderControllerScript.GetComponent<DeckBuilderController>().addToDeck(gameObject, !isAddedToDeck, false);
-            deckBuilderControllerScript.GetComponent<DeckBuilderController>().removeFromDeck(gameObject, true);
+            deckBuilderControllerScript.GetComponent<IDeckEditor>().addToDeck(gameObject, !isAddedToDeck, false);
+            deckBuilderControllerScript.GetComponent<IDeckEditor>().removeFromDeck(gameObject, true);
         }
     }
 

@@ -15,7 +15,7 @@ using UnityEngine.Events;
 /// simulations on the deck. The static fields are set before this scene loads and are read in Start
 /// and init.
 /// </summary>
-public class DeckBuilderController : MonoBehaviour {
+public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 
 	/// <summary>
 	/// When true, Start opens the import panel straight away. It is reset to false after one use so
@@ -329,7 +329,6 @@ public class DeckBuilderController : MonoBehaviour {
 		colorFilter = string.Empty;
 		typeFilter = string.Empty;
 		textSearchFilter = string.Empty;
-		cardListIndex = 0;
 		isLoadingMore = false;
 		
 		#region DECK_FACTORY_INIT
@@ -660,6 +659,10 @@ public class DeckBuilderController : MonoBehaviour {
 	/// whose cards are gone, then sorts the items under their headers.
 	/// </summary>
 	private void populateDeck(Deck deck){
+		// Items for cards that have left the model are removed first, as removing them changes
+		// the counts that are then set from the model.
+		remove_all_UI_orphans();
+
 		//reset count
 		totalDeckCardCount = 0;
 
@@ -727,10 +730,6 @@ public class DeckBuilderController : MonoBehaviour {
 
 			setTypeCount(cardType, typeCount);
 		}
-
-		// Items for cards that have left the model are removed only after all counts have been set
-		// from the model.
-		remove_all_UI_orphans();
 
 		//update card count
 		deckCardCount.text = deck.totalMainDeckCardCount() + " / " + totalDeckCardCount;
@@ -1390,8 +1389,8 @@ public class DeckBuilderController : MonoBehaviour {
 
 	public void createNewDeck()
 	{
-		DeckId = string.Empty;
 		SaveCurrentDecktoDeckBox();
+		DeckId = string.Empty;
 		GCSceneManager.switchSceneStatic("DeckBuilder");
 	}
 
@@ -1416,7 +1415,7 @@ public class DeckBuilderController : MonoBehaviour {
 		mtg2.Card W = Singleton<CardLibrary>.Instance.getCardbyName("Plains",false);
 		mtg2.Card U = Singleton<CardLibrary>.Instance.getCardbyName("Island",false);
 		mtg2.Card B = Singleton<CardLibrary>.Instance.getCardbyName("Swamp",false);
-		mtg2.Card C = Singleton<CardLibrary>.Instance.getCardbyName("Wastes",false);
+		mtg2.Card C = Singleton<CardLibrary>.Instance.getCardbyName("Waste",false);
 		xrayDeck.fillEmptySlots_WithLand(ThinkSettingsManager.CurrentSettings.deckSize,R,G,W,U,B,C);
 		currentDeck.translateMtgDeck_To_UIDeck (unsortedCompleteCardList);
 		SaveCurrentDecktoDeckBox ();
@@ -1779,7 +1778,7 @@ public class DeckBuilderController : MonoBehaviour {
 			mtg2.Deck theDeckFromDeckBox = null;
 
 			myDeck.translateUIDeck_To_mtgDeck ();
-			foreach (mtg2.Card c in myDeck.mtg2Deck.cards) {
+			foreach (mtg2.Card c in myDeck.mtg2Deck.cards.Concat(myDeck.mtg2Deck.sideboard)) {
 				c.rank = Singleton<CardLibrary>.Instance.getCardbyName (c.name, false).rank;
 			}
 			theDeckFromDeckBox = myDeck.mtg2Deck;
@@ -1795,7 +1794,7 @@ public class DeckBuilderController : MonoBehaviour {
 			mtg2.Card W = Singleton<CardLibrary>.Instance.getCardbyName("Plains", false);
 			mtg2.Card U = Singleton<CardLibrary>.Instance.getCardbyName("Island", false);
 			mtg2.Card B = Singleton<CardLibrary>.Instance.getCardbyName("Swamp", false);
-			mtg2.Card C = Singleton<CardLibrary>.Instance.getCardbyName("Wastes", false);
+			mtg2.Card C = Singleton<CardLibrary>.Instance.getCardbyName("Waste", false);
 			
 			if (manaOnly)
 			{
@@ -1825,6 +1824,11 @@ public class DeckBuilderController : MonoBehaviour {
 				}
 				theDeckFromDeckBox.autoAddLands(30, deckSize, R, G, W, U, B, C);
 			}
+			// The land tools add one library copy many times over: each land they added becomes its own
+			// engine card, so that it is played as a land of its own.
+			mtg2.Card[] basics = { R, G, W, U, B, C };
+			theDeckFromDeckBox.cards = theDeckFromDeckBox.cards.Select(c => basics.Contains(c) ? unsortedCompleteCardList[c.id].translateUICard_To_mtgCard() : c).ToList();
+			theDeckFromDeckBox.sideboard = theDeckFromDeckBox.sideboard.Select(c => basics.Contains(c) ? unsortedCompleteCardList[c.id].translateUICard_To_mtgCard() : c).ToList();
 
 			yield return null;
 

@@ -112,9 +112,9 @@ public class DeckGenerator : Singleton<DeckGenerator> {
 	// Picks with repetition.
 	public List<Type> getRandomFromList<Type>(int howMany, List<Type> source) {
 		List<Type> picked = new List<Type>();
-		for (int i = 0; i < howMany; i++) {
+		for (int i = 0; i < howMany && source.Count > 0; i++) {
 			// Subtracting 1e-06 keeps the floored index below Count when Range returns its upper
-			// bound. An empty source would still index out of range.
+			// bound. An empty source gives nothing.
 			picked.Add(source[Mathf.FloorToInt(Random.Range(0f, source.Count - 1e-06f))]);
 		}
 		return picked;

@@ -96,12 +96,14 @@ public class DialogManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Destroys without invoking dialogCallback, so buttons disabled by showTwoButtonDialog stay
-	/// disabled.
+	/// Closes without a choice: the callback sees no button flag set, and buttons disabled by
+	/// showTwoButtonDialog are enabled again.
 	/// </summary>
 	public void destroyButtonClicked ()
 	{
 		resetHudParent ();
+		if (dialogCallback != null)
+			dialogCallback (this);
 		Destroy (gameObject);
 	}
 

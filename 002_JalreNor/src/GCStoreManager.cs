@@ -305,6 +305,7 @@ public class GCStoreManager : MonoBehaviour, IStoreListener
              GameStateManagerFactory.instance.getGameData().subscriptionExpiryDate = GameStateManagerFactory.instance.getGameData().subscriptionExpiryDate.AddDays(30);
         }
        GameStateManagerFactory.instance.getGameData().subscriptionStartDate = subscriptionDate;
+       GameStateManagerFactory.instance.purchased(ItemCategory.monthly_subscription);
     }
     
     public StoreItem getStoreItem(ItemCategory key)

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using System.Linq;
 using System;
 
-public class GamePlayController : MonoBehaviour {
+public class GamePlayController : MonoBehaviour, IDeckEditor {
     public GameObject cardPrefab;
     public GameObject cardListContainer;
     public Text cardCount;
@@ -62,9 +62,8 @@ public class GamePlayController : MonoBehaviour {
         // Set up the current deck, default to creating a new deck
         if (GameStateManagerFactory.instance.getGameData().currentDeckId.Equals(string.Empty))
         {
-            // A new deck gets its id from the current time, twelve digits with two per field. "hh"
-            // is the 12-hour clock, so morning and evening times share the same digits.
-            GameStateManagerFactory.instance.getGameData().currentDeckId = DateTime.Now.ToString("yyMMddhhmmss");
+            // A new deck gets its id from the current time, twelve digits with two per field.
+            GameStateManagerFactory.instance.getGameData().currentDeckId = DateTime.Now.ToString("yyMMddHHmmss");
         } else
         {
             // Close the card panel

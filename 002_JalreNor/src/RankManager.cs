@@ -69,12 +69,12 @@ public class RankManager : Singleton<RankManager>
     string RankFileName;
     string RankFilePath;
     /// <summary>
-    /// fileName is not used. The path set in Initialization is always the one read.
+    /// Reads the ranks file of that name in persistentDataPath; ranks are still saved to CardRanks.txt.
     /// </summary>
     public void LoadRankFile(string fileName)
     {
-        print("reading " + RankFilePath);
-        string RankText = File.ReadAllText(RankFilePath, System.Text.Encoding.GetEncoding("iso-8859-1"));
+        print("reading " + fileName);
+        string RankText = File.ReadAllText(Application.persistentDataPath + Path.DirectorySeparatorChar + fileName, System.Text.Encoding.GetEncoding("iso-8859-1"));
         LoadRanks(RankText);
     }
     public void SaveRanks()

@@ -133,8 +133,9 @@ public class StatsSceneController : MonoBehaviour {
         //decklistText holds the clipboard decklist
         string message = "";
         // The deck read from game data above is replaced here by the deck parsed from the
-        // clipboard text. Only this parsed deck gets saved.
+        // clipboard text, saved under the current deck's id.
         myDeck = Deck.loadDeck_MTGGOLDFISH_clipboard (decklistText.text, cardList, false, out message);
+        myDeck.deckId = theDeckId;
         LoggingUtils.Log ("Done clipboard: " + message);
         LoggingUtils.Log ("UI Deck count " + myDeck.totalCardCount);
         myDeck.translateMtgDeck_To_UIDeck (cardList);

@@ -52,6 +52,12 @@ namespace UnityEngine.Events
 			}
 		}
 
+		/// <summary>A listener of a destroyed object is skipped.</summary>
+		internal static bool Gone(Delegate listener)
+		{
+			return listener.Target is Object && Object.IsNull((Object)listener.Target);
+		}
+
 		private static void Invoke(MethodInfo m, object target, object[] args)
 		{
 			try
@@ -84,7 +90,8 @@ namespace UnityEngine.Events
 		{
 			InvokePersistent(new object[0]);
 			foreach (UnityAction a in listeners.ToArray())
-				a();
+				if (!Gone(a))
+					a();
 		}
 	}
 
@@ -107,7 +114,8 @@ namespace UnityEngine.Events
 		{
 			InvokePersistent(new object[] { arg0 });
 			foreach (UnityAction<T0> a in listeners.ToArray())
-				a(arg0);
+				if (!Gone(a))
+					a(arg0);
 		}
 	}
 }

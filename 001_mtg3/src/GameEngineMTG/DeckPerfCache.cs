@@ -72,6 +72,10 @@ namespace GameEngineMTG
 					dpr2.N = dpr.N;
 					dpr2.sum_X = dpr.sum_X;
 					dpr2.sum_X2 = dpr.sum_X2;
+					dpr2.damage = dpr.damage;
+					dpr2.drops = dpr.drops;
+					dpr2.curve = dpr.curve;
+					dpr2.colorscrew = dpr.colorscrew;
 
 					double score_before = dpr2.sum_X / dpr2.N;
 					// The record is removed from its queue slot and enqueued again, because its

@@ -28,14 +28,14 @@ namespace JalreNor
             string prefix = name.StartsWith("Mouse") ? "Mouse" : string.Empty;
             name = name.Substring(prefix.Length);
 
-            if (name.StartsWith("Top") && (TopLeftCorner || TopRightCorner))
+            if (name.StartsWith("Top") && TopLeftCorner && TopRightCorner)
                 name = "Bottom" + name.Substring("Top".Length);
-            else if (name.StartsWith("Bottom") && (BottomLeftCorner || BottomRightCorner))
+            else if (name.StartsWith("Bottom") && BottomLeftCorner && BottomRightCorner)
                 name = "Top" + name.Substring("Bottom".Length);
 
-            if (name.Contains("Right") && (TopRightCorner || BottomRightCorner))
+            if (name.Contains("Right") && TopRightCorner && BottomRightCorner)
                 name = name.Replace("Right", "Left");
-            else if (name.Contains("Left") && (TopLeftCorner || BottomLeftCorner))
+            else if (name.Contains("Left") && TopLeftCorner && BottomLeftCorner)
                 name = name.Replace("Left", "Right");
 
             return (TipPosition)Enum.Parse(typeof(TipPosition), prefix + name);
