@@ -16,7 +16,7 @@ public class StoreDialogTests : App, IDisposable
 	readonly TextWriter oldLog = StandIn.Log;
 
 	// Runs before App starts the app: billing as a fresh process has it (the store keeps its controller in
-	// statics), reporting a price; the log kept for the test.
+	// statics), reporting a price.
 	readonly bool fresh = FreshBilling();
 
 	static bool FreshBilling()
