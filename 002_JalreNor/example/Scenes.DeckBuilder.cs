@@ -96,13 +96,6 @@ public static partial class Scenes
 		Extras("DeckBuilder", canvas);
 	}
 
-	static void FilterToggle(string name, GameObject parent, DeckBuilderController controller, string method, string value)
-	{
-		Toggle toggle = Add<Toggle>(name, parent);
-		Label("LabelHidden", toggle.gameObject, value);
-		StandIn.Bind(toggle.onValueChanged, controller, method, toggle.gameObject);
-	}
-
 	/// <summary>A card tile: texts, colour slots and buttons bound to its own CardPrefabController.</summary>
 	static GameObject CardTile()
 	{

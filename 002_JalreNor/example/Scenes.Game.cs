@@ -26,13 +26,13 @@ public static partial class Scenes
 		GameObject search = Obj("CardSearch", canvas);
 		GameObject numbers = Obj("NumberFilters", search);
 		for (int i = 1; i <= 5; i++)
-			GamePlayFilter(i.ToString(), numbers, game, "toggleNumber");
+			FilterToggle(i.ToString(), numbers, game, "toggleNumber", i.ToString());
 		GameObject colors = Obj("ColorFilters", search);
 		foreach (string color in new[] { "W", "U", "B", "R", "G", "C" })
-			GamePlayFilter(color, colors, game, "toggleColor");
+			FilterToggle(color, colors, game, "toggleColor", color);
 		GameObject types = Obj("TypeFilters", search);
 		foreach (string type in new[] { "land", "creature", "artifact", "enchantment", "instant", "sorcery", "planeswalker" })
-			GamePlayFilter(type, types, game, "toggleType");
+			FilterToggle(type, types, game, "toggleType", type);
 		InputField text = Input("SearchInput", search);
 		StandIn.Bind(text.onValueChanged, game, "onTextSearchEdit", text.gameObject);
 		StandIn.Bind(text.onEndEdit, game, "onTextSearch", text.gameObject);
@@ -70,14 +70,6 @@ public static partial class Scenes
 		Button("CloseButton", menu, game, "onMenuCloseClick");
 		game.menuContainerPanel.SetActive(false);
 		Extras(GamePlayScene, canvas);
-	}
-
-	/// <summary>A filter toggle whose value is its hidden label; it hands its own object to the handler.</summary>
-	static void GamePlayFilter(string value, GameObject parent, GamePlayController game, string method)
-	{
-		Toggle toggle = Add<Toggle>(value, parent);
-		Label("LabelHidden", toggle.gameObject, value);
-		StandIn.Bind(toggle.onValueChanged, game, method, toggle.gameObject);
 	}
 
 	/// <summary>A step-through game of the current deck: zones, counts, texts and the step buttons.</summary>

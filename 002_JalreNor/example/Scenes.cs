@@ -67,6 +67,14 @@ public static partial class Scenes
 		return toggle;
 	}
 
+	/// <summary>A filter toggle whose value is its hidden label; it hands its own object to the handler.</summary>
+	public static void FilterToggle(string name, GameObject parent, UnityEngine.Object target, string method, string value)
+	{
+		Toggle toggle = Add<Toggle>(name, parent);
+		Label("LabelHidden", toggle.gameObject, value);
+		StandIn.Bind(toggle.onValueChanged, target, method, toggle.gameObject);
+	}
+
 	/// <summary>An input field with a "Text" child.</summary>
 	public static InputField Input(string name, GameObject parent)
 	{
@@ -182,11 +190,8 @@ public static partial class Scenes
 			Button("ViewDetails", root, deck, "onViewDetailsClick");
 		});
 		GameObject filters = Obj("ColorFilters", canvas);
-		foreach (string color in new[] { "W", "U", "B", "R", "G", "C" }) {
-			Toggle toggle = Add<Toggle>(color, filters);
-			Label("LabelHidden", toggle.gameObject, color);
-			StandIn.Bind(toggle.onValueChanged, home, "onToggleColor", toggle.gameObject);
-		}
+		foreach (string color in new[] { "W", "U", "B", "R", "G", "C" })
+			FilterToggle(color, filters, home, "onToggleColor", color);
 		Button("NewDeckButton", canvas, home, "createNewDeck");
 		Button("ImportDeckButton", canvas, home, "ImportNewDeck");
 		Button("TestSceneButton", canvas, home, "LoadTestScene");
