@@ -46,6 +46,12 @@ public abstract class App : IDisposable
 		return Program.Find(path).GetComponent<T>();
 	}
 
+	/// <summary>The text a Text component shows.</summary>
+	protected string Text(string path)
+	{
+		return Find<UnityEngine.UI.Text>(path).text;
+	}
+
 	public void Dispose()
 	{
 		StandIn.Reset();

@@ -26,11 +26,6 @@ public class DeckBuilderEditTests : App
 			.Select(t => t.GetComponent<CardPrefabController>().Card).ToList();
 	}
 
-	string Text(string path)
-	{
-		return Find<Text>(path).text;
-	}
-
 	/// <summary>Searches a card by its name and adds copies of it through its tile.</summary>
 	void Add(string name, int copies)
 	{

@@ -30,11 +30,6 @@ public class DeckBuilderThinkTests : App
 			"click " + import + "ClearButton", "click " + import + "PasteButton", "click " + import + "UpdateButton");
 	}
 
-	string Text(string path)
-	{
-		return Find<Text>(path).text;
-	}
-
 	bool Interactable(string button)
 	{
 		return Find<Button>(Buttons + button).interactable;

@@ -12,11 +12,6 @@ public class GameScreensTests : App
 
 	static global::Deck CurrentDeck { get { return Data.deckList[Data.currentDeckId]; } }
 
-	string Text(string path)
-	{
-		return Find<Text>(path).text;
-	}
-
 	/// <summary>Opens the GamePlay screen and puts that many forests in its new current deck.</summary>
 	void ForestDeck(int count)
 	{
