@@ -212,7 +212,7 @@ public static class Program
 		if (dropdown != null && dropdown.options.Count > 0)
 			shown += " [" + dropdown.options[dropdown.value].text + "]";
 		Image image = t.GetComponent<Image>();
-		if (image != null && image.color.ToString() != Color.white.ToString())
+		if (image != null && !image.color.Equals(Color.white))
 			shown += " [" + image.color + "]";
 		Button button = t.GetComponent<Button>();
 		if (button != null)
