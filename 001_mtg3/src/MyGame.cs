@@ -156,6 +156,7 @@ public class MyGame : SomeGame
                 case Constants.Game.Phase.draw:
                     break;
                 case Constants.Game.Phase.combat_begin:
+                    this.combat();
                     break;
             }
             this.onNextPhaseClick();

@@ -15,10 +15,11 @@ public static class Program
 		+ " | key KEYCODE | mouse BUTTON [PATH] | hover [PATH] | frames [N] | show | help | quit";
 
 	/// <summary>
-	/// Arguments: [FILE] [--data FOLDER]. FOLDER holds PlayerPrefs and persistentDataPath (default
+	/// Arguments: [FILE] [--data FOLDER] [--desktop] [--development]. FOLDER holds PlayerPrefs and persistentDataPath (default
 	/// ./JalreNorData); FILE is a deck file handed to the app, as an operating system would open it:
 	/// first, where the app reads it (Environment.GetCommandLineArgs()[1]). --desktop runs the app as on a
 	/// desktop (right-click menus, tooltips without touch) rather than a handheld device.
+	/// --development runs it as a development build (Debug.isDebugBuild: F-keys, logs to standard error).
 	/// </summary>
 	public static void Main(string[] args)
 	{
@@ -28,6 +29,8 @@ public static class Program
 				data = args[++i];
 			else if (args[i] == "--desktop")
 				StandIn.DeviceType = DeviceType.Desktop;
+			else if (args[i] == "--development")
+				StandIn.IsDebugBuild = true;
 			else
 				file = args[i];
 		}
@@ -214,6 +217,9 @@ public static class Program
 		Image image = t.GetComponent<Image>();
 		if (image != null && !image.color.Equals(Color.white))
 			shown += " [" + image.color + "]";
+		Animator animator = t.GetComponent<Animator>();
+		if (animator != null && StandIn.AnimatorState(animator) != "")
+			shown += " [animator " + StandIn.AnimatorState(animator) + "]";
 		Button button = t.GetComponent<Button>();
 		if (button != null)
 			shown += button.interactable ? " [button]" : " [button, off]";

@@ -8,20 +8,15 @@ public static partial class Scenes
 	static void DeckBuilder()
 	{
 		GameObject canvas = Canvas("DeckBuilder");
+		CardInfoPanel(canvas);
 		DeckBuilderController controller = canvas.AddComponent<DeckBuilderController>();
-		// The search panel's animator: open by default; collapse, expand and defaultClose move it.
-		Animator animator = canvas.AddComponent<Animator>();
-		StandIn.SetAnimatorState(animator, "DefaultOpen");
-		StandIn.AddAnimatorTransition(animator, "collapse", "Collapsed");
-		StandIn.AddAnimatorTransition(animator, "defaultClose", "Collapsed");
-		StandIn.AddAnimatorTransition(animator, "expand", "DefaultOpen");
 
 		// Search header: the card count and the collapse / expand buttons.
 		GameObject header = Obj("CardListHeaderPanel", canvas);
 		controller.cardCount = Label("CardCountText", header);
 		GameObject headerButtons = Obj("HeaderButtonsPanel", header);
-		Button("CollapseButton", headerButtons, controller, "onCollapseClick");
-		Button("ExpandButton", headerButtons, controller, "onExpandClick").gameObject.SetActive(false);
+		SearchPanelAnimator(canvas, Button("CollapseButton", headerButtons, controller, "onCollapseClick").gameObject,
+			Button("ExpandButton", headerButtons, controller, "onExpandClick").gameObject);
 
 		// Filters: a toggle's hidden label is the value it filters by.
 		GameObject filters = Obj("FilterPanel", canvas);

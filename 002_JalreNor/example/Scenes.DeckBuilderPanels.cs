@@ -1,5 +1,5 @@
 // The deck builder's simulation panels: the score panel and heads-up display, the think settings, the
-// card info panel, the notice panel, the loading bar and the simulation buttons, joined to the
+// notice panel, the loading bar and the simulation buttons, joined to the
 // DeckBuilderController as the scene file would join them.
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,7 +38,6 @@ public static partial class Scenes
 		controller.noticePanel.gameObject.SetActive(false);
 
 		ThinkSettingsPanel(canvas, controller);
-		CardInfoPanel(canvas);
 
 		GameObject buttons = controller.buttonsPanel;
 		Button("ScoreButton", buttons, controller, "startClickScore");
@@ -101,8 +100,8 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The card info panel that a tile's info button opens: name, description, rarity, rank, ten
-	/// stars in two rows and the stars slider that ranks the card. It is up when the scene loads, as
-	/// the tiles take it when they are made.
+	/// stars in two rows and the stars slider that ranks the card. It is up and built before the
+	/// scene's controller, so that it starts first: the tiles take it when they are made.
 	/// </summary>
 	static void CardInfoPanel(GameObject canvas)
 	{

@@ -13,14 +13,10 @@ public static partial class Scenes
 	static void GamePlay()
 	{
 		GameObject canvas = Canvas(GamePlayScene);
+		CardInfoPanel(canvas);
 		GCSceneManager scenes = canvas.GetComponent<GCSceneManager>();
 		canvas.AddComponent<BackButtonController>().sceneName = "Home";
 		// The controller's own object runs the search panel's animations and is what the card tiles are given.
-		Animator animator = canvas.AddComponent<Animator>();
-		StandIn.SetAnimatorState(animator, "DefaultOpen");
-		StandIn.AddAnimatorTransition(animator, "collapse", "Collapsed");
-		StandIn.AddAnimatorTransition(animator, "defaultClose", "Collapsed");
-		StandIn.AddAnimatorTransition(animator, "expand", "DefaultOpen");
 		GamePlayController game = canvas.AddComponent<GamePlayController>();
 
 		GameObject search = Obj("CardSearch", canvas);
@@ -44,12 +40,11 @@ public static partial class Scenes
 		game.cardListContainer = Obj("Cards", cardScroll.gameObject);
 		// The list's scroll bar: 1 is the top, 0 the bottom, where the next page loads.
 		StandIn.Bind(Slider("CardScroll", search, 0, 1, 1).onValueChanged, cardScroll, "set_verticalNormalizedPosition");
-		// The deck builder's card tile (Scenes.DeckBuilder.cs) and the card info panel its Info button opens.
+		// The deck builder's card tile (Scenes.DeckBuilder.cs); its Info button opens the card info panel.
 		game.cardPrefab = CardTile();
-		CardInfoPanel(canvas);
 
-		Button("CollapseButton", canvas, game, "onCollapseClick");
-		Button("ExpandButton", canvas, game, "onExpandClick");
+		SearchPanelAnimator(canvas, Button("CollapseButton", canvas, game, "onCollapseClick").gameObject,
+			Button("ExpandButton", canvas, game, "onExpandClick").gameObject);
 		game.deckNameText = Input("DeckNameInput", canvas);
 		game.deckNamePlaceholderText = Label("Placeholder", game.deckNameText.gameObject);
 		StandIn.Bind(game.deckNameText.onEndEdit, game, "onDeckNameEdit");

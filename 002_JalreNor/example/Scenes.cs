@@ -109,6 +109,24 @@ public static partial class Scenes
 		return canvas;
 	}
 
+	/// <summary>
+	/// The search panel's animator on the controller's object: open by default; collapse, expand and
+	/// defaultClose move it, and each state shows the header button that leads to the other one.
+	/// </summary>
+	static void SearchPanelAnimator(GameObject canvas, GameObject collapseButton, GameObject expandButton)
+	{
+		Animator animator = canvas.AddComponent<Animator>();
+		StandIn.SetAnimatorState(animator, "DefaultOpen");
+		StandIn.AddAnimatorTransition(animator, "collapse", "Collapsed");
+		StandIn.AddAnimatorTransition(animator, "defaultClose", "Collapsed");
+		StandIn.AddAnimatorTransition(animator, "expand", "DefaultOpen");
+		foreach (bool open in new[] { true, false }) {
+			StandIn.AddAnimatorActive(animator, open ? "DefaultOpen" : "Collapsed", collapseButton, open);
+			StandIn.AddAnimatorActive(animator, open ? "DefaultOpen" : "Collapsed", expandButton, !open);
+		}
+		expandButton.SetActive(false);
+	}
+
 	/// <summary>Five coloured slots (Image with a "Text" child) that show a deck's or card's colours.</summary>
 	public static GameObject ColorPanel(string name, GameObject parent)
 	{
@@ -143,15 +161,6 @@ public static partial class Scenes
 			Button("AskLaterButton", root, rate, "askLater");
 			Button("NeverButton", root, rate, "neverRate");
 		}));
-		StandIn.RegisterResource("UIElements/ShowAdsDialogPreFab", StandIn.MakePrefab("ShowAdsDialogPreFab", root => {
-			root.AddComponent<CanvasGroup>();
-			root.AddComponent<Animator>();
-			ShowAdDialogManager ad = root.AddComponent<ShowAdDialogManager>();
-			Label("MessageText", root, "Watch an ad?");
-			foreach (var m in typeof(ShowAdDialogManager).GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
-				if (m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
-					Button(m.Name + "Button", root, ad, m.Name);
-		}));
 		foreach (string kind in new[] { "LoadingPanelSpinner", "LoadingPanel" })
 			StandIn.RegisterResource("Prefabs/" + kind, StandIn.MakePrefab(kind, root => {
 				root.AddComponent<SpinnerManager>().spinnerDisplayPanel = Label("Spinner", root, "Loading...").gameObject;
@@ -168,6 +177,8 @@ public static partial class Scenes
 		GameObject canvas = Canvas("Splash");
 		canvas.AddComponent<GCSplashController>().nextScene = "Home";
 		new GameObject("GameStateManager").AddComponent<GameStateManagerUnity>();
+		// The store lists the app's product with its price; it still answers every purchase unpaid.
+		UnityEngine.Purchasing.BillingStandIn.ListProduct(StoreInventory.skuBaseString + ItemCategory.monthly_subscription, "$0.99");
 		new GameObject("StoreManager").AddComponent<GCStoreManager>();
 	}
 

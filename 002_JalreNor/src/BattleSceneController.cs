@@ -415,12 +415,34 @@ public class BattleSceneController : MonoBehaviour
         refreshList(Game.Zone.graveyard);
     }
 
+    // The buttons play at once what the step loop's main_first case plays, for the current side.
+    // They do not go through the playCardList coroutine, which waits for a step click after each
+    // card and so would take the step loop's next click.
     public void onPlayLand()
     {
+        playCards(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playLandFromHand());
     }
 
     public void onCastCard()
     {
+        GamePlay game = GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame();
+        playCards(game.generatePossibleMana());
+        playCards(game.playPossibleSorceries(game.Hand));
+        playCards(game.playPossibleSorceries(game.Battlefield));
+        playCards(game.playPossibleSorceries(game.Graveyard));
+        playCards(game.playPossibleInstants());
+    }
+
+    void playCards(List<GameCard> gameCardList)
+    {
+        foreach (var gameCard in gameCardList)
+        {
+            GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playCard(gameCard);
+        }
+        setCardLogText(string.Empty);
+        refreshAllLists();
+        setManaCostText();
+        setLifeCountText();
     }
 
     public void testComputation(int iterations = 100)

@@ -22,7 +22,7 @@ public class InfoPanelManager : MonoBehaviour {
     /// <summary>
     /// The first instance wins. A later one destroys its own GameObject before collecting stars.
     /// </summary>
-    public void  Awake () {
+    public void  Start () {
         if(_instance != null)
         {
             Destroy(gameObject);

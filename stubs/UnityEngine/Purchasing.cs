@@ -124,7 +124,7 @@ namespace UnityEngine.Purchasing
 
 	public static class UnityPurchasing
 	{
-		/// <summary>Reports the registered products to the listener at once, with blank store data.</summary>
+		/// <summary>Reports the registered products to the listener at once, with their listed price and blank store data.</summary>
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			List<Product> products = new List<Product>();
@@ -134,7 +134,7 @@ namespace UnityEngine.Purchasing
 					definition = d,
 					metadata = new ProductMetadata
 					{
-						localizedPriceString = BillingStandIn.localizedPriceString,
+						localizedPriceString = BillingStandIn.prices.ContainsKey(d.id) ? BillingStandIn.prices[d.id] : "",
 						localizedTitle = "",
 						localizedDescription = "",
 						isoCurrencyCode = "USD"
@@ -148,8 +148,13 @@ namespace UnityEngine.Purchasing
 	/// <summary>What tests (only) may set on the billing stand-in.</summary>
 	public static class BillingStandIn
 	{
-		/// <summary>The price the store reports for every product from the next Initialize on.</summary>
-		public static string localizedPriceString = "";
+		internal static readonly Dictionary<string, string> prices = new Dictionary<string, string>();
+
+		/// <summary>The store lists the product with this price, reported from the next Initialize on.</summary>
+		public static void ListProduct(string productId, string localizedPriceString)
+		{
+			prices[productId] = localizedPriceString;
+		}
 
 		internal static long? paidPurchaseTime;
 

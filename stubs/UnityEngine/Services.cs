@@ -376,12 +376,17 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		internal Dictionary<string, string> transitions = new Dictionary<string, string>();
+		internal Dictionary<string, List<KeyValuePair<GameObject, bool>>> stateActives = new Dictionary<string, List<KeyValuePair<GameObject, bool>>>();
 		internal string state = "";
 
 		public void SetTrigger(string name)
 		{
 			string next;
 			state = transitions.TryGetValue(name, out next) ? next : name;
+			List<KeyValuePair<GameObject, bool>> actives;
+			if (stateActives.TryGetValue(state, out actives))
+				foreach (var active in actives)
+					active.Key.SetActive(active.Value);
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

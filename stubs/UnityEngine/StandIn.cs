@@ -138,16 +138,24 @@ namespace UnityEngine
 			Input.mousePosition = position;
 		}
 
-		/// <summary>Adds a touch that Input.GetTouch/touchCount report during the next frame.</summary>
-		public static void AddTouch(Touch touch)
-		{
-			Input.touches.Add(touch);
-		}
-
 		/// <summary>Animator.SetTrigger(trigger) moves this animator to state.</summary>
 		public static void AddAnimatorTransition(Animator animator, string trigger, string state)
 		{
 			animator.transitions[trigger] = state;
+		}
+
+		/// <summary>Entering state sets target active or not, as the state's animation would.</summary>
+		public static void AddAnimatorActive(Animator animator, string state, GameObject target, bool active)
+		{
+			if (!animator.stateActives.ContainsKey(state))
+				animator.stateActives[state] = new List<KeyValuePair<GameObject, bool>>();
+			animator.stateActives[state].Add(new KeyValuePair<GameObject, bool>(target, active));
+		}
+
+		/// <summary>The animator's current state.</summary>
+		public static string AnimatorState(Animator animator)
+		{
+			return animator.state;
 		}
 
 		/// <summary>Sets the animator's current state (e.g. its controller's default state).</summary>

@@ -164,11 +164,15 @@ public class DeckBuilderEditTests : App
 	[Fact]
 	public void CollapseExpandAndToggleMoveTheSearchPanel()
 	{
-		Animator animator = Find<Animator>("Canvas");
 		Do("click Canvas/CardListHeaderPanel/HeaderButtonsPanel/CollapseButton");
-		Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("DefaultOpen"));
+		Assert.Contains("Canvas [animator Collapsed]", Show());
+		// The collapsed panel's header shows the expand button only.
+		Assert.Throws<System.ArgumentException>(() => Program.Find("Canvas/CardListHeaderPanel/HeaderButtonsPanel/CollapseButton"));
+		Do("click Canvas/CardListHeaderPanel/HeaderButtonsPanel/ExpandButton");
+		Assert.Contains("Canvas [animator DefaultOpen]", Show());
 		Do("click Canvas/ButtonsPanel/CollectionButton");
-		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("DefaultOpen"));
+		Animator animator = Find<Animator>("Canvas");
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Collapsed"));
 		// A saved deck opens with the search collapsed and the expand button shown.
 		Do("load DeckBuilder");
 		animator = Find<Animator>("Canvas");

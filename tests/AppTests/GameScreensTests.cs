@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -92,6 +93,25 @@ public class GameScreensTests : App
 	}
 
 	[Fact]
+	public void Battle_PlayLandOnceATurnAndCastWhatTheManaAllows()
+	{
+		ForestDeck(1);
+		Do("click " + Search + "ClearTextButton", "type " + Search + "SearchInput narnam", "click " + Search + "CardList/Cards/Narnam Renegade/AddButton");
+		for (int i = 1; i < 6; i++)
+			Do("click " + Deck + "Narnam Renegade/AddButton");
+		GoTo("BattleButton");
+		Do("click Canvas/NextStepButton", "frames 2");
+		Assert.Equal("P0 - PHASE: main_first", Text("Canvas/PhaseText"));
+		Assert.Equal("7", Text("Canvas/HandCount"));
+		Do("click Canvas/PlayLandButton", "click Canvas/PlayLandButton");
+		Assert.Equal("1", Text("Canvas/BattlefieldCount"));
+		Assert.Equal("6", Text("Canvas/HandCount"));
+		Do("click Canvas/CastCardButton");
+		Assert.Equal("2", Text("Canvas/BattlefieldCount"));
+		Assert.Equal("5", Text("Canvas/HandCount"));
+	}
+
+	[Fact]
 	public void Stats_SavesAPastedListAsTheCurrentDeck_PlaysGamesAndTunesIt()
 	{
 		Do("load GamePlay");
@@ -104,7 +124,8 @@ public class GameScreensTests : App
 		Assert.Equal(id, CurrentDeck.deckId);
 
 		Do("click Canvas/StartButton", "frames 15");
-		Assert.Matches("^Games: 10\n.*\nAvg. Turns per Game: [0-9]+$", Text("Canvas/StatsText"));
+		// The creature deck's attacks end its games before the loop's turn cap (26).
+		Assert.InRange(int.Parse(Regex.Match(Text("Canvas/StatsText"), "^Games: 10\n.*\nAvg. Turns per Game: ([0-9]+)$").Groups[1].Value), 1, 25);
 
 		Do("slide Canvas/ThinkSlider 1", "slide Canvas/GameTurnsSlider 3", "slide Canvas/ColorGreedSlider 1", "pick Canvas/DeckSizeDropdown 1");
 		Assert.Equal("Think 1 secs", Text("Canvas/ThinkText"));

@@ -16,14 +16,13 @@ public class StoreDialogTests : App, IDisposable
 	readonly TextWriter oldLog = StandIn.Log;
 
 	// Runs before App starts the app: billing as a fresh process has it (the store keeps its controller in
-	// statics), reporting a price.
+	// statics).
 	readonly bool fresh = FreshBilling();
 
 	static bool FreshBilling()
 	{
 		foreach (string name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
 			typeof(GCStoreManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		BillingStandIn.localizedPriceString = "$0.99";
 		return true;
 	}
 
@@ -36,7 +35,6 @@ public class StoreDialogTests : App, IDisposable
 	{
 		StandIn.Log = oldLog;
 		StandIn.DeviceType = DeviceType.Handheld;
-		BillingStandIn.localizedPriceString = "";
 		base.Dispose();
 	}
 

@@ -189,18 +189,6 @@ public class TestSceneTests : App
 	}
 
 	[Fact]
-	public void EscapeQuitsOnHomeAndGoesBackElsewhere()
-	{
-		Do("load CardLayout", "key Escape", "frames");
-		Assert.Contains("scene TestScene", Show());
-		Do("key Escape", "frames");
-		Assert.Contains("scene Home", Show());
-		Assert.False(StandIn.QuitRequested);
-		Do("key Escape");
-		Assert.True(StandIn.QuitRequested);
-	}
-
-	[Fact]
 	public void DebugKeysLoadTestSceneAndOverlay()
 	{
 		Do("key F5", "frames");

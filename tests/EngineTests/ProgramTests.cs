@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 /// <summary>The console programs' jobs on the shipped data files, and the loading rules they rest on.</summary>
@@ -26,25 +27,37 @@ public class ProgramTests
 	}
 
 	[Fact]
-	public void OptimizerPass_KeepsPlaysizeAndLandBounds()
+	public void Optimizer_HandsBackTheCachesBestByMeanScore()
 	{
 		Deck deck = MainClass.initDeck("mono_red_test.txt", catalogue, false);
 		deck.translateUIDeck_To_mtgDeck();
-		mtg2.Deck xdeck = deck.mtg2Deck;
 		GameEngineMTG.ManaUseOptimizerState s = new GameEngineMTG.ManaUseOptimizerState();
 		s.formula_drops = true;
 		s.playsize = 40;
 		s.gameLen = 5;
-		s.t = 6;
-		s.num_returns = 2;
+		s.t = 4;
+		s.num_returns = 1;
 		s.minLand = 12;
 		s.maxLand = 18;
 		s.maxCreature = 40;
-		mtg2.Deck result = new mtg2.ManaUseOptimizer3().optimize(xdeck, s);
-		result.countLands();
+		mtg2.Deck result = new mtg2.ManaUseOptimizer3().optimize(deck.mtg2Deck, s);
+		var records = (Dictionary<byte[], GameEngineMTG.DeckPerfRecord>)typeof(GameEngineMTG.DeckPerfCache)
+			.GetField("d", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(s.perfCache);
+		Assert.True(records.Count > 1);
+		Assert.Equal(records.Values.Max(r => r.sum_X / r.N), result.dpr.sum_X / result.dpr.N);
+	}
+
+	[Fact]
+	public void MainClassChance_TunesItsDeck()
+	{
+		Deck uideck = MainClassChance.initDeck("/mydecks/brarevan.txt", catalogue, false);
+		uideck.translateUIDeck_To_mtgDeck();
+		mtg2.Deck result;
+		mtg2.ManaUseOptimizer3 muo3;
+		MainClassChance.testPerturbsPerSecond_MUO3(uideck.mtg2Deck, out result, out muo3, catalogue);
 		Assert.Equal(40, result.cards.Count);
-		Assert.InRange(result.numberLands, 12, 18);
-		Assert.True(result.dpr.N > 0);
+		Assert.True(muo3.count > 0);
+		Assert.True(MainClassChance.testDeckQualityXray(result));
 	}
 
 	const string Header = "id,multiverseId,name,manaGeneric,manaColored,costToPlay,power,toughness,functionType,type,subtypes,speed,rarity,rank,keywords,description,variantId,fromZone,toZone,initialState,triggerPattern,effects\n";

@@ -40,8 +40,9 @@ namespace GameEngineMTG
 		}
 		public DeckPerfRecord copyOfBestDpr()
 		{
-			// Returns the stored record itself, so changes to it reach the cache.
-			return q.safePeek();
+			// A copy, so that games played on the returned record leave the cache's record as it is.
+			DeckPerfRecord dpr = q.safePeek();
+			return dpr == null ? null : dpr.getSafeCopy();
 		}
 		public bool containsKey(byte[] key)
 		{

@@ -42,7 +42,8 @@ namespace GameEngineMTG
 			int last = heap.Count - 1;
 			swap(heapIndex, last);
 			heap.RemoveAt(last);
-			if (heapIndex < heap.Count) {
+			if (heapIndex < heap.Count)
+			{
 				siftUp(heapIndex);
 				siftDown(heapIndex);
 			}
@@ -64,7 +65,8 @@ namespace GameEngineMTG
 
 		private void siftUp(int i)
 		{
-			while (i > 0 && higher(i, (i - 1) / 2)) {
+			while (i > 0 && higher(i, (i - 1) / 2))
+			{
 				swap(i, (i - 1) / 2);
 				i = (i - 1) / 2;
 			}
@@ -72,7 +74,8 @@ namespace GameEngineMTG
 
 		private void siftDown(int i)
 		{
-			while (true) {
+			while (true)
+			{
 				int best = i, l = 2 * i + 1, r = 2 * i + 2;
 				if (l < heap.Count && higher(l, best))
 					best = l;
