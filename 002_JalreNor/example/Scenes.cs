@@ -120,10 +120,10 @@ public static partial class Scenes
 		StandIn.AddAnimatorTransition(animator, "collapse", "Collapsed");
 		StandIn.AddAnimatorTransition(animator, "defaultClose", "Collapsed");
 		StandIn.AddAnimatorTransition(animator, "expand", "DefaultOpen");
-		foreach (bool open in new[] { true, false }) {
-			StandIn.AddAnimatorActive(animator, open ? "DefaultOpen" : "Collapsed", collapseButton, open);
-			StandIn.AddAnimatorActive(animator, open ? "DefaultOpen" : "Collapsed", expandButton, !open);
-		}
+		StandIn.AddAnimatorActive(animator, "DefaultOpen", collapseButton, true);
+		StandIn.AddAnimatorActive(animator, "DefaultOpen", expandButton, false);
+		StandIn.AddAnimatorActive(animator, "Collapsed", collapseButton, false);
+		StandIn.AddAnimatorActive(animator, "Collapsed", expandButton, true);
 		expandButton.SetActive(false);
 	}
 

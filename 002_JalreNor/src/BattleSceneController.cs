@@ -420,24 +420,26 @@ public class BattleSceneController : MonoBehaviour
     // card and so would take the step loop's next click.
     public void onPlayLand()
     {
-        playCards(GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playLandFromHand());
+        playCards(game => game.playLandFromHand());
     }
 
     public void onCastCard()
     {
-        GamePlay game = GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame();
-        playCards(game.generatePossibleMana());
-        playCards(game.playPossibleSorceries(game.Hand));
-        playCards(game.playPossibleSorceries(game.Battlefield));
-        playCards(game.playPossibleSorceries(game.Graveyard));
-        playCards(game.playPossibleInstants());
+        playCards(game => game.generatePossibleMana(), game => game.playPossibleSorceries(game.Hand),
+            game => game.playPossibleSorceries(game.Battlefield), game => game.playPossibleSorceries(game.Graveyard),
+            game => game.playPossibleInstants());
     }
 
-    void playCards(List<GameCard> gameCardList)
+    // Each list is taken after the previous one is played (mana first), then the screen is refreshed once.
+    void playCards(params System.Func<GamePlay, List<GameCard>>[] plays)
     {
-        foreach (var gameCard in gameCardList)
+        GamePlay game = GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame();
+        foreach (var play in plays)
         {
-            GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playCard(gameCard);
+            foreach (var gameCard in play(game))
+            {
+                game.playCard(gameCard);
+            }
         }
         setCardLogText(string.Empty);
         refreshAllLists();

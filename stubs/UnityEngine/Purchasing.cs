@@ -145,7 +145,7 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	/// <summary>What tests (only) may set on the billing stand-in.</summary>
+	/// <summary>What the host may set on the billing stand-in (a product's listed price), and what tests only may set (a paid purchase).</summary>
 	public static class BillingStandIn
 	{
 		internal static readonly Dictionary<string, string> prices = new Dictionary<string, string>();
