@@ -131,7 +131,7 @@ namespace mtg2
 		{
 			// Subtracts the whole source amount of each color the cost still needs. Any color
 			// driven negative shows the overflow, which is then taken from generic: cost r=1 with
-			// source r=3 leaves r=-2 and generic reduced by 2.
+			// source r=3 leaves r=0 and generic reduced by 2.
 			bool isEnough = false;
 
 			if (r >= 1 && source.r >= 1)
@@ -170,20 +170,37 @@ namespace mtg2
 				generic -= source.generic;
 				isEnough = true;
 			}
-			// The negative color fields themselves are not reset to 0 after being moved into
-			// generic.
+			// Each negative color field is reset to 0 once its overflow is moved into generic.
 			if (r < 0)
+			{
 				generic += r;
+				r = 0;
+			}
 			if (g < 0)
+			{
 				generic += g;
+				g = 0;
+			}
 			if (u < 0)
+			{
 				generic += u;
+				u = 0;
+			}
 			if (b < 0)
+			{
 				generic += b;
+				b = 0;
+			}
 			if (w < 0)
+			{
 				generic += w;
+				w = 0;
+			}
 			if (c < 0)
+			{
 				generic += c;
+				c = 0;
+			}
 
 			return isEnough;
 		}

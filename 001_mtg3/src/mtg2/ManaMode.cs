@@ -26,6 +26,11 @@ namespace mtg2
 		/// </summary>
 		public ManaShard activate()
 		{
+			// Nothing is paid unless every cost checked by canPayCosts can be.
+			Player.FakeResources fake = new Player.FakeResources();
+			gameObject.controller.regenFakeResources(fake);
+			if (!canPayCosts(gameObject.controller, fake))
+				return null;
 			bool success = true;
 			int counter = activationCosts.Length;
 			for (int i = 0; i < counter; i++)
@@ -51,9 +56,9 @@ namespace mtg2
 							success = false;
 						break;
 					case ManaMode.Cost.ONE_LIFE:
-						// Requires life above 2, so paying never brings a player below 2;
-						// canPayCosts only checks for life above 1.
-						if (gameObject.controller.LifeTotal > 2)
+						// Requires life above 1, as canPayCosts does, so paying never brings a
+						// player below 1.
+						if (gameObject.controller.LifeTotal > 1)
 							gameObject.controller.reduceLife(1);
 						else
 							success = false;
@@ -93,7 +98,7 @@ namespace mtg2
 				switch (c)
 				{
 					case ManaMode.Cost.TAP:
-						if (!gameObject.isTapped)
+						if (!gameObject.isTapped && !(gameObject.isCreature && gameObject.hasSummoningSickness))
 						{
 						}
 						else

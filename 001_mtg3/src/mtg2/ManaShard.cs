@@ -44,7 +44,7 @@ namespace mtg2
 
         /// <summary>
         /// A value of -1 marks an extra hybrid slot as unused. addMultiSymbol, backup, restore and
-        /// the generic payment step all test for this value.
+        /// the payment steps for the extra slots all test for this value.
         /// </summary>
         public short mSym0 = -1, mSym1 = -1, mSym2 = -1, mSym3 = -1;
         public short mAmt0 = 0, mAmt1 = 0, mAmt2 = 0, mAmt3 = 0;
@@ -336,6 +336,15 @@ namespace mtg2
                     cost.c -= maxShard;
                 }
             }
+            // The pool's extra hybrid slots then pay the single colors still unpaid, in the same
+            // way. As in the generic step, an unused slot 0 means all four are empty.
+            if (this.mSym0 != -1 && cost.maxNonGeneric() > 0)
+            {
+                this.mAmt0 = cost.payColorsFromHybrid(this.mSym0, this.mAmt0);
+                this.mAmt1 = cost.payColorsFromHybrid(this.mSym1, this.mAmt1);
+                this.mAmt2 = cost.payColorsFromHybrid(this.mSym2, this.mAmt2);
+                this.mAmt3 = cost.payColorsFromHybrid(this.mSym3, this.mAmt3);
+            }
 
             if (cost.multiAmount > 0)
             {
@@ -404,6 +413,14 @@ namespace mtg2
                     this.mAmt3 -= maxShard;
                     cost.multiAmount -= maxShard;
                 }
+            }
+            // The cost's extra hybrid slots are paid like its main one, each as a cost of its own.
+            if (cost.mSym0 != -1)
+            {
+                cost.mAmt0 = this.payHybrid(cost.mSym0, cost.mAmt0);
+                cost.mAmt1 = this.payHybrid(cost.mSym1, cost.mAmt1);
+                cost.mAmt2 = this.payHybrid(cost.mSym2, cost.mAmt2);
+                cost.mAmt3 = this.payHybrid(cost.mSym3, cost.mAmt3);
             }
             // Generic cost is drawn in a fixed order: the pool's generic, then R, G, W, U, B, C,
             // then the main hybrid, then the extra slots. Each step runs only while some generic
@@ -492,6 +509,35 @@ namespace mtg2
                 ret = false;
             }
             return ret;
+        }
+
+        /// <summary>
+        /// Pays amt mana of the hybrid symbol sym from this pool, as calcManaMath pays a cost's
+        /// main hybrid, and returns what is left unpaid of amt.
+        /// </summary>
+        private short payHybrid(short sym, short amt)
+        {
+            ManaShard hybrid = new ManaShard(0, 0, 0, 0, 0, 0, 0, sym, amt);
+            this.calcManaMath(hybrid);
+            return hybrid.multiAmount;
+        }
+
+        /// <summary>
+        /// Pays this cost's single colors from amt mana of the hybrid symbol sym, as calcManaMath
+        /// pays them from a pool's main hybrid, and returns what is left of amt.
+        /// </summary>
+        private short payColorsFromHybrid(short sym, short amt)
+        {
+            ManaShard hybrid = new ManaShard(0, 0, 0, 0, 0, 0, 0, sym, amt);
+            ManaShard colors = new ManaShard(this.r, this.g, this.w, this.u, this.b, this.c, 0, 0, 0);
+            hybrid.calcManaMath(colors);
+            this.r = colors.r;
+            this.g = colors.g;
+            this.w = colors.w;
+            this.u = colors.u;
+            this.b = colors.b;
+            this.c = colors.c;
+            return hybrid.multiAmount;
         }
 
         public int CMC()
@@ -655,7 +701,7 @@ namespace mtg2
         /// <summary>
         /// A new hybrid symbol joins the main slot when that slot holds the same symbol or is
         /// empty. Otherwise it goes to the first extra slot that holds the same symbol or is unused
-        /// (-1).
+        /// (-1). When all are taken by other symbols, slot 3 takes it and keeps both symbols' colors.
         /// </summary>
         public void addMultiSymbol(short m, short quantity)
         {
@@ -690,7 +736,7 @@ namespace mtg2
                         else
                         {
                             this.mAmt3 += quantity;
-                            this.mSym3 &= m;
+                            this.mSym3 |= m;
                         }
         }
 

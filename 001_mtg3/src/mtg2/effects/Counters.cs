@@ -18,7 +18,7 @@ namespace mtg2.effects
 			bool foundit = false;
 			foreach (SingleCounter c in counters)
 			{
-				if (c.name.ToLower().Equals(name))
+				if (c.name.ToLower().Equals(name.ToLower()))
 				{
 					adjustment = c.addSome(count, parent);
 					foundit = true;
@@ -42,7 +42,7 @@ namespace mtg2.effects
 			bool foundit = false;
 			foreach (SingleCounter c in counters)
 			{
-				if (c.name.ToLower().Equals(name))
+				if (c.name.ToLower().Equals(name.ToLower()))
 				{
 					adjustment = c.removeSome(count, parent);
 					foundit = true;
