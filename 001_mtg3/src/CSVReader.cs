@@ -44,7 +44,7 @@ public class CSVReader
 		// The pattern matches an empty field by lookahead before a separator, a quoted field that
 		// may hold doubled quotes, or a plain run up to a comma or line break.
 		return (from System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(line,
-			@"(((?<x>(?=[,\r\n]+))|""(?<x>([^""]|"""")+)""|(?<x>[^,\r\n]+)),?)",
+			@"(((?<x>(?=[,\r\n]+))|""(?<x>([^""]|"""")*)""|(?<x>[^,\r\n]+)),?)",
 			System.Text.RegularExpressions.RegexOptions.ExplicitCapture)
 		        select m.Groups[1].Value).ToArray();
 	}

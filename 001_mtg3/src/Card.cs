@@ -132,11 +132,7 @@ public class Card
         if (_rank == 0)
             _rank = 50;
 
-        // The keywords cell is stored as one raw string, not deserialized into separate keywords.
-        _keywords = new List<string>()
-                    {
-                        keywordsJSON
-                    };
+        _keywords = loadKeywords(keywordsJSON);
 
         int.TryParse(variantId, out _variantId);
 
@@ -727,7 +723,8 @@ public class Card
         Dictionary<int, Card> result = new Dictionary<int, Card>();
         string[,] table = CSVReader.SplitCsvGrid(cardCSVText);
 
-        // Row 0 is the header; a row is loaded only when its name column is non-empty.
+        // Row 0 is the header; a row is loaded only when its name column is non-empty once quotes
+        // and carriage returns are removed.
         int keyColumn = 2;
         for (int i = 1; i < table.GetLength(1); i++)
         {
@@ -736,9 +733,6 @@ public class Card
             {
                 currentCell = currentCell.Replace("\"", "");
                 currentCell = currentCell.Replace("\r", "");
-                // The cleaned value is discarded here, so a name cell holding only quotes or a
-                // carriage return still counts as non-empty.
-                currentCell = table[keyColumn, i];
                 if (!currentCell.Equals(""))
                 {
                     Card c = loadCardFromCSVRow(table, i);

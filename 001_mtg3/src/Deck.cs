@@ -519,7 +519,7 @@ public class Deck
 
                 if (tempLine2.Trim().ToUpper().StartsWith("SB:"))
                 {
-                    tempLine2 = tempLine2.Trim().Replace("SB:", "");
+                    tempLine2 = tempLine2.Trim().Substring(3);
                     setSideboardFlag = true;
                 }
                 // The split happens only at the first space, so "4 Lightning Bolt" gives "4" and
@@ -599,8 +599,11 @@ public class Deck
                 string cardName = csvGrid[0, i];
                     if (csvGrid[0, i] != null && !csvGrid[0, i].Equals(""))
                 {
-                    // This lookup is case-sensitive, unlike the clipboard import.
+                    // This lookup is case-sensitive, unlike the clipboard import. A name not in
+                    // the catalogue skips its row.
                     Card tempCard = FindCardByName(cardName, cardList, false);
+                    if (tempCard == null)
+                        continue;
                     int cardCount = 0;
                     // A count that does not parse leaves cardCount at 0, so the row adds no
                     // copies.
@@ -1104,7 +1107,8 @@ public class Deck
         this.artifactCardList.Clear();
         this.enchantmentCardList.Clear();
         this.sideboard.Clear();
-        // Colour counts are not reset here.
+        foreach (string color in new List<string>(this.deckColors.Keys))
+            this.deckColors[color] = 0;
         this.totalCardCount = 0;
 
     }

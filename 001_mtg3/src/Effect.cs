@@ -127,7 +127,10 @@ public class Effect //Card object and Deck object are used mostly for UI and raw
         var method = this.GetType().GetMethod(_func, (System.Reflection.BindingFlags)System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
         if (method != null)
         {
-            return method.Invoke(this, _param.ToArray());
+            // Text-parsed parameters are strings, so each one is converted to the type its
+            // parameter takes (e.g. "3" to long for dealDamage).
+            System.Reflection.ParameterInfo[] parameters = method.GetParameters();
+            return method.Invoke(this, _param.Select((p, i) => p is string && i < parameters.Length ? Convert.ChangeType(p, parameters[i].ParameterType) : p).ToArray());
         }
         else
         {

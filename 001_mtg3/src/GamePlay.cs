@@ -580,7 +580,7 @@ public class GamePlay
             {
                 canPayCardCost = true;
             }
-            else if (this.hasCostOfType(gameCard, Constants.Effect.Type.tap))
+            else if (this.hasCostOfType(gameCard, Constants.Effect.Type.tap) && !this.hasCostOfType(gameCard, Constants.Effect.Type.payMana))
             {
                 canPayCardCost = true;
             }
@@ -620,6 +620,9 @@ public class GamePlay
                             canPayCardCost = true;
                             break;
                     }
+                    // A cost that cannot be paid ends the payment, so a later cost cannot hide it.
+                    if (!canPayCardCost)
+                        break;
                 }
             }
         }

@@ -21,7 +21,8 @@ public class MyMuGame : SomeGame
 			the_game.initGamePlay(deck);
 		}
 		mana_spent = 0;
-		turns_to_play = 0;
+		// The same bound as MyGame, which plays while its turn count is at most 25.
+		turns_to_play = 26;
 	}
 
 	public override void nextTurn() {

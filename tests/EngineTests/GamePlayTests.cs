@@ -6,11 +6,13 @@ using Xunit;
 public class GamePlayTests
 {
 	static readonly Card forest;
+	static readonly Card attune;
 
 	static GamePlayTests()
 	{
 		string csv = File.ReadAllText(Path.Combine(EngineDir.Root, "Resources", "Cards", "CardsCSV.csv"), System.Text.Encoding.Latin1);
 		forest = Card.loadAllCardsFromCSV(csv).Values.First(c => c.name == "Forest");
+		attune = Card.loadAllCardsFromCSV(csv).Values.First(c => c.name == "Attune with Aether");
 	}
 
 	/// <summary>A game of a deck of forests, made current: a land's addMana effect reaches the game through GameData.</summary>
@@ -55,5 +57,46 @@ public class GamePlayTests
 		side.playCard(side.Hand[0]);
 		Assert.Equal(2, side.Battlefield.Count);
 		Assert.Equal(5, side.Hand.Count);
+	}
+
+	/// <summary>A hand of sorceries costing G and a tap, with no land to pay the G.</summary>
+	static GamePlay manaAndTapCards()
+	{
+		Card card = new Card(attune);
+		card.costToPlay = new System.Collections.Generic.List<Effect>(attune.costToPlay) { Effect.newEmptyEffect("tap") };
+		Deck deck = new Deck("mana and tap");
+		for (int i = 0; i < 10; i++)
+			deck.addCardToDeck(card);
+		GamePlay side = new GamePlay();
+		side.initGamePlay(deck);
+		side.Phase = Constants.Game.Phase.main_first;
+		return side;
+	}
+
+	[Fact]
+	public void ManaAndTapCost_UnpaidManaIsNotOfferedAsPlayable()
+	{
+		GamePlay side = manaAndTapCards();
+		Assert.False(side.canPayCardCost(side.Hand[0]));
+		Assert.Empty(side.playPossibleSorceries(side.Hand));
+	}
+
+	[Fact]
+	public void ManaAndTapCost_UnpaidManaIsNotPlayed()
+	{
+		GamePlay side = manaAndTapCards();
+		side.playCard(side.Hand[0]);
+		Assert.Equal(7, side.Hand.Count);
+		Assert.Empty(side.Graveyard);
+	}
+
+	[Fact]
+	public void MuGameLoop_PlaysTurns()
+	{
+		forests(1);
+		Deck deck = new Deck("forests");
+		for (int i = 0; i < 40; i++)
+			deck.addCardToDeck(forest);
+		Assert.DoesNotContain("Avg. Turns per Game: 0", MyMuGame.runMultipleLoops(1, deck));
 	}
 }

@@ -81,6 +81,23 @@ public class ProgramTests
 	}
 
 	[Fact]
+	public void Catalogue_EmptyQuotedCellIsEmpty()
+	{
+		Dictionary<int, Card> cards = Card.loadAllCardsFromCSV(Header
+			+ "7,,Grizzly Bears,1,G,[],2,2,spell,Creature,[],sorcery,common,50,[],\"\",,hand,battlefield,untapped,,[]\n");
+		Assert.Equal("", cards[7].description);
+	}
+
+	[Fact]
+	public void Catalogue_RowWithOnlyQuotesForNameIsSkipped()
+	{
+		Dictionary<int, Card> cards = Card.loadAllCardsFromCSV(Header
+			+ "7,,Grizzly Bears,1,G,[],2,2,spell,Creature,[],sorcery,common,50,[],,,hand,battlefield,untapped,,[]\r\n"
+			+ ",,\"\"\"\",,,,,,,,,,,,,,,,,,,\r\n");
+		Assert.Equal(new[] { 7 }, cards.Keys);
+	}
+
+	[Fact]
 	public void BasicLandMakesOneManaOfItsColour()
 	{
 		Card forest = Deck.FindCardByName("Forest", catalogue);
@@ -95,5 +112,14 @@ public class ProgramTests
 		Assert.Equal(4, deck.countIndividualCards(deck.landCardList));
 		Assert.Equal(4, deck.countIndividualCards(deck.sideboard));
 		Assert.Contains("No Such Card", message);
+	}
+
+	[Fact]
+	public void DeckCsv_NameNotInTheCatalogueSkipsItsRow()
+	{
+		File.WriteAllText("unknown_name_deck.csv", "name,count,position\nForest,4,\nforest,2,\nOpt,3,SB\n");
+		Deck deck = Deck.loadDeckFromCSV("../../bin/tests/run/unknown_name_deck.csv", catalogue);
+		Assert.Equal(4, deck.countIndividualCards(deck.landCardList));
+		Assert.Equal(3, deck.countIndividualCards(deck.sideboard));
 	}
 }

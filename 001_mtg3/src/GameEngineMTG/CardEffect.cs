@@ -161,8 +161,7 @@ namespace GameEngineMTG
 			}
 			if ((this.toWhom & Constants.Effect.Owner.opponent) != 0)
 			{
-				// Cards drawn from the opponent's library go into the active player's hand.
-				player1.hand.drawFrom(player2.library, this.param2EffectAmount);
+				player2.hand.drawFrom(player2.library, this.param2EffectAmount);
 			}
 
 			return this.param2EffectAmount;
