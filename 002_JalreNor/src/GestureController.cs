@@ -121,7 +121,7 @@ public class GestureController : MonoBehaviour
     {
         // The tap count is read from the touch stored by the last Update after this delay, not
         // from the touch that started the coroutine.
-        yield return new WaitForSeconds(0.05f);
+        yield return new WaitForSeconds(0.3f);
         if (touch.tapCount == 1)
             {
             Debug.Log("GestureController singleOrDouble(): Single Tap");
@@ -134,8 +134,8 @@ public class GestureController : MonoBehaviour
             }
         else if (touch.tapCount == 2)
             {
-            // This stops only other coroutines started by name, so a pending single-tap check from
-            // the first tap of a double tap may still be running.
+            // The first tap's check sees the second tap here, and stops the check that the second
+            // tap started, so a double tap is reported once.
             StopCoroutine("singleOrDouble");
             Debug.Log("GestureController singleOrDouble(): Double Tap");
 

@@ -4,7 +4,7 @@ public class HorizontalAnchorGroup : MonoBehaviour {
 
 	public float spaceing;
 	public bool FixedAspect;
-	float AspectRatio;
+	public float AspectRatio;
 	public bool ResetSize, ResetAncorHeight;
 
 	void Awake () {
@@ -17,7 +17,7 @@ public class HorizontalAnchorGroup : MonoBehaviour {
 		    float width = (1f/transform.childCount) - spaceing;
 		if(FixedAspect)
 		{
-			width = GetComponent<RectTransform>().rect.height *AspectRatio;
+			width = GetComponent<RectTransform>().rect.height *AspectRatio / GetComponent<RectTransform>().rect.width;
 			print("AD"+ width);
 		} 
 		Vector2 AncorYPoints = new Vector2(0,1);

@@ -24,8 +24,9 @@ public class LayoutElementExtras : MonoBehaviour
     void Update()
     {
         // lastSize starts at zero, so the callbacks fire on the first frame for any non-empty
-        // rect. Screen size is checked only when the rect size is unchanged. The rect compared is
-        // the one read in Awake.
+        // rect. Screen size is checked only when the rect size is unchanged. The rect is read
+        // again every frame.
+        myRect = GetComponent<RectTransform>().rect;
         if(lastSize.x != myRect.width || lastSize.y != myRect.height)
         {
             if (OnSizeChage != null) OnSizeChage.Invoke();

@@ -23,8 +23,10 @@ public class OneTimeFontAdjustment : MonoBehaviour
         // The reference must also carry OneTimeFontAdjustment, or this dereference fails.
         if (referenceText != null && referenceScript.isReferenceAdjusted())
         {
-            // Copies the reference's best-fit size so both texts end up the same size.
+            // Copies the reference's best-fit size so both texts end up the same size; best fit is
+            // turned off so that this size is the one used.
             selfText.fontSize = referenceText.cachedTextGenerator.fontSizeUsedForBestFit;
+            selfText.resizeTextForBestFit = false;
             gameObject.GetComponent<OneTimeFontAdjustment>().enabled = false;
         }
         else if(!referenceAdusted)

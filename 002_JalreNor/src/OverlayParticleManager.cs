@@ -95,6 +95,9 @@ public class OverlayParticleManager : MonoBehaviour
 
         foreach (var p in particleMovers)
         {
+            // Only the movers that turned themselves off are started here; the others run their
+            // own Start, and starting them here too would run their effects twice.
+            if (p.enabled) continue;
             p.enabled = true;
             p.Start();
         }
@@ -123,7 +126,7 @@ public class OverlayParticleManager : MonoBehaviour
         newLayer.anchorMax = Vector2.one;                                                                                    // positions the layer so it fills the window
         newLayer.anchorMin = Vector2.zero;
         newLayer.offsetMin = Vector2.zero;
-        newLayer.offsetMax = Vector2.one;
+        newLayer.offsetMax = Vector2.zero;
     }
 
 }

@@ -124,8 +124,8 @@ public class ParticleMover : MonoBehaviour {
         particles.Stop ();
     }
      /// <summary>
-     /// Runs until the coroutine is stopped. When the wait elapses, the effect fires without
-     /// yielding, and the new wait starts in the same frame.
+     /// Runs until the coroutine is stopped. When the wait elapses, the effect fires once and the
+     /// new wait starts on the next frame.
      /// </summary>
      private IEnumerator ContinuousEffect()
     {
@@ -138,6 +138,7 @@ public class ParticleMover : MonoBehaviour {
             } else {
                 runTime = 0;
                 InvokeEffect();
+                yield return null;
             }
         }
     }
@@ -156,6 +157,7 @@ public class ParticleMover : MonoBehaviour {
     /// </summary>
     public void ScaleToFit()
     {
+        init ();
         Vector2 csOS = canvasVectorToCamera(new Vector2(scale*rectT.rect.width,scale*rectT.rect.height));
         PsInstance.transform.localScale = new Vector3(csOS.x,csOS.y,1);
     }
@@ -180,7 +182,7 @@ public class ParticleMover : MonoBehaviour {
             //use the smallest dimension of the element
             float radius = scale*(Mathf.Min(rectT.rect.width, rectT.rect.height)/2);
             float dir = (clockwise)? -1 : 1;
-            PsPos =  getPosOnCanvas() + pointOnCircle((startPos + runTime/duration)*Mathf.PI*2*dir)* radius;
+            PsPos =  getPosOnCanvas() + pointOnCircle((startPos + dir*runTime/duration)*Mathf.PI*2)* radius;
             
             yield return null;
         }

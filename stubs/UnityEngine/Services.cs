@@ -15,7 +15,7 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape, F1, F3, F4, F5, F6, F7, F9 }
 
-	public enum TouchPhase { Began, Ended }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public static class Application
 	{

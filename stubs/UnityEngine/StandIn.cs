@@ -131,6 +131,12 @@ namespace UnityEngine
 			Input.keysDown.Add(key);
 		}
 
+		/// <summary>Input.GetTouch(0) is this touch during the next frame (one finger, held frame by frame).</summary>
+		public static void PressTouch(Touch touch)
+		{
+			Input.touches.Add(touch);
+		}
+
 		/// <summary>Input.GetMouseButtonDown(button) is true during the next frame, with the mouse at position.</summary>
 		public static void PressMouseButton(int button, Vector3 position)
 		{
