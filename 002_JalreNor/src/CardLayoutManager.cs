@@ -79,12 +79,13 @@ public class CardLayoutManager : MonoBehaviour {
         {
             go.transform.SetParent(null);
         }
-        // This relies on CreateColumns having made at least ceil(panels / MaxCardsinColumn)
-        // columns. Curve overflow adjusts neither value.
+        // CreateColumns makes ceil(panels / MaxCardsinColumn) columns or more, except with Curve
+        // overflow, which adjusts neither value: the panels beyond the columns' room then all go
+        // in the last column.
         for (int panel_i = 0; panel_i < cardPanels.Count; panel_i++)
         {
             //if column Is too Full
-            if (Columns[column].transform.childCount >= MaxCardsinColumn)
+            if (Columns[column].transform.childCount >= MaxCardsinColumn && column < Columns.Count - 1)
             {
                 column++;
             }

@@ -43,9 +43,9 @@ public class CardPrefabController : MonoBehaviour
     public void onInfoClick() {
         LoggingUtils.Log(string.Format("Info: {0}", cardNameText.text));
 
-        // The rank is looked up again by card name in the library rather than read from the held
-        // card, so the name must exist there.
-        float rank = (float)Singleton<CardLibrary>.Instance.getCardbyName(card.name, false).rank;
+        // The rank is looked up again by its exact card name in the library rather than read from
+        // the held card, so the name must exist there.
+        float rank = (float)Singleton<CardLibrary>.Instance.getCardbyName(card.name, true).rank;
 
         infoPanel.gameObject.SetActive(true);
 
@@ -131,12 +131,10 @@ public class CardPrefabController : MonoBehaviour
         // Every fresh row starts as one copy; bumpCount raises it for duplicates.
         count = 1;
         this.deckBuilderControllerScript = deckBuilderControllerScript;
-        // UIinit runs before the flags are assigned, so the count text is built from the flags
-        // left over from any earlier init.
-        UIinit(card);
-
+        // The flags are assigned before UIinit, which builds the count text from them.
         this.isAddedToDeck = isAddedToDeck;
         this.isAddedToSideboard = isAddedToSideboard;
+        UIinit(card);
 
         if (isAddedToDeck) //if added to the deck
         {

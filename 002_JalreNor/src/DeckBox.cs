@@ -65,9 +65,9 @@ public class DeckBox : Singleton<DeckBox>
             UnnamedCountStr = " (" + UnnamedCount + ")";
         }
         newName += UnnamedCountStr;
-        // The copy is saved under the new name before the old entry is removed. Renaming a deck to
-        // its own name therefore gives it a suffix.
-        SaveDeck(newName, AllDecks[Deck]);
+        // The copy is stored under the new name, as it is and without validating it again, before
+        // the old entry is removed. Renaming a deck to its own name therefore gives it a suffix.
+        AllDecks.Add(newName, AllDecks[Deck]);
         DeleteDeck(Deck);
         return newName;
     }
@@ -137,7 +137,7 @@ public class DeckBox : Singleton<DeckBox>
                 Debug.LogError("Error Could not Parse PlayerPrefFormat");
                 return;
             }
-            // The index moves by the tag's span, measured from its '<' to the end of its closing
+            // The index moves by the tag's span, measured from the index to the end of its closing
             // tag.
             index += int.Parse(buffer[2]);
             //get the next <list> tase
@@ -155,7 +155,8 @@ public class DeckBox : Singleton<DeckBox>
 
     private string[] getNextTag(string source, int startIndex = 0)
     {
-        // Returns [tag name, content, span length as text], or null if the tags are malformed.
+        // Returns [tag name, content, span length from startIndex as text], or null if the tags are
+        // malformed.
         string[] returnVal = new string[3];
         int tagStart = 0;
         int tagEnd = 0;
@@ -206,7 +207,7 @@ public class DeckBox : Singleton<DeckBox>
                     return null;
                 }
                 returnVal[1] = source.Substring(tagEnd, i);
-                returnVal[2] = ((tagEnd) + i + endTagFromsource.Length - tagStart).ToString();
+                returnVal[2] = ((tagEnd) + i + endTagFromsource.Length - startIndex).ToString();
                 break;
             }
         }

@@ -494,8 +494,8 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 
 	/// <summary>
 	/// Narrows filteredCardList in place for a single filter, or rebuilds it from completeCardList
-	/// for FILTER_ALL. Each filter except LOADMORE resets the page index. LOADMORE returns the
-	/// current list unchanged.
+	/// for FILTER_ALL and a text search. Each filter except LOADMORE resets the page index. LOADMORE
+	/// returns the current list unchanged.
 	/// </summary>
 	private List<Card> filterCardList(Constants.FilterType filterType)
 	{
@@ -522,8 +522,9 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 				break;
 			case Constants.FilterType.text:
 				this.cardListIndex = 0;
-				filteredCardList = filteredCardList.FindAll(card => card.allCardText().Contains(textSearchFilter.ToLower()));
-				break;
+				// A new search text replaces the last one rather than narrowing its result, so the
+				// list is rebuilt from the full list with all filters.
+				goto case Constants.FilterType.clear;
 			case Constants.FilterType.clear:
 				this.cardListIndex = 0;
 				int.TryParse(numberFilter, out manaCount);
@@ -615,9 +616,9 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		if(cardListIndex <= CardListCount)
 		{
 			// Puts the scroll position at the start of the newly added page. With 40 shown cards
-			// the value is 20/40 = 0.5, so the position is 0.5. When cardListIndex is 0 this
-			// divides 0 by 0.
-			scrollBarValue = (float)(cardListIndex - 20) / (float)cardListIndex;
+			// the value is 20/40 = 0.5, so the position is 0.5. A first page of 20 cards or fewer,
+			// or none, stays at the top.
+			scrollBarValue = cardListIndex > 20 ? (float)(cardListIndex - 20) / (float)cardListIndex : 0f;
 		}
 
 		cardListContainer.transform.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = (1.0f - scrollBarValue);
@@ -1483,7 +1484,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		state.mulliganDecider = new GameEngineMTG.MulliganDecider(currentDeck.mtg2Deck);
 
 		foreach (var card in currentDeck.mtg2Deck.cards) {
-			card.rank = Singleton<CardLibrary>.Instance.getCardbyName (card.name, false).rank;
+			card.rank = Singleton<CardLibrary>.Instance.getCardbyName (card.name, true).rank;
 		}
 
 		DateTime startTime = DateTime.Now;
@@ -1779,7 +1780,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 
 			myDeck.translateUIDeck_To_mtgDeck ();
 			foreach (mtg2.Card c in myDeck.mtg2Deck.cards.Concat(myDeck.mtg2Deck.sideboard)) {
-				c.rank = Singleton<CardLibrary>.Instance.getCardbyName (c.name, false).rank;
+				c.rank = Singleton<CardLibrary>.Instance.getCardbyName (c.name, true).rank;
 			}
 			theDeckFromDeckBox = myDeck.mtg2Deck;
 	

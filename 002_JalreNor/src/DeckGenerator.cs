@@ -113,9 +113,9 @@ public class DeckGenerator : Singleton<DeckGenerator> {
 	public List<Type> getRandomFromList<Type>(int howMany, List<Type> source) {
 		List<Type> picked = new List<Type>();
 		for (int i = 0; i < howMany && source.Count > 0; i++) {
-			// Subtracting 1e-06 keeps the floored index below Count when Range returns its upper
-			// bound. An empty source gives nothing.
-			picked.Add(source[Mathf.FloorToInt(Random.Range(0f, source.Count - 1e-06f))]);
+			// The int Range excludes its upper bound, so the index stays below Count. An empty
+			// source gives nothing.
+			picked.Add(source[Random.Range(0, source.Count)]);
 		}
 		return picked;
 	}

@@ -29,7 +29,7 @@ public class DeckBuilderEditTests : App
 	/// <summary>Searches a card by its name and adds copies of it through its tile.</summary>
 	void Add(string name, int copies)
 	{
-		// A new search narrows the last one's result: clear it first.
+		// Each card is searched from an empty search box.
 		if (Find<InputField>(Search).text != "")
 			Do("click Canvas/FilterPanel/TextSearchPanel/ClearTextButton");
 		Do("type " + Search + " " + name);
@@ -52,6 +52,13 @@ public class DeckBuilderEditTests : App
 		Do("click Canvas/FilterPanel/TypeFilters/Creature", "click Canvas/FilterPanel/TextSearchPanel/ClearTextButton");
 		Assert.Equal(all.ToString(), Text("Canvas/CardListHeaderPanel/CardCountText"));
 		Assert.DoesNotContain("ClearTextButton", Show());
+	}
+
+	[Fact]
+	public void ANewSearchWordSearchesEveryCard()
+	{
+		Do("type " + Search + " Forest", "type " + Search + " Opt");
+		Assert.Contains("Opt", Shown().Select(c => c.name));
 	}
 
 	[Fact]
@@ -191,6 +198,27 @@ public class DeckBuilderEditTests : App
 		Do("click Canvas/TopPanel/HomeButton", "frames 2");
 		Assert.Equal("Cards: 1", Text("Canvas/DeckContainerPanel/DeckList/(Deck)First/CountText"));
 		Assert.Equal(2, Singleton<DeckBox>.Instance.getDeckNames().Count);
+	}
+
+	[Fact]
+	public void GamePlayShowsTheCopyCountOfAFreshlyAddedDeckCard()
+	{
+		const string search = "Canvas/CardSearch/";
+		Do("load GamePlay", "type " + search + "SearchInput forest", "click " + search + "CardList/Cards/Forest/AddButton");
+		Assert.Equal("1", Text("Canvas/DeckList/Deck/Forest/CountText"));
+	}
+
+	[Fact]
+	public void CardLayoutStacksCardsBeyondItsColumnsIntoTheLastColumn()
+	{
+		Do("load CardLayout");
+		CardLayoutManager layout = Object.FindObjectOfType<CardLayoutManager>();
+		// 32 main-deck cards in stack mode, where two columns of ten hold only 20.
+		layout.currentStackMode = CardLayoutManager.StackMode.stack;
+		layout.overflow = CardLayoutManager.Overflow.Curve;
+		layout.NumberOfColumns = 2;
+		Do("click Canvas/LayoutButton");
+		Assert.Equal(new[] { 10, 22 }, layout.Columns.Select(c => c.transform.childCount));
 	}
 
 	[Fact]

@@ -91,4 +91,24 @@ public class HomeTests : App
 		// The stored list gains the closing newline.
 		Assert.Equal("1 Forest\n\n1 Negate\n\n", Singleton<DeckBox>.Instance.getDeck("B"));
 	}
+
+	[Fact]
+	public void EveryStoredDeckIsReadBackAfterARestart()
+	{
+		string[] names = { "D1", "D2", "D3", "D4", "D5", "D6", "D7", "D8", "D9" };
+		foreach (string name in names)
+			Singleton<DeckBox>.Instance.SaveDeck(name, "2 Opt\n");
+		Start();
+		Assert.Equal(names, Singleton<DeckBox>.Instance.getDeckNames());
+	}
+
+	[Fact]
+	public void RenamingAStoredDeckWithACardNoLongerInTheCatalogueKeepsIt()
+	{
+		PlayerPrefs.SetString("DeckBox", "<Name>Old</Name>\n<List>2 Opt\n1 Retired Card\n</List>");
+		Start();
+		Assert.Equal("New", Singleton<DeckBox>.Instance.RenameDeck("Old", "New"));
+		Assert.Equal(new[] { "New" }, Singleton<DeckBox>.Instance.getDeckNames());
+		Assert.Equal("2 Opt\n1 Retired Card\n", Singleton<DeckBox>.Instance.getDeck("New"));
+	}
 }
