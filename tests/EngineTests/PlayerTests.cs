@@ -101,4 +101,86 @@ public class PlayerTests
 		Assert.Equal(1, g.triggerEndOfDamageStep(g.p1).cardsLost);
 		Assert.Equal(1, g.triggerEndOfDamageStep(g.p2).cardsLost);
 	}
+
+	[Fact]
+	public void AFirstStrikerIsBlockedByADeathtouchBlockerItCannotKillFirst()
+	{
+		var g = new Game4Shard(false);
+		g.p1 = g.active = new Player();
+		g.p2 = g.opponent = new Player();
+		var striker = new Creature("Striker", null, 2, 5) { hasFirstStrike = true };
+		g.p1.board.cards.Add(striker);
+		g.p2.board.cards.Add(new Creature("Viper", null, 1, 3) { hasDeathTouch = true });
+		striker.triggerAttack();
+
+		Player.declareBlockers2(g.p1, g.p2);
+
+		Assert.True(striker._isBlocked);
+		Assert.Single(striker.listOfBlockers);
+	}
+
+	[Fact]
+	public void AutoAddWithRemoveWeakestSwapsTheWeakestCardsOut()
+	{
+		mtg2.Deck mine = new mtg2.Deck(), fresh = new mtg2.Deck();
+		var cost = new ManaShard(0, 1, 0, 0, 0, 0, 1, 0, 0);
+		mine.cards.Add(new Creature("Mid", cost, 2, 2));
+		mine.cards.Add(new Creature("Weak", cost, 1, 1));
+		mine.cards[0].stats.sumDamageToOpponent = 3;
+		mine.cards[1].stats.sumDamageToOpponent = 1;
+		fresh.cards.Add(new Creature("Best", cost, 3, 3));
+		fresh.cards.Add(new Creature("Good", cost, 3, 3));
+		fresh.cards[0].stats.sumDamageToOpponent = 5;
+		fresh.cards[1].stats.sumDamageToOpponent = 4;
+
+		Assert.Equal(2, mine.autoAddCreatures(fresh, 2, true));
+
+		Assert.Equal(new[] { "Best", "Good" }, mine.cards.Select(c => c.name).OrderBy(n => n));
+	}
+
+	[Fact]
+	public void AGoldfishRunAfterATwoDeckRunOnTheSameGamePlaysAlone()
+	{
+		Game4Shard g = play(true, 2, deck(17, false), deck(40, false));
+		g.playGame(false, g, 5, 10, deck(17, false), null, Player.AttackType.AGGRO_ALL_CREATURES, Player.AttackType.AGGRO_ALL_CREATURES);
+		Assert.Equal(5, g.p1.cumulativeStats.GamesPlayed);
+		Assert.Equal(0, g.p2.cumulativeStats.GamesPlayed);
+	}
+
+	[Fact]
+	public void ADuelEndsOnTheTurnAPlayerDies()
+	{
+		// Long games (3 to 77 turns) between two creature decks: the first death decides most.
+		var g = new Game4Shard(false);
+		g.playGame(true, g, 100, 40, deck(17, false), deck(17, false), Player.AttackType.AGGRO_ALL_CREATURES, Player.AttackType.AGGRO_ALL_CREATURES);
+		Assert.True(g.p1Wins + g.p2Wins > g.drawGame, g.p1Wins + " + " + g.p2Wins + " wins, " + g.drawGame + " draws");
+		Assert.False(g.p1.LifeTotal <= 0 && g.p2.LifeTotal <= 0);
+	}
+
+	[Fact]
+	public void TurnsToKillIsPrintedAsTheAverageOverGamesWon()
+	{
+		var stat = new mtg2.stats.ManaStat { TurnsToKill = 12 };
+		var output = new System.IO.StringWriter();
+		System.IO.TextWriter console = System.Console.Out;
+		System.Console.SetOut(output);
+		try { stat.dumpStats(2, 2); }
+		finally { System.Console.SetOut(console); }
+		Assert.StartsWith("TTKILL: 6\t", output.ToString());
+	}
+
+	[Fact]
+	public void AScryOfTwoKeepsATopLandAndLooksAtTheCardBelowIt()
+	{
+		var p = new Player();
+		var spell = new Creature("Spell", new ManaShard(0, 1, 0, 0, 0, 0, 1, 0, 0), 2, 2);
+		var land = new Forest();
+		var last = new Forest();
+		p.library.cards.AddRange(new mtg2.Card[] { land, spell, last });
+
+		p.strategy.scry(p, 2);
+
+		// No lands anywhere yet, so the land stays on top and the spell goes to the bottom.
+		Assert.Equal(new mtg2.Card[] { land, last, spell }, p.library.cards);
+	}
 }

@@ -375,7 +375,11 @@ namespace mtg2
                 if (c.isIndestructable)
                 {
                     // An indestructible blocker survives the first strike, so its power always
-                    // counts.
+                    // counts, and its deathtouch kills this card.
+                    if (c.hasDeathTouch)
+                    {
+                        return true;
+                    }
                     totalDamage += c.power;
                     continue;
                 }
@@ -403,6 +407,11 @@ namespace mtg2
                     }
                     else
                     {
+                        // A surviving deathtouch blocker kills this card.
+                        if (c.hasDeathTouch)
+                        {
+                            return true;
+                        }
                         totalDamage = totalDamage + c.power;
                         continue;
                     }
@@ -410,7 +419,12 @@ namespace mtg2
                 else
                 {
                     // Without first strike all remaining power goes to this blocker, and the
-                    // blocker still deals full damage.
+                    // blocker still deals full damage. A deathtouch blocker gets here only when
+                    // this card's first strike has no power left for it, so it survives and kills.
+                    if (c.hasDeathTouch)
+                    {
+                        return true;
+                    }
                     totalBlocked += this.power - totalBlocked;
                     totalDamage = totalDamage + c.power;
                 }

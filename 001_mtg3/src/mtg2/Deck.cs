@@ -356,14 +356,12 @@ namespace mtg2
 
                 if (countAdded >= diff && removeWeakest)
                 {
-                    foreach (Card c2 in cards)
+                    // This deck's own cards come before the appended ones, sorted, so the last of
+                    // them is the weakest; it makes way for c when it dealt less.
+                    int weakest = cards.Count - countAdded - 1;
+                    if (weakest >= 0 && cards[weakest].stats.sumDamageToOpponent < c.stats.sumDamageToOpponent)
                     {
-                        if (c2.stats.sumDamageToOpponent < c.stats.sumDamageToOpponent)
-                        {
-                            // Writes into index countAdded - 1, which counts from the front of the
-                            // list, not from the appended tail.
-                            cards[(countAdded) - 1] = c.deepCopy();
-                        }
+                        cards.RemoveAt(weakest);
                     }
                 }
             }
@@ -394,8 +392,8 @@ namespace mtg2
             {
                 foreach (Card l in lands)
                 {
-                    // Note "Waste" here, while addMinimumLandsToSideboard counts "Wastes". A land
-                    // named "Wastes" is treated as non-basic.
+                    // The colourless basic is named "Waste", as in Deck.Waste; a land named
+                    // "Wastes" is treated as non-basic.
                     if (!(l.name.Equals("Forest")) && !(l.name.Equals("Plains")) && !(l.name.Equals("Island")) && !(l.name.Equals("Swamp")) && !(l.name.Equals("Mountain")) && !(l.name.Equals("Waste")))
                     {
                         cards.Add(l);
@@ -552,7 +550,7 @@ namespace mtg2
                 sideboard.Add(mountain);
                 landsAdded++;
             }
-            int wt = goal - containsCardByName_Sideboard("Wastes");
+            int wt = goal - containsCardByName_Sideboard("Waste");
             if (onlyMainboardColors)
             {
                 if (s.c <= 0)
@@ -1575,6 +1573,8 @@ namespace mtg2
             {
                 if (!i.isLand && i.WasPlayedInGame)
                 {
+                    sumDamageToOpponent = i.stats.sumDamageToOpponent;
+                    sumCombatDamageDealt = i.stats.sumCombatDamageDealt;
                     Console.ForegroundColor = ConsoleColor.DarkCyan;
                     Console.Write(i.name + "(" + i.wasPlayedInGameCount + ")  ");
 

@@ -110,6 +110,7 @@ namespace mtg2
 			// to 2*N-3; for N=10 that is turns 3..17.
 			turnPicker = getTurnPickerFromNumTurns(turns_to_play);
 			
+			singlePlayerGame = true;
 			if(d2!=null){
 				singlePlayerGame = false;
 				// The same block appears twice, so with two decks the local turns_to_play is
@@ -199,10 +200,10 @@ namespace mtg2
 				int turn_at_which_win_decided = 0;
 
 				// Each game gets its own length sampled from the picker; the loop counts
-				// half-turns when two players alternate.
+				// half-turns when two players alternate, and stops once a player is dead.
 				this.turns_to_play = turnPicker.getSample(0);
 				
-				for (int turnLoops = 1; turnLoops <= this.turns_to_play; turnLoops++)
+				for (int turnLoops = 1; turnLoops <= this.turns_to_play && p1.Life > 0 && p2.Life > 0; turnLoops++)
 				{
 
 					turn_at_which_win_decided = turnLoops;
@@ -329,8 +330,8 @@ namespace mtg2
 					//Play the last land, if it has not been played.
 					if (active.landsPlayedThisTurn < 1)
 					{
-						// Any land still in hand is played here unless it is a Cycler that wants
-						// to cycle, so more than one land can enter in this pass.
+						// The first land in hand is played here unless it is a Cycler that wants
+						// to cycle; one land per turn.
 						for (int i = 0; i < active.hand.cards.Count; i++)
 						{
 							Card h = active.hand.cards[i];
@@ -353,6 +354,7 @@ namespace mtg2
 									{
 										active.board.cards.Add(h);
 									}
+									break;
 								}
 							}
 						}
@@ -605,7 +607,7 @@ namespace mtg2
 			p1.deckStats.recordAllStats();
 			p2.deckStats.recordAllStats();
 			// Both players at or below 0 counts as a draw, as does both still alive at the end.
-			// The chosen turn count is added to p1's TurnsToKill for a p1 win or a timeout.
+			// The last turn played is added to p1's TurnsToKill for a p1 win or a timeout.
 			if (game.p1.LifeTotal > 0 && game.p2.LifeTotal <= 0)
 			{
 				game.p1Wins += 1;
@@ -677,9 +679,10 @@ namespace mtg2
 					// count numbers the blockers from 1. A blocker that would survive the
 					// attacker's remaining damage is skipped unless it is the last one, so damage
 					// goes first to blockers it can kill.
-					int count = 1; //blockers = 1 2 3,  count=1 2 3
+					int count = 0; //blockers = 1 2 3,  count=1 2 3
 					foreach (Card myBlocker in attacker.listOfBlockers)
 					{
+						count++;
 						attacker._damageTaken += myBlocker.Power; //increment as each blocker finds this .damageTaken is reset to 0 at end_turn
 						myBlocker._damageAssigned += myBlocker.Power;
 
@@ -690,7 +693,7 @@ namespace mtg2
 						{
 							if (myBlocker.Toughness > blockerDamageLeftOver)
 							{
-								if (count++ < attacker.listOfBlockers.Count)
+								if (count < attacker.listOfBlockers.Count)
 									continue;
 							}
 

@@ -274,6 +274,7 @@ namespace mtg2
 			}
 			catch (Exception e) {
 				System.Console.WriteLine("MUO3 Exception in Optimize " + e.ToString());
+				throw;
 			}
 			return deck;
 		}

@@ -30,16 +30,16 @@ namespace mtg3
 
             }
 
-            // With no basic land in the library, nothing moves and this card is not put in the
-            // graveyard.
+            // With no basic land in the library, nothing moves; this card goes to the graveyard
+            // either way.
             if (card != null)
             {
 
                 player.library.cards.RemoveAt(i);
                 player.hand.cards.Add(card);
                 player.library.shuffle(1);
-                player.grave.cards.Add(this);
             }
+            player.grave.cards.Add(this);
 
 
 

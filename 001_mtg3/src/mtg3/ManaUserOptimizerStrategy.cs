@@ -29,21 +29,26 @@ namespace mtg3
 				if(c.isLand)
 					landsAvailable++;
 			}
-			// Reads index 0 each pass, so kept cards are read again; N must not exceed library
-			// size.
+			// top is the first card not yet looked at, past the kept ones; N must not exceed
+			// library size.
+			int top = 0;
 			for(int i=0;i<N;i++) {
-				mtg2.Card c = p.library.cards[0];
+				mtg2.Card c = p.library.cards[top];
 				if(c.isLand) {
 					landsAvailable++;
 					// A land is bottomed once lands exceed target; a spell is bottomed while lands
 					// are short.
 					if(landsAvailable > idealLand) {
-						p.library.cards.RemoveAt(0);
+						p.library.cards.RemoveAt(top);
 						p.library.cards.Add(c);
+					} else {
+						top++;
 					}
 				} else if(landsAvailable < idealLand) {
-					p.library.cards.RemoveAt(0);
+					p.library.cards.RemoveAt(top);
 					p.library.cards.Add(c);
+				} else {
+					top++;
 				}
 			}
 		}

@@ -74,6 +74,7 @@ namespace mtg2.decks
 									setC = i;
 								}
 							}
+							continue;
 						}
 
 						try
@@ -208,6 +209,7 @@ namespace mtg2.decks
 				finally
 				{
 					Console.WriteLine(pair.Key + " SET (" + lines + " lines) ADDED:" + added + " IGNORED:" + ignores);
+					bfr.Close();
 					bfr = null;
 				}
 			}

@@ -62,7 +62,7 @@ namespace mtg2.decks
 			// Reset on every call, otherwise a reader reused after a blank line would put the next
 			// file's main deck into the sideboard.
 			dpointer = DeckPointer.MAINDECK;//start with mainDeck as pointer
-			StreamReader fileRead;
+			StreamReader fileRead = null;
 			
 			Deck deck = new Deck();
 			deck.type = Deck.DeckType.DECKLIST;
@@ -91,10 +91,8 @@ namespace mtg2.decks
 						// Once an "SB:" line is seen, later unprefixed lines also go to the
 						// sideboard.
 						dpointer = DeckPointer.DEC_TYPE_SIDEBOARD;
-						// Only the uppercase "SB:" is removed; a lowercase "sb:" passes the check
-						// above but stays in the text, so the count parse fails and the line
-						// returns 0.
-						string cleanString2 = line1.Replace("SB:", "");
+						// The prefix is removed in any case, as the check above matches it.
+						string cleanString2 = Regex.Replace(line1, "SB:", "", RegexOptions.IgnoreCase);
 						int rtn2 = parseLine(cleanString2, deck);
 						if(rtn2 == 0){
 							Console.Write("CARD NOT FOUND: ");
@@ -119,6 +117,10 @@ namespace mtg2.decks
 				Console.WriteLine("FILE NOT FOUND.  Your user directory is " + Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location));
 				Console.WriteLine(e.ToString());
 				Console.Write(e.StackTrace);
+			}finally{
+				if(fileRead != null){
+					fileRead.Close();
+				}
 			}
 			
 			return null;
@@ -158,11 +160,10 @@ namespace mtg2.decks
 			
 			//DETERMINE THE CARD LETTERS STRUCTURE AND NUMBERS
 			try{
-				// Only the first word of the name is matched, as a case-insensitive substring, so
-				// "Grizzly Bears" matches the first card containing "grizzly".
-				String csv = lineSplit[1];
+				// The whole name after the count is matched, ignoring case.
+				String csv = String.Join(" ", lineSplit, 1, lineSplit.Length - 1);
 				foreach(Card cc in CardConverterFile.ALLCARDS){
-					if(cc.name.ToLower().Contains(csv.ToLower())){
+					if(cc.name.ToLower().Equals(csv.ToLower())){
 						found = true;
 						foundCard = cc;
 						break;

@@ -128,7 +128,7 @@ namespace mtg2.stats
 			float drops = (float) this.Drops / games;
 			float castables = (float) this.Castable / ((float) games);
 			float t2k = (float) this.TurnsToKill / ((float) gamesWon);
-			Console.Write("TTKILL: " + (System.Math.Round(t2k * 5.0) / 10.0));
+			Console.Write("TTKILL: " + (System.Math.Round(t2k * 10.0) / 10.0));
 			Console.Write("\tDROPS: " + (System.Math.Round(drops * 100.0) / 100.0));
 			Console.Write("\t(D/T: " + (System.Math.Round(drops * 100.0 / t2k) / 100.0) + ")");
 			Console.Write("\tCASTABLES: " + (System.Math.Round(castables * 100.0) / 100.0));
