@@ -339,7 +339,7 @@ namespace mtg2
             fresh.sumDeckManaCosts();
 
             // diff can be zero or negative. With removeWeakest set, the loop still runs and adds
-            // every card from fresh.
+            // every card from fresh; from diff on, each one puts out a weaker card of this deck.
             int diff = maxCount - numberCreatures;
 
             if (!removeWeakest && diff <= 0)
