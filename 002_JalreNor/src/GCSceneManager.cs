@@ -126,9 +126,9 @@ public class GCSceneManager : MonoBehaviour {
 	}
 	
 	public void showWaiting() {
+		// A spinner still up is taken down first, so one hideWaiting always clears the overlay.
+		hideWaiting();
 		GameObject uiRoot = GameObject.Find("Canvas");
-		// A second call overwrites the reference, and hideWaiting then destroys only the newest
-		// spinner.
 		waitingScene = (GameObject) Instantiate(Resources.Load("UIElements/WaitingPreFab"));
 		RectTransform rt =  waitingScene.GetComponent<RectTransform>();
 

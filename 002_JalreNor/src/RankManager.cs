@@ -74,7 +74,7 @@ public class RankManager : Singleton<RankManager>
     public void LoadRankFile(string fileName)
     {
         print("reading " + fileName);
-        string RankText = File.ReadAllText(Application.persistentDataPath + Path.DirectorySeparatorChar + fileName, System.Text.Encoding.GetEncoding("iso-8859-1"));
+        string RankText = File.ReadAllText(Application.persistentDataPath + Path.DirectorySeparatorChar + fileName, System.Text.Encoding.UTF8);
         LoadRanks(RankText);
     }
     public void SaveRanks()

@@ -171,6 +171,10 @@ public class StatsSceneController : MonoBehaviour {
             statsText.text += "CHECKPOINT: Loaded decklist";
         } catch (Exception e) {
             statsText.text += "BOOM: error in GamestateMgrFac.decklist()... " + e.ToString ();
+            // Without a deck there is nothing to tune: the screen is given back.
+            loadingBar.SetActive (false);
+            buttonsInteractable (true);
+            yield break;
         }
         yield return null; //let system update screen
 

@@ -90,8 +90,8 @@ public struct ThinkSettings
 
     public override string ToString()
     {
-        int[] Values = ThinkSettingsManager.CurrentSettings.getAllSettings();
-        string[] Names = ThinkSettingsManager.CurrentSettings.getAllSettingNames();
+        int[] Values = getAllSettings();
+        string[] Names = getAllSettingNames();
         string value = string.Empty;
         for (int i = 0; i < Values.Length; i++)
         {
@@ -264,6 +264,7 @@ public class ThinkSettingsManager : MonoBehaviour
         {
             //If one is already alive, then we dont need another
             Destroy(this);
+            return;
         }
         LimitedSettings = defaultLimited;
         CommanderSettings = defauldCommander;

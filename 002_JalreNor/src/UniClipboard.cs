@@ -7,11 +7,14 @@ public class UniClipboard
     {
         get
         {
-            // Created on first use and reused afterwards. Only AndroidBoard is chosen here.
+            // Created on first use and reused afterwards: AndroidBoard on an Android device, the
+            // editor's copy buffer anywhere else.
             if (_board == null)
             {
-                _board = new AndroidBoard();
-                
+                if (Application.platform == RuntimePlatform.Android && !Application.isEditor)
+                    _board = new AndroidBoard();
+                else
+                    _board = new EditorBoard();
             }
             return _board;
         }

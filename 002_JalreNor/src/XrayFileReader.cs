@@ -173,8 +173,8 @@ public class XrayFileReader : Singleton<XrayFileReader>
     }
 
     /// <summary>
-    /// Lines before the first blank line go to [0], and every line after it goes to [1]. The '\n'
-    /// removed by Split is not added back. An entry with no lines stays null.
+    /// Lines before the first blank line go to [0], and every line after it goes to [1], each
+    /// ending in '\n' again. An entry with no lines stays null.
     /// </summary>
     public string[] SplitMainAndSidBoard(string cardList)
     {
@@ -189,11 +189,11 @@ public class XrayFileReader : Singleton<XrayFileReader>
             }
             else if (!SideBoardSection)
             {
-                splitCardList[0] += line;
+                splitCardList[0] += line + "\n";
             }
             else
             {
-                splitCardList[1] += line;
+                splitCardList[1] += line + "\n";
             }
         }
         return splitCardList;

@@ -83,8 +83,8 @@ public class CopyMenuController : MonoBehaviour
 
         MonoBehaviour.print("called Copy");
         // An empty or whitespace-only selection copies the whole text.
-        string text = selected.Trim();
-        if (text.Length < 1)
+        string text = selected;
+        if (text.Trim().Length < 1)
         {
             text = textField.text;
         }

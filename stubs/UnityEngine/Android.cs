@@ -11,6 +11,9 @@ namespace UnityEngine
 
 		public AndroidJavaClass(string className)
 		{
+			// Java classes bind only in an Android player, not in the editor or on another platform.
+			if (Application.platform != RuntimePlatform.Android || Application.isEditor)
+				throw new Exception("No Java class " + className + " outside an Android player");
 			this.className = className;
 		}
 

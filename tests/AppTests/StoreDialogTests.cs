@@ -235,6 +235,25 @@ public class StoreDialogTests : App, IDisposable
 	}
 
 	[Fact]
+	public void CopyMenuCopiesOffAndroid()
+	{
+		StandIn.DeviceType = DeviceType.Desktop;
+		StandIn.Platform = RuntimePlatform.OSXPlayer;
+		// UniClipboard picks its board once a process: start with none, as a fresh process here would.
+		FieldInfo board = typeof(UniClipboard).GetField("_board", BindingFlags.NonPublic | BindingFlags.Static);
+		board.SetValue(null, null);
+		GUIUtility.systemCopyBuffer = "";
+		try {
+			Do("click Canvas/NewDeckButton", "click Canvas/TopPanel/MenuButton", "click Canvas/MenuContainerPanel/MenuPanel/ImportDeckButton");
+			Do("type " + Field + " 4 Mountain", "mouse 1", "click " + Field + "/ContextMenu(Clone)/Copy");
+			Assert.Equal("4 Mountain", GUIUtility.systemCopyBuffer);
+		} finally {
+			StandIn.Platform = RuntimePlatform.Android;
+			board.SetValue(null, null);
+		}
+	}
+
+	[Fact]
 	public void ContextMenusOpenAndCallTheirItems()
 	{
 		Do("click Canvas/TestSceneButton", "mouse 1", "click Canvas/ContextMenus/Menu(Clone)/More");

@@ -263,4 +263,12 @@ public class TestSceneTests : App
 		Assert.Equal("These cards could not be imported" + Environment.NewLine + "2Glorybringer" + Environment.NewLine
 			+ "1 No Such Card" + Environment.NewLine, message);
 	}
+
+	[Fact]
+	public void DeckListSplitsIntoMainAndSideboardLines()
+	{
+		string[] split = Singleton<XrayFileReader>.Instance.SplitMainAndSidBoard("4 Lightning Strike\n2 Glorybringer\n\n2 Magma Spray\n2 Negate\n");
+		Assert.Equal("4 Lightning Strike\n2 Glorybringer\n", split[0]);
+		Assert.Equal("2 Magma Spray\n2 Negate\n", split[1]);
+	}
 }
