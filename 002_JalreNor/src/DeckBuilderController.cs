@@ -348,7 +348,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 			else
 			{
 				// Generated Deckname
-				DeckId = System.DateTime.Now.ToString("yyMMddhhmmss");
+				DeckId = System.DateTime.Now.ToString("yyMMddHHmmss");
 			}
 		}
 		else
