@@ -41,7 +41,7 @@ namespace GameEngineMTG
                 }
                 // Cycle only when the mana available this turn covers the cycling cost. Otherwise
                 // play a land and cast instead.
-                if (retval.maxCMC >= cost.CMC())
+                else if (retval.maxCMC >= cost.CMC())
                 {
                     Player.FakeResources fake_resources = new Player.FakeResources();
                     player.regenFakeResources(fake_resources);
@@ -62,6 +62,12 @@ namespace GameEngineMTG
                         int landsCycled = retval.landsCycled;
                         retval = playLandInternal(player);
                         retval.landsCycled = landsCycled + 1;
+                    }
+                    else
+                    {
+                        // The producers cannot pay the cycling cost's colours, so the request is
+                        // dropped.
+                        retval.needsCycling = null;
                     }
                 }
                 else
@@ -351,11 +357,13 @@ namespace GameEngineMTG
                         retval.sortedManaProducers = removeList;
                     }
                     retval.maxCMC = retval.maxCMC - 1;
-                    // No untapped land enabled a bigger play, so the land choice falls back to
-                    // rules that ignore what gets cast. retval still has no card to play in this
-                    // path.
+                    // No untapped land enabled a bigger play, so the play castable without the
+                    // land drop is kept and the land choice falls back to rules that ignore what
+                    // gets cast.
                     if (nonCiptPlays == null)
                     {
+                        retval.manaToTap = currentCardToPlay.manaToTap;
+                        retval.cardToPlay = currentCardToPlay.cardToPlay;
                         if (colorNeeded != null)
                         {
                             doColorNeededNoMatterRules(player, colorNeeded, ciptLandTypes, nonCiptLandTypes,retval);

@@ -150,6 +150,7 @@ namespace GameEngineMTG
         {
             // rebuild the deck from the must-haves and the groups named in the guid
             deck.dpr = dpr;
+            deck.ccc = null; //reset the grammar
             deck.cards = new List<Card>(40);
 
             foreach (var c in mustHaves)
@@ -185,6 +186,7 @@ namespace GameEngineMTG
                         deck.sideboard.Add(listOfCards[i]);
                 }
             }
+            deck.countLands();
         }
 
         // used to select cards for the sideboard - resets the
@@ -205,6 +207,9 @@ namespace GameEngineMTG
                 keysList.Add(j);
                 newGuidComponents[offsetToId[j]] = (int)ba[i + 1];
             }
+            // An empty key names no card that may be swapped out, so the deck stays as it is.
+            if (keysList.Count == 0)
+                return;
 
             Card swapIn = null, swapOut = null;
 

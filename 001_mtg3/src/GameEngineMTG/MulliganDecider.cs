@@ -559,7 +559,7 @@ namespace GameEngineMTG
 			}
 			averageScore /= num_trials;
 
-			if (averageScore >= topCardScore)
+			if (averageScore <= topCardScore)
 				return false;
 			return true;
 		}
