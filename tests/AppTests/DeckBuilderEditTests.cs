@@ -201,27 +201,6 @@ public class DeckBuilderEditTests : App
 	}
 
 	[Fact]
-	public void GamePlayShowsTheCopyCountOfAFreshlyAddedDeckCard()
-	{
-		const string search = "Canvas/CardSearch/";
-		Do("load GamePlay", "type " + search + "SearchInput forest", "click " + search + "CardList/Cards/Forest/AddButton");
-		Assert.Equal("1", Text("Canvas/DeckList/Deck/Forest/CountText"));
-	}
-
-	[Fact]
-	public void CardLayoutStacksCardsBeyondItsColumnsIntoTheLastColumn()
-	{
-		Do("load CardLayout");
-		CardLayoutManager layout = Object.FindObjectOfType<CardLayoutManager>();
-		// 32 main-deck cards in stack mode, where two columns of ten hold only 20.
-		layout.currentStackMode = CardLayoutManager.StackMode.stack;
-		layout.overflow = CardLayoutManager.Overflow.Curve;
-		layout.NumberOfColumns = 2;
-		Do("click Canvas/LayoutButton");
-		Assert.Equal(new[] { 10, 22 }, layout.Columns.Select(c => c.transform.childCount));
-	}
-
-	[Fact]
 	public void ColourFilterModes()
 	{
 		Constants.Card.Color[] rg = { Constants.Card.Color.R, Constants.Card.Color.G };

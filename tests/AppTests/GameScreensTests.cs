@@ -159,4 +159,11 @@ public class GameScreensTests : App
 		Assert.Equal("Kept", kept.deckName);
 		Assert.Equal(3, kept.landCardList["Forest"].cardCount);
 	}
+
+	[Fact]
+	public void GamePlayShowsTheCopyCountOfAFreshlyAddedDeckCard()
+	{
+		Do("load GamePlay", "type " + Search + "SearchInput forest", "click " + Search + "CardList/Cards/Forest/AddButton");
+		Assert.Equal("1", Text(Deck + "Forest/CountText"));
+	}
 }

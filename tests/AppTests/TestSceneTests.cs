@@ -271,4 +271,16 @@ public class TestSceneTests : App
 		Assert.Equal("4 Lightning Strike\n2 Glorybringer\n", split[0]);
 		Assert.Equal("2 Magma Spray\n2 Negate\n", split[1]);
 	}
+
+	[Fact]
+	public void CardLayoutStacksCardsBeyondItsColumnsIntoTheLastColumn()
+	{
+		Do("load CardLayout");
+		// 32 main-deck cards in stack mode, where two columns of ten hold only 20.
+		Layout.currentStackMode = CardLayoutManager.StackMode.stack;
+		Layout.overflow = CardLayoutManager.Overflow.Curve;
+		Layout.NumberOfColumns = 2;
+		Do("click Canvas/LayoutButton");
+		Assert.Equal(new[] { 10, 22 }, Layout.Columns.Select(c => c.transform.childCount));
+	}
 }

@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 
+// The engine's random generators are static and shared (System.Random is not thread-safe): run the
+// tests one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Runs engine code from a folder three levels below 001_mtg3, as the console programs run, so that
 /// the engine's relative paths ("../../../Resources/Cards/...") reach the shipped data.
