@@ -124,7 +124,7 @@ public class Effect //Card object and Deck object are used mostly for UI and raw
     //invoke this function 
     public object invokeEffectFunction()
     {
-        var method = this.GetType().GetMethod(_func, (System.Reflection.BindingFlags)System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+        var method = this.GetType().GetMethod(_func, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
         if (method != null)
         {
             // Text-parsed parameters are strings, so each one is converted to the type its
@@ -153,14 +153,12 @@ public class Effect //Card object and Deck object are used mostly for UI and raw
 
     private object replace(string b)
     {
-        String tempString = "\nEFFECT: Replace: " + b;
-        return tempString;
+        return "\nEFFECT: Replace: " + b;
     }
 
     private object dealDamage(long damage, string target)
     {
-        String tempString = "\nEFFECT: Deal Damage: " + damage + ", Target: " + target;
-        return tempString;
+        return "\nEFFECT: Deal Damage: " + damage + ", Target: " + target;
     }
 
     /// <summary>
@@ -168,30 +166,26 @@ public class Effect //Card object and Deck object are used mostly for UI and raw
     /// </summary>
     private object gainLife(string life)
     {
-        int x = 0;
-        int.TryParse(life, out x);
-        GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().gainLife(x);
+        int lifeAmount = 0;
+        int.TryParse(life, out lifeAmount);
+        GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().gainLife(lifeAmount);
         
-        String tempString = "\nEFFECT: Gain Life: " + life;
-        return tempString;
+        return "\nEFFECT: Gain Life: " + life;
     }
 
     private object addCounter(long amount, string type, string target, String cardSource)
     {
-        String tempString = "\nEFFECT: Add Counter: " + amount + "\n Type: " + type + "\n Target: " + target;
-        return tempString;
+        return "\nEFFECT: Add Counter: " + amount + "\n Type: " + type + "\n Target: " + target;
     }
 
     private object payMana(string manaGeneric, string manaColored)
     {
-        String tempString = "\nEFFECT: Pay Mana: " + manaGeneric + manaColored;
-        return tempString;
+        return "\nEFFECT: Pay Mana: " + manaGeneric + manaColored;
     }
 
     private object changeZone(string fromZone, string toZone)
     {
-        String tempString = "\nEFFECT: Change Zone: " + fromZone + " > " + toZone;
-        return tempString;
+        return "\nEFFECT: Change Zone: " + fromZone + " > " + toZone;
     }
 
     /// <summary>
@@ -201,14 +195,12 @@ public class Effect //Card object and Deck object are used mostly for UI and raw
     private object addMana(string manaColored)
     {
         GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().addMana(manaColored);
-        String tempString = "\nEFFECT: Add Mana: " + manaColored;
-        return tempString;
+        return "\nEFFECT: Add Mana: " + manaColored;
     }
 
     private object replaceWithVariant(String variantId)
     {
-        String tempString = "\nEFFECT: Replace Variant Mana: " + variantId;
-        return tempString;
+        return "\nEFFECT: Replace Variant Mana: " + variantId;
     }
 
     //JSON string attributes
