@@ -346,8 +346,7 @@ public class Card
         // generic "2" and colored "GG" translate as "2GG".
         if (c.cost == null && !c.isLand) //but are not land card types
         {
-            mtg2.ManaShard fixedMana = mtg2.decks.CardConverterFile.translateMana(this._manaGeneric + this._manaColored);
-            c.cost = fixedMana;
+            c.cost = mtg2.decks.CardConverterFile.translateMana(this._manaGeneric + this._manaColored);
         }
 
         // Basic land modes are set after the generic mana mode above, and the land's cost is
@@ -725,7 +724,7 @@ public class Card
 
         // Row 0 is the header; a row is loaded only when its name column is non-empty once quotes
         // and carriage returns are removed.
-        int keyColumn = 2;
+        int keyColumn = (int)Constants.ExcelColumn.name;
         for (int i = 1; i < table.GetLength(1); i++)
         {
             string currentCell = table[keyColumn, i];
@@ -768,39 +767,28 @@ public class Card
     /// </summary>
     private static Card loadCardFromCSVRow(string[,] table, int row)
     {
-        string id = table[0, row];
-        string multiverseId = table[1, row];
-        string name = table[2, row];
-        string description = table[15, row];
-        string triggerPattern = table[20, row];
-        string manaColored = table[4, row];
-        string manaGeneric = table[3, row];
-        string power = table[6, row];
-        string toughness = table[7, row];
-        string functionType = table[8, row];
-
-        return new Card(table[0, row],
-                        table[1, row],
-                        table[2, row],
-                        description,
-                        manaColored,
-                        manaGeneric,
-                        table[9, row],
-                        functionType,
-                        table[10, row],
-                        table[11, row],
-                        table[12, row],
-                        table[13, row],
-                        table[14, row],
-                        table[16, row],
-                        table[17, row],
-                        table[18, row],
-                        table[19, row],
-                        power,
-                        toughness,
-                        table[21, row],
-                        triggerPattern,
-                        table[5, row]);
+        return new Card(table[(int)Constants.ExcelColumn.id, row],
+                        table[(int)Constants.ExcelColumn.multiverseId, row],
+                        table[(int)Constants.ExcelColumn.name, row],
+                        table[(int)Constants.ExcelColumn.description, row],
+                        table[(int)Constants.ExcelColumn.manaColored, row],
+                        table[(int)Constants.ExcelColumn.manaGeneric, row],
+                        table[(int)Constants.ExcelColumn.type, row],
+                        table[(int)Constants.ExcelColumn.functionType, row],
+                        table[(int)Constants.ExcelColumn.subtypes, row],
+                        table[(int)Constants.ExcelColumn.speed, row],
+                        table[(int)Constants.ExcelColumn.rarity, row],
+                        table[(int)Constants.ExcelColumn.rank, row],
+                        table[(int)Constants.ExcelColumn.keywords, row],
+                        table[(int)Constants.ExcelColumn.variantId, row],
+                        table[(int)Constants.ExcelColumn.fromZone, row],
+                        table[(int)Constants.ExcelColumn.toZone, row],
+                        table[(int)Constants.ExcelColumn.initialState, row],
+                        table[(int)Constants.ExcelColumn.power, row],
+                        table[(int)Constants.ExcelColumn.toughness, row],
+                        table[(int)Constants.ExcelColumn.effects, row],
+                        table[(int)Constants.ExcelColumn.triggerPattern, row],
+                        table[(int)Constants.ExcelColumn.costToPlay, row]);
     }
 
     /// <summary>
