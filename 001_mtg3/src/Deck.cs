@@ -99,14 +99,14 @@ public class Deck
     public static Dictionary<string, DeckCard> cardListCopy(Dictionary<string, DeckCard> origin_list)
     {
         Dictionary<string, DeckCard> copied_list = new Dictionary<string, DeckCard>();
-        foreach (var el in origin_list)
+        foreach (var entry in origin_list)
         {
             // Each entry gets a new DeckCard holding the count and mustHave. Changing counts in
             // the copy leaves the source's entries unchanged.
-            var cc = new DeckCard(el.Value.card);
-            cc.cardCount = el.Value.cardCount;
-            cc.mustHave = el.Value.mustHave;
-            copied_list[el.Key] = cc;
+            var deckCardCopy = new DeckCard(entry.Value.card);
+            deckCardCopy.cardCount = entry.Value.cardCount;
+            deckCardCopy.mustHave = entry.Value.mustHave;
+            copied_list[entry.Key] = deckCardCopy;
         }
         return copied_list;
     }
@@ -481,8 +481,8 @@ public class Deck
             if (isXML)
             {
                 // Run this if input is XML
-                string strippedString1 = getBetween(tempLine, "Name=\"", "\"");
-                string strippedString2 = getBetween(tempLine, "Quantity=\"", "\"");
+                string cardName = getBetween(tempLine, "Name=\"", "\"");
+                string quantity = getBetween(tempLine, "Quantity=\"", "\"");
 
                 // In XML the flag is set again on each line from its own sideboard attribute. A
                 // line without sideboard="false goes to the sideboard.
@@ -501,30 +501,30 @@ public class Deck
 
                 // Quantity and name are stored in the same [count, name] order that the text path
                 // produces.
-                cardAndCount[0] = strippedString2;
-                cardAndCount[1] = strippedString1;
+                cardAndCount[0] = quantity;
+                cardAndCount[1] = cardName;
             }
             else
             {
                 // Strip out tabs and remove \r
-                string tempLine2 = Regex.Replace(tempLine, "\t", " ");
+                string cleanedLine = Regex.Replace(tempLine, "\t", " ");
 
-                tempLine2 = tempLine2.Replace("\r", string.Empty);
+                cleanedLine = cleanedLine.Replace("\r", string.Empty);
 
-                if (tempLine2.Trim().Length == 0)
+                if (cleanedLine.Trim().Length == 0)
                 {
                     setSideboardFlag = true;
                     continue;
                 }
 
-                if (tempLine2.Trim().ToUpper().StartsWith("SB:"))
+                if (cleanedLine.Trim().ToUpper().StartsWith("SB:"))
                 {
-                    tempLine2 = tempLine2.Trim().Substring(3);
+                    cleanedLine = cleanedLine.Trim().Substring(3);
                     setSideboardFlag = true;
                 }
                 // The split happens only at the first space, so "4 Lightning Bolt" gives "4" and
                 // "Lightning Bolt".
-                cardAndCount = tempLine2.Trim().Split(" ".ToCharArray(), 2);
+                cardAndCount = cleanedLine.Trim().Split(" ".ToCharArray(), 2);
             }
 
             // A line with a count that is not a number, no name, or a name not in the catalogue is
@@ -918,11 +918,11 @@ public class Deck
     }
 
 
-    public string generate_list_guid(Dictionary<string, DeckCard> x)
+    public string generate_list_guid(Dictionary<string, DeckCard> cardList)
     {
-        string[] card_names = new string[x.Count];
+        string[] card_names = new string[cardList.Count];
         int i = 0;
-        foreach (var card_name in x.Keys)
+        foreach (var card_name in cardList.Keys)
         {
             card_names[i] = card_name;
             i++;
@@ -935,10 +935,10 @@ public class Deck
 
         foreach (var card_name in card_names)
         {
-            if (x[card_name].cardCount != 0)
+            if (cardList[card_name].cardCount != 0)
             {
                 // Each entry is written as "id:count|", for example "42:4|".
-                ret += x[card_name].card.id + ":" + x[card_name].cardCount + "|";
+                ret += cardList[card_name].card.id + ":" + cardList[card_name].cardCount + "|";
             }
         }
         return ret;
@@ -1043,15 +1043,15 @@ public class Deck
         {
             deck.type = mtg2.Deck.DeckType.DECKLIST;
 
-            var my_dic = this.getAllMainDeckDictionaries();
-            if (my_dic != null)
+            var mainDeckLists = this.getAllMainDeckDictionaries();
+            if (mainDeckLists != null)
             {
                 //foreach dictionary
-                foreach (var zz in my_dic)
+                foreach (var cardList in mainDeckLists)
                 {
-                    foreach (var card_name in zz.Keys.ToArray())
+                    foreach (var card_name in cardList.Keys.ToArray())
                     {
-                        var cur_deck_card = zz[card_name];
+                        var cur_deck_card = cardList[card_name];
                         var cur_card_count = cur_deck_card.cardCount;
 
                         //add card to deck
@@ -1059,8 +1059,7 @@ public class Deck
                         {
                             // Each copy is translated separately, so every copy becomes its own
                             // mtg2 card.
-                            var cur_card2 = cur_deck_card.card.translateUICard_To_mtgCard();
-                            deck.cards.Add(cur_card2);
+                            deck.cards.Add(cur_deck_card.card.translateUICard_To_mtgCard());
                         }
                     }
                 }
@@ -1073,11 +1072,10 @@ public class Deck
             foreach (KeyValuePair<string, DeckCard> entry in this.sideboard)
             {
                 DeckCard value = entry.Value;
-                int nn = value.cardCount;
-                for (int i = 0; i < nn; i++)
+                int copyCount = value.cardCount;
+                for (int i = 0; i < copyCount; i++)
                 {
-                    mtg2.Card sb_card2 = value.card.translateUICard_To_mtgCard();
-                    deck.sideboard.Add(sb_card2);
+                    deck.sideboard.Add(value.card.translateUICard_To_mtgCard());
                 }
             }
             // The cache is replaced only when translation finishes. If an exception occurs, a
@@ -1124,17 +1122,15 @@ public class Deck
         this.clearAllCards();
 
 
-        Dictionary<int, Card> all_cards = cardUniverse;
-
         foreach (var c in this.mtg2Deck.cards)
         {
 
-            if (all_cards.ContainsKey(c.id))
+            if (cardUniverse.ContainsKey(c.id))
             {
                 // Each card is a new Card built from the universe entry with the same id. Ids
                 // missing from the universe are logged and skipped, and the method still returns
                 // true.
-                Card toadd = new Card(all_cards[c.id]);
+                Card toadd = new Card(cardUniverse[c.id]);
                 this.addCardToDeck(toadd, false);
             }
             else
@@ -1145,9 +1141,9 @@ public class Deck
         foreach (var c in this.mtg2Deck.sideboard)
         {
 
-            if (all_cards.ContainsKey(c.id))
+            if (cardUniverse.ContainsKey(c.id))
             {
-                Card toadd = new Card(all_cards[c.id]);
+                Card toadd = new Card(cardUniverse[c.id]);
                 this.addCardToDeck(toadd, true);
             }
             else
