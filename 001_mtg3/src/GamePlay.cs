@@ -60,9 +60,9 @@ public class GamePlay
 
         this.initLibrary();
 
-        this.draw(7);
+        this.draw(Constants.Game.Rules.PlayerFirstDrawCardCount);
         this.phase = Constants.Game.Phase.draw;
-        this.lifeCount = 20;
+        this.lifeCount = Constants.Game.Rules.PlayerStartingLife;
         this.turnCount = 0;
         // -1 makes landPlayedInTurn < turnCount hold on turn 0, so a land can be played on the
         // first turn.
@@ -112,8 +112,7 @@ public class GamePlay
         {
             for(int i = 0; i < deckCard.cardCount; i++)
             {
-                GameCard newGameCard = new GameCard(deckCard.card);
-                returnList.Add(newGameCard);
+                returnList.Add(new GameCard(deckCard.card));
             }
         }
         return returnList;
@@ -729,9 +728,9 @@ public class GamePlay
                     return false;
                 }
             }
-            int loggingManaCount = 0;
-            int.TryParse(manaGeneric, out loggingManaCount);
-            for (int index = 0; index < loggingManaCount; index++)
+            int manaGen = 0;
+            int.TryParse(manaGeneric, out manaGen);
+            for (int index = 0; index < manaGen; index++)
             {
                 bool paidMana = false;
                 foreach(string color in tempManaCount.Keys)
@@ -845,12 +844,12 @@ public class GamePlay
 
     private int totalManaCount()
     {
-        int manaCount = 0;
+        int total = 0;
         foreach (int count in this.manaCount.Values)
         {
-            manaCount += count;
+            total += count;
         }
-        return manaCount;
+        return total;
     }
 
     public String totalManaCountStr()
