@@ -7,7 +7,7 @@ public class MyGame : SomeGame
     /// <summary>
     /// Two sides. currentGameTurnIndex false means index 0 is the side to act.
     /// </summary>
-    private GamePlay[] currentGame = new GamePlay[2];
+    private GamePlay[] currentGame = new GamePlay[Constants.Game.Rules.PlayersPerGame];
     private bool currentGameTurnIndex = false;
 
     public MyGame(Deck deck = null)
@@ -196,7 +196,7 @@ public class MyGame : SomeGame
                 break;
             case Constants.Game.Phase.untap:
                 this.getCurrentGame().Phase = Constants.Game.Phase.draw;
-                this.getCurrentGame().draw(1);
+                this.getCurrentGame().draw(Constants.Game.Rules.DefaultDrawEachTurnCardCount);
                 break;
             case Constants.Game.Phase.draw:
                 this.getCurrentGame().Phase = Constants.Game.Phase.main_first;
@@ -221,10 +221,10 @@ public class MyGame : SomeGame
             totalTurnCount += myGame.startGameLoop();
         }
 
-        DateTime newEndTime = DateTime.Now;
+        DateTime endTime = DateTime.Now;
         // Uses integer division, so 103 turns over 10 games gives 10. Zero games gives 0.
         int averageTurnCount = loopCount > 0 ? totalTurnCount / loopCount : 0;
-        return $"Games: {loopCount}\nStart: {startTime}\nEnd: {newEndTime}\nElapsed: {startTime.Subtract(newEndTime).Duration()}\nAvg. Turns per Game: {averageTurnCount}";
+        return $"Games: {loopCount}\nStart: {startTime}\nEnd: {endTime}\nElapsed: {startTime.Subtract(endTime).Duration()}\nAvg. Turns per Game: {averageTurnCount}";
     }
 
     /// <summary>

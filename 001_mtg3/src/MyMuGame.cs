@@ -50,18 +50,18 @@ public class MyMuGame : SomeGame
 				// add to the pool.
 				playCardList(Constants.Game.Zone.battlefield, the_game.generatePossibleMana());
 	
-				int oldValue = the_game.getActualCountofActualMana();
+				int manaBefore = the_game.getActualCountofActualMana();
 
 				playCardList(Constants.Game.Zone.hand, the_game.playPossibleSorceries (the_game.Hand));
-				int newValue = the_game.getActualCountofActualMana();
-				if (0 != newValue)
+				int manaAfterSorceries = the_game.getActualCountofActualMana();
+				if (0 != manaAfterSorceries)
 					playCardList(Constants.Game.Zone.hand,  the_game.playPossibleInstants());
 
-				int newerValue = the_game.getActualCountofActualMana();
+				int manaAfterInstants = the_game.getActualCountofActualMana();
 
 				// Counts mana used by both sorceries and instants in this turn, and builds up
 				// across turns.
-				mana_spent += (oldValue - newerValue);
+				mana_spent += (manaBefore - manaAfterInstants);
 
 				if (0 == mana_spent)
 				{
@@ -92,17 +92,17 @@ public class MyMuGame : SomeGame
 	private void playCardList(Constants.Game.Zone zone, List<GameCard> gameCardList)
 	{
 		// Per-id counts are tallied but never read; the first copy of an id is recorded as 0.
-		Dictionary<int, int> cardsWithNoMana = new Dictionary<int, int> ();
+		Dictionary<int, int> cardIdCounts = new Dictionary<int, int> ();
 
 		foreach (GameCard gameCard in gameCardList)
 		{
-			if (!cardsWithNoMana.ContainsKey (gameCard.card.id))
+			if (!cardIdCounts.ContainsKey (gameCard.card.id))
 			{
-				cardsWithNoMana.Add(gameCard.card.id, 0);
+				cardIdCounts.Add(gameCard.card.id, 0);
 			}
 			else
 			{
-				cardsWithNoMana[gameCard.card.id] += 1;
+				cardIdCounts[gameCard.card.id] += 1;
 			}
 			the_game.playCard(gameCard);
 		}
@@ -118,7 +118,7 @@ public class MyMuGame : SomeGame
 			break;
 		case Constants.Game.Phase.untap:
 			the_game.Phase = Constants.Game.Phase.draw;
-			the_game.draw (1);
+			the_game.draw (Constants.Game.Rules.DefaultDrawEachTurnCardCount);
 			break;
 
 		case Constants.Game.Phase.draw:
@@ -145,11 +145,11 @@ public class MyMuGame : SomeGame
 	public static string runMultipleLoops(int loopCount, Deck deck)
 	{
 		DateTime timeOfInitialization = DateTime.Now;
-		int totalTurnsPerRun = 0;
+		int totalTurnCount = 0;
 		for (int i = 0; i < loopCount; i++)
 		{
 			MyMuGame myMuGame = new MyMuGame (deck);
-			totalTurnsPerRun += myMuGame.startGameLoop ();
+			totalTurnCount += myMuGame.startGameLoop ();
 		}
 		DateTime endTime = DateTime.Now;
 
@@ -157,7 +157,7 @@ public class MyMuGame : SomeGame
 			"\nStart: " + timeOfInitialization.ToString () +
 			"\nEnd: " + endTime.ToString () +
 			"\nElapsed: " + (timeOfInitialization - endTime).Duration().ToString() + 
-			"\nAvg. Turns per Game: " + totalTurnsPerRun/loopCount;
+			"\nAvg. Turns per Game: " + totalTurnCount/loopCount;
 	}
 
 	/// <summary>
