@@ -118,13 +118,13 @@ internal class MainClass
 			mtg2.Game4Shard xG4x = new mtg2.Game4Shard (false);
 			xG4x.playGame (false, xG4x, numGames, 8, xrayDeck, null,
 				mtg2.Player.AttackType.OPPORTUNIST, mtg2.Player.AttackType.OPPORTUNIST);
-			int xrayDrops = (int)Math.Ceiling ((double)xG4x.p1.cumulativeStats.Drops / (double)xG4x.p1.cumulativeStats.GamesPlayed);
+			int xrayDrops = (int)Math.Ceiling ((double)xG4x.p1.cumulativeStats.Drops / xG4x.p1.cumulativeStats.GamesPlayed);
 			double xrayMana = (int)xG4x.p1.cumulativeStats.ManaPercent;
 			int xrayDmg = (int)Math.Ceiling ((double)((float)xG4x.p1.cumulativeStats.sumDamageToOpponent / xG4x.p1.cumulativeStats.GamesPlayed));
 			int xrayScrew = (int)(xG4x.p1.cumulativeStats.turnsColorScrewed / xG4x.p1.cumulativeStats.gameLength);
 			dt2 = DateTime.Now;
 
-			double games = (double)(numGames);
+			double games = numGames;
 			// Duration makes the span positive even though the earlier time is subtracted from the
 			// later one.
 			double time = (dt1 - dt2).Duration().TotalSeconds;
@@ -210,11 +210,11 @@ internal class MainClass
 			Console.WriteLine ("R=" + s.R + " S=" + s.S + " B=" + s.B + " T=" + s.T);
 
 			// Performance tuning tracking
-			double totalSpeed = s.perfCache.size ();
+			double cacheSize = s.perfCache.size ();
 			dif = DateTime.Now - dt1;
 			// This is the cumulative cache size divided by the time since the test started, not
 			// the rate for this pass alone. The time also includes console output.
-			double speed = totalSpeed / dif.TotalSeconds;
+			double speed = cacheSize / dif.TotalSeconds;
 			Console.WriteLine ("Cache Speed " + speed);
 
 			deck.printManaCurve ();
@@ -234,11 +234,11 @@ internal class MainClass
 		resultDeck = deck;
 
 		DateTime dt2 = DateTime.Now;
-		double depth = muo.count;
+		double perturbCount = muo.count;
 		dif = (dt1 - dt2).Duration ();
 		// PPS is muo.count divided by the total wall time, including printing. For example, 6000
 		// perturbs in 30 seconds gives 200.
-		double pps = depth / dif.TotalSeconds;
+		double pps = perturbCount / dif.TotalSeconds;
 		pps = (int)Math.Round (pps);
 
 		Console.WriteLine ("Perturbs per Second PPS = " + pps.ToString ());
@@ -255,12 +255,11 @@ internal class MainClass
 		Console.WriteLine("Main:" + d.cards.Count + " SB:" + d.sideboard.Count + " Out of " + s.perfCache.size() + "  " +
 			s.perfCache.bestGuid() + " : " + s.perfCache.bestScore() +
 			" >> GUID: " + d.dpr.guid.ToString() + " -> Land: " + d.numberLands + " Mana " 
-			+ (double)d.dpr.sum_X / (double)d.dpr.N);
+			+ d.dpr.sum_X / d.dpr.N);
 	}
 
 	public static Deck initDeck(string csvname, Dictionary<int,Card> cardList, bool addAllToSideboard) {
-		Deck deck = Deck.loadDeck_MTGGOLDFISH_File (csvname, cardList, addAllToSideboard);
-		return deck;
+		return Deck.loadDeck_MTGGOLDFISH_File (csvname, cardList, addAllToSideboard);
 	}
 
 	public static bool testDeckQuality(Deck deck) {
@@ -282,7 +281,7 @@ internal class MainClass
 
 	public static bool testDeckQualityXray (mtg2.Deck deck)   {
 		bool result = false;
-		Console.Write("Deck Stats: Mana = " + (double)deck.dpr.sum_X / (double)deck.dpr.N +
+		Console.Write("Deck Stats: Mana = " + deck.dpr.sum_X / deck.dpr.N +
 			" N=" + deck.dpr.N + ", sumX=" 
 			+ deck.dpr.sum_X + " sumX2=" + deck.dpr.sum_X2);
 

@@ -39,7 +39,7 @@ class MainClassChance
 			ManaUseOptimizer3 muo3 = null;
 			// Returns evaluations per second, rounded to a whole number. The tuned deck and the
 			// optimizer come back through the out parameters.
-			int hand_per_sec = testPerturbsPerSecond_MUO3 (deck, out output_deck, out muo3, grand_card_list);
+			int perturbs_per_sec = testPerturbsPerSecond_MUO3 (deck, out output_deck, out muo3, grand_card_list);
 
 			testDeckQualityXray (output_deck);
 
@@ -66,7 +66,7 @@ class MainClassChance
 			int gameLen = 6;
 			int runSize = 60;
 
-			ManaUseOptimizer3 muo3_2 = new ManaUseOptimizer3 ();
+			ManaUseOptimizer3 optimizer = new ManaUseOptimizer3 ();
 
 
 			GameStateManagerFactory.instance.saveGameState ();
@@ -124,7 +124,7 @@ class MainClassChance
 
 				// Each pass starts from the deck the previous pass returned, so changes build up
 				// across returns.
-				deck = muo3_2.optimize (deck, s);
+				deck = optimizer.optimize (deck, s);
 
 				dpr = deck.dpr;
 
@@ -142,8 +142,8 @@ class MainClassChance
 				double sec = t.TotalSeconds;
 				// Cache entries per second since start. Dividing doubles by zero seconds gives
 				// infinity or NaN rather than throwing.
-				double sec2 = count / sec;
-				Console.WriteLine ("Cache Speed " + sec2);
+				double cache_speed = count / sec;
+				Console.WriteLine ("Cache Speed " + cache_speed);
 
 				deck.printManaCurve ();
 				deck.printDeckListByCounts ();
@@ -168,20 +168,20 @@ class MainClassChance
 
 			DateTime t2 = DateTime.Now;
 
-			double perfCount = muo3_2.count;
-			TimeSpan s2 = t1 - t2;
+			double perfCount = optimizer.count;
+			TimeSpan elapsed = t1 - t2;
 			// its negative so have to use absolute value
-			s2 = s2.Duration ();
+			elapsed = elapsed.Duration ();
 			// Rounding happens before the int cast, so 12.6 becomes 13, not 12.
-			double seconds = (double)(int)Math.Round (perfCount / s2.TotalSeconds);			
+			double pps = (int)Math.Round (perfCount / elapsed.TotalSeconds);			
 
 
 			// This is games per run (num_games over t), not a time rate.
-			Console.WriteLine ("Game/Sec = " + ((double)s.num_games / (double)s.t));
+			Console.WriteLine ("Game/Sec = " + ((double)s.num_games / s.t));
 
-			muo3 = muo3_2;
+			muo3 = optimizer;
 
-			return (int)seconds;
+			return (int)pps;
 
 		}
 
@@ -199,9 +199,7 @@ class MainClassChance
 
 		public static Deck initDeck (string csvname, Dictionary<int,Card> cardList, bool addAllToSideboard)
 		{
-			Deck deck = Deck.loadDeck_MTGGOLDFISH_File (csvname, cardList, addAllToSideboard);
-
-			return deck;
+			return Deck.loadDeck_MTGGOLDFISH_File (csvname, cardList, addAllToSideboard);
 		}
 
 		public static bool testDeckQuality (Deck deck)
