@@ -6,9 +6,9 @@ internal static class RectangularArrays
 	internal static int[][] ReturnRectangularIntArray(int size1, int size2)
 	{
 		int[][] newArray = new int[size1][];
-		for (int array1 = 0; array1 < size1; array1++)
+		for (int row = 0; row < size1; row++)
 		{
-			newArray[array1] = new int[size2];
+			newArray[row] = new int[size2];
 		}
 		return newArray;
 	}
