@@ -75,28 +75,28 @@ namespace GameEngineMTG
 			//== color probability
 			start_index = nonLandManaProducersIndex + 1;
 			// Passes the same start index that start_index already holds.
-			int num = calcColorCountToInputIndex(deck, nonLandManaProducersIndex + 1);
+			int colorCountSlots = calcColorCountToInputIndex(deck, nonLandManaProducersIndex + 1);
 
 			//== color production
-			start_index += num;
-			int num2 = calcColorProductionToInputIndex(deck, start_index);
+			start_index += colorCountSlots;
+			int colorProductionSlots = calcColorProductionToInputIndex(deck, start_index);
 
 			//== CMC probability
-			start_index += num2;
-			int num3 = calcCmcToInputIndex(deck, start_index);
+			start_index += colorProductionSlots;
+			int cmcSlots = calcCmcToInputIndex(deck, start_index);
 			//== in effect x=n will count as n cmc
 
 			//== X spells
-			int num4 = countXSpells(deck);
-			if (num4 != 0)
+			int xSpellCount = countXSpells(deck);
+			if (xSpellCount != 0)
 			{
-				xCmcIndex = start_index + num3;
+				xCmcIndex = start_index + cmcSlots;
 				// X-spell slot bound is the larger of 7 and the number of X spells in deck and
 				// sideboard.
-				if (7 > num4)
+				if (7 > xSpellCount)
 					maxVal.Add(7);
 				else
-					maxVal.Add(num4);
+					maxVal.Add(xSpellCount);
 			}
 			else
 			{
@@ -211,9 +211,9 @@ namespace GameEngineMTG
 			colorProductionToInputIndex = new Dictionary<string, int>();
 			int running_color_production_total = colorProductionStartIndex;
 
-			foreach (var css in "RGWUBC")
+			foreach (var color in "RGWUBC")
 			{
-				colorProductionToInputIndex[css.ToString()] = running_color_production_total;
+				colorProductionToInputIndex[color.ToString()] = running_color_production_total;
 				running_color_production_total++;
 			}
 
@@ -227,7 +227,7 @@ namespace GameEngineMTG
 		private int calcCmcToInputIndex(mtg2.Deck deck, int start_index)
 		{
 
-			int num_cmc_3 = 0;
+			int distinctCmcCount = 0;
 			cmcToInputIndex = new Dictionary<int, int>();
 
 			var dict_Cmc = new Dictionary<int, int>();
@@ -239,7 +239,7 @@ namespace GameEngineMTG
 					if (!dict_Cmc.ContainsKey(cmc_i))
 					{
 						dict_Cmc[cmc_i] = 1;
-						num_cmc_3++;
+						distinctCmcCount++;
 					}
 					else
 						dict_Cmc[cmc_i] = dict_Cmc[cmc_i] + 1;
@@ -253,7 +253,7 @@ namespace GameEngineMTG
 					if (!dict_Cmc.ContainsKey(cmc_i))
 					{
 						dict_Cmc[cmc_i] = 1;
-						num_cmc_3++;
+						distinctCmcCount++;
 					}
 					else
 						dict_Cmc[cmc_i] = dict_Cmc[cmc_i] + 1;
@@ -272,25 +272,25 @@ namespace GameEngineMTG
 				running_total++;
 			}
 			// Overwrites the running counter with the dictionary size, which holds the same value.
-			num_cmc_3 = dict_Cmc.Count;
+			distinctCmcCount = dict_Cmc.Count;
 
-			return num_cmc_3;
+			return distinctCmcCount;
 		}
 
 		private int countXSpells(mtg2.Deck deck)
 		{
-			int num = 0;
+			int count = 0;
 			foreach (var c in deck.cards)
 			{
 				if (c.cost != null && c.cost.x > 0)
-					num++;
+					count++;
 			}
 			foreach (var c in deck.sideboard)
 			{
 				if (c.cost != null && c.cost.x > 0)
-					num++;
+					count++;
 			}
-			return num;
+			return count;
 		}
 
 		/// <summary>
