@@ -119,8 +119,7 @@ namespace GameEngineMTG
             {
                 retval.maxCMC = retval.maxCMC + 1;
                 retval.sortedManaProducers.Add(retval.landJustPlayed);
-                List<Card> resortedManaProducers = player.sortManaProducers(retval.sortedManaProducers);
-                retval.sortedManaProducers = resortedManaProducers;
+                retval.sortedManaProducers = player.sortManaProducers(retval.sortedManaProducers);
             }
             return retval;
         }
@@ -133,8 +132,7 @@ namespace GameEngineMTG
             LandPlayInfo retval = new LandPlayInfo();
 
 
-            List<Card> allSortedManaProducers = player.getManaProducers();
-            retval.sortedManaProducers = player.sortManaProducers(allSortedManaProducers);
+            retval.sortedManaProducers = player.sortManaProducers(player.getManaProducers());
           
 
 
@@ -218,10 +216,10 @@ namespace GameEngineMTG
             string colorNeeded=player.getMostImportantCurrentColor();
             // Expected land count so far: deck land ratio times (6.5 + turns taken). For example,
             // 24 lands in a 60-card deck on turn 3 gives 0.4 * 9.5 = 3.8.
-            double magicNumber=((double)player.actualDeck.numberLands)/((double)player.actualDeck.cards.Count);
+            double magicNumber=(double)player.actualDeck.numberLands/player.actualDeck.cards.Count;
             magicNumber=magicNumber*(6.5+player.myTurns);
             int maxCMC=-1;
-            int numberNonCiptLands=-1;
+            int numberLandsOnBoard=-1;
             // A lone cycler is played if it makes the needed colour, or if the board is under the
             // expected land count.
             if (1 == numberLandsInHand && singleLand.IsA("Cycler"))
@@ -233,17 +231,16 @@ namespace GameEngineMTG
                 }
                 else
                 {
-                    numberNonCiptLands = 0;
+                    numberLandsOnBoard = 0;
                     foreach (Card c in player.board.cards)
                     {
                         if (c.isLand)
                         {
-                            numberNonCiptLands++;
+                            numberLandsOnBoard++;
                         }
                     }
-                    // Counts every land on the board, despite the variable name. The +1 accounts
-                    // for the land being considered.
-                    if (numberNonCiptLands + 1.0 < magicNumber)
+                    // The +1 accounts for the land being considered.
+                    if (numberLandsOnBoard + 1.0 < magicNumber)
                     {
                         putLandInPlay(player, singleLand, retval);
                         return retval;
@@ -297,9 +294,9 @@ namespace GameEngineMTG
                 }
                 // Holds the lands from nonCiptLandTypes, the ones that would enter untapped. Each
                 // one is tried as the land drop.
-                List<Card> ciptNonCyclers = new List<Card>(nonCiptLandTypes.Values);
+                List<Card> nonCiptLands = new List<Card>(nonCiptLandTypes.Values);
                 List<LandPlayInfo> nonCiptPlays = null;
-                if (ciptNonCyclers.Count == 0)
+                if (nonCiptLands.Count == 0)
                 {
                     retval.manaToTap = currentCardToPlay.manaToTap;
                     retval.cardToPlay = currentCardToPlay.cardToPlay;
@@ -320,19 +317,18 @@ namespace GameEngineMTG
                     // Raised by one while the trial lands are on the board, since an untapped land
                     // adds one mana. It is lowered again after the loop.
                     retval.maxCMC = retval.maxCMC + 1;
-                    foreach (Card c in ciptNonCyclers)
+                    foreach (Card c in nonCiptLands)
                     {
                         // Snapshot of the producer list, restored after each trial so one trial
                         // land never leaks into the next.
-                        List<Card> removeList = new List<Card> (retval.sortedManaProducers);
+                        List<Card> savedManaProducers = new List<Card> (retval.sortedManaProducers);
                        
                         // The land is moved to the board temporarily so findBestPlay sees it. It
                         // goes back to the hand at the end of the iteration.
                         player.hand.cards.Remove(c);
                         player.board.cards.Add(c);
                         retval.sortedManaProducers.Add(c);
-                        List<Card> resortedManaProducers = player.sortManaProducers(retval.sortedManaProducers);
-                        retval.sortedManaProducers = resortedManaProducers;
+                        retval.sortedManaProducers = player.sortManaProducers(retval.sortedManaProducers);
                         LandPlayInfo nonCiptLPI = findBestPlay(player, nonLandCards, xCards, colorNeeded, min_netGeneric, retval);
                         if (nonCiptLPI.manaToTap != null)
                         {
@@ -354,7 +350,7 @@ namespace GameEngineMTG
                         }
                         player.hand.cards.Add(c);
                         player.board.cards.Remove(c);
-                        retval.sortedManaProducers = removeList;
+                        retval.sortedManaProducers = savedManaProducers;
                     }
                     retval.maxCMC = retval.maxCMC - 1;
                     // No untapped land enabled a bigger play, so the play castable without the
@@ -652,7 +648,7 @@ namespace GameEngineMTG
                     return;
                 }
             }
-            double magicNumber = ((double)player.actualDeck.numberLands) / ((double)player.actualDeck.cards.Count);
+            double magicNumber = (double)player.actualDeck.numberLands / player.actualDeck.cards.Count;
             magicNumber = magicNumber * (6.5 + player.myTurns);
             int numLandsInHand = 0;
             foreach (Card c in player.hand.cards)
@@ -664,7 +660,7 @@ namespace GameEngineMTG
             }
             // Lands in hand plus lands on board, compared against the expected count to decide
             // whether a cycler should be spent as a land.
-            double senseOfLandsInDeck = ((double)numLandsInHand) + ((double)numberLandsInPlay);
+            double senseOfLandsInDeck = numLandsInHand + numberLandsInPlay;
             foreach (Card c in ciptLands)
             {
 
@@ -857,7 +853,7 @@ namespace GameEngineMTG
             {
                 if (ciptLands.Count != 0)
                 {
-                    double magicNumber = ((double)player.actualDeck.numberLands) / ((double)player.actualDeck.cards.Count);
+                    double magicNumber = (double)player.actualDeck.numberLands / player.actualDeck.cards.Count;
                     magicNumber = magicNumber * (6.5 + player.myTurns);
                     int numLandsInHand = 0;
                     foreach (Card c in player.hand.cards)
@@ -867,7 +863,7 @@ namespace GameEngineMTG
                             numLandsInHand = numLandsInHand + 1;
                         }
                     }
-                    double senseOfLandsInDeck = ((double)numLandsInHand) + ((double)numberLandsInPlay);
+                    double senseOfLandsInDeck = numLandsInHand + numberLandsInPlay;
                     if (senseOfLandsInDeck < magicNumber)
                     {
                         //put something in.
