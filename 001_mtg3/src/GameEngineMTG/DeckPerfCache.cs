@@ -30,9 +30,9 @@ namespace GameEngineMTG
 		}
 		public double bestScore()
 		{
-			var o = q.safePeek();
+			var best = q.safePeek();
 			// Mean score sum_X / N; with N = 0 the result is NaN or infinity.
-			return o.sum_X / o.N;
+			return best.sum_X / best.N;
 		}
 		public byte[] bestGuid()
 		{
@@ -63,37 +63,37 @@ namespace GameEngineMTG
 			if (dpr == null || dpr.guid == null)
 				throw new ArgumentOutOfRangeException("implement me");
 
-			DeckPerfRecord dpr2;
-			if (d.TryGetValue(dpr.guid, out dpr2))
+			DeckPerfRecord cached;
+			if (d.TryGetValue(dpr.guid, out cached))
 			{
 				// An equal N is taken to mean these results are already stored, so the update is
 				// skipped.
-				if (dpr2.N != dpr.N)//== if we haven't already registered these data
+				if (cached.N != dpr.N)//== if we haven't already registered these data
 				{
-					dpr2.N = dpr.N;
-					dpr2.sum_X = dpr.sum_X;
-					dpr2.sum_X2 = dpr.sum_X2;
-					dpr2.damage = dpr.damage;
-					dpr2.drops = dpr.drops;
-					dpr2.curve = dpr.curve;
-					dpr2.colorscrew = dpr.colorscrew;
+					cached.N = dpr.N;
+					cached.sum_X = dpr.sum_X;
+					cached.sum_X2 = dpr.sum_X2;
+					cached.damage = dpr.damage;
+					cached.drops = dpr.drops;
+					cached.curve = dpr.curve;
+					cached.colorscrew = dpr.colorscrew;
 
-					double score_before = dpr2.sum_X / dpr2.N;
+					double score = cached.sum_X / cached.N;
 					// The record is removed from its queue slot and enqueued again, because its
 					// priority changed.
-					q.RemoveAt(dpr2.index);
-					dpr2.index = -1;
-					q.Enqueue(dpr2, score_before);
+					q.RemoveAt(cached.index);
+					cached.index = -1;
+					q.Enqueue(cached, score);
 				}//== endif
 			}
 			else//== this deck was not found in the cache
 			{
 				// Stores a copy, so later changes to the caller's record do not alter the cache.
-				DeckPerfRecord dpr3 = dpr.getSafeCopy();
-				double score_after = dpr3.sum_X / dpr3.N;
-				var pqi = new PriorityQueueItem<DeckPerfRecord, double>(dpr3, score_after);
+				DeckPerfRecord copy = dpr.getSafeCopy();
+				double score_after = copy.sum_X / copy.N;
+				var pqi = new PriorityQueueItem<DeckPerfRecord, double>(copy, score_after);
 				q.Enqueue(pqi);
-				d[dpr3.guid] = dpr3;
+				d[copy.guid] = copy;
 
 				if (q.Count != d.Count)
 					throw new ArgumentOutOfRangeException("debug me");

@@ -134,7 +134,6 @@ namespace GameEngineMTG
             foreach (KeyValuePair<int, List<Card>> i in tmp)
             {
                 var id = i.Key;
-                var list = i.Value;
                 idToOffset[id] = offset;
                 offsetToId[offset] = id;
                 fastSideboard.Add(i.Value);
@@ -163,11 +162,11 @@ namespace GameEngineMTG
             for (int i = 0; i < dpr.guid.Length; i += 2)
             {
                 // this byte is an offset into the sideboard groups
-                int b = dpr.guid[i];
+                int offset = dpr.guid[i];
                 // the next byte is the quantity of this key to take
-                int c = dpr.guid[i + 1];
+                int count = dpr.guid[i + 1];
                 // the second byte specifies the number of instances to pick from the list
-                qty[offsetToId[b]] = c;
+                qty[offsetToId[offset]] = count;
             }
             deck.sideboard = new List<Card>();
 
@@ -205,7 +204,7 @@ namespace GameEngineMTG
             {
                 int j = ba[i];
                 keysList.Add(j);
-                newGuidComponents[offsetToId[j]] = (int)ba[i + 1];
+                newGuidComponents[offsetToId[j]] = ba[i + 1];
             }
             // An empty key names no card that may be swapped out, so the deck stays as it is.
             if (keysList.Count == 0)
@@ -380,9 +379,9 @@ namespace GameEngineMTG
             {
                 if (tmp.ContainsKey(c.id))
                 {
-                    var xyz = tmp[c.id];
-                    xyz.count++;
-                    tmp[c.id] = xyz;
+                    var entry = tmp[c.id];
+                    entry.count++;
+                    tmp[c.id] = entry;
                 }
                 else
                 {
