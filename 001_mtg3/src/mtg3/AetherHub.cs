@@ -9,7 +9,7 @@ namespace mtg3
 			// The single cost slot is left at its default value, and this mode yields one unit in
 			// one mana slot.
 			mode1.activationCosts = new ManaMode.Cost[1];
-			mode1.manaProduced = new ManaShard ((short)0, (short)0, (short)0, (short)0, (short)0, (short)1, (short)0, (short)0, (short)0); //one color ... 
+			mode1.manaProduced = new ManaShard (0, 0, 0, 0, 0, 1, 0, 0, 0); //one color ... 
 
 			ManaMode mode2 = new ManaMode ();
 			mode2.activationCosts = new ManaMode.Cost[2];
@@ -17,7 +17,7 @@ namespace mtg3
 			mode2.activationCosts[0] = ManaMode.Cost.TAP;
 			mode2.activationCosts[1] = ManaMode.Cost.ONE_ENERGY;
 
-            mode2.manaProduced = new ManaShard((short)0, (short)0, (short)0, (short)0, (short)0, (short)0, (short)0, (short)31, (short)1);
+            mode2.manaProduced = new ManaShard(0, 0, 0, 0, 0, 0, 0, 31, 1);
 
 			ManaMode[] modeList = { mode1, mode2 };
 			setManaModes (modeList);

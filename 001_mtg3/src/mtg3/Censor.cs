@@ -15,8 +15,8 @@ namespace mtg3
 		}
 
 		public ManaShard getCycleCost(){
-			return new ManaShard ((short) 0, (short) 0, (short) 0, 
-				(short) 1, (short) 0, (short) 0, (short) 0, (short) 0, (short) 0);
+			return new ManaShard (0, 0, 0, 
+				1, 0, 0, 0, 0, 0);
 		}
 
 		public override double getMUOScore(){

@@ -13,8 +13,8 @@ namespace mtg3
 
 		public ManaShard getCycleCost(){
 			// The cycle cost is two, all in the seventh slot.
-			return new ManaShard ((short) 0, (short) 0, (short) 0, 
-				(short) 0, (short) 0, (short) 0, (short) 2, (short) 0, (short) 0);
+			return new ManaShard (0, 0, 0, 
+				0, 0, 0, 2, 0, 0);
 		}
 		public override double getMUOScore(){
 			return base.getMUOScore ();

@@ -8,8 +8,8 @@ namespace mtg3
 		public Memory () : base()
 		{
 			// The cost is set here rather than inherited.
-			this.cost = new ManaShard ((short) 0, (short) 0, (short) 0, 
-				(short) 1, (short) 0, (short) 0, (short) 3, (short) 0, (short) 0);
+			this.cost = new ManaShard (0, 0, 0, 
+				1, 0, 0, 3, 0, 0);
 	
 		}
 
