@@ -11,8 +11,7 @@ namespace mtg3
 		public override void ETB(mtg2.Player controller){
 			base.ETB (controller);
 			//put on battlefield
-			mtg2.Player player = controller;
-			mtg3.Infrastructure.Explore.explore_ETB(player, this);
+			mtg3.Infrastructure.Explore.explore_ETB(controller, this);
 		}
 
 		public override double getMUOScore(){

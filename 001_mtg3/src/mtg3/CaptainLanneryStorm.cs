@@ -15,8 +15,7 @@ namespace mtg3
 		public override void ETB(mtg2.Player controller){
 			base.ETB (controller);
 			// A treasure is made on about 52.5% of entries, decided by a random roll.
-			double rn = mtg2.Player.rnd.NextDouble();
-			if(rn < 0.525){
+			if(mtg2.Player.rnd.NextDouble() < 0.525){
 				TreasureToken.putOneInPlay(owner);
 			}
 

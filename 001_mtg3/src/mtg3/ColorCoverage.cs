@@ -219,8 +219,7 @@ namespace mtg3
 		/// </summary>
 		public static string getColorFromNeedsAndAbilites(Dictionary<string,int> canMake,ColorCoverage curCoverage) {
 			bool tmpDummy = false;
-			string result = getColorFromNeedsAndAbilites2(canMake,curCoverage,ref tmpDummy);
-			return result;
+			return getColorFromNeedsAndAbilites2(canMake,curCoverage,ref tmpDummy);
 		}
 		
 		/// <summary>
@@ -271,9 +270,9 @@ namespace mtg3
 				}
 				// if there's a tie
 				if(multiMax != null && multiMax.Count > 1) {
-					int waterMark = rnd.Next(0,multiMax.Count);
+					int tieIndex = rnd.Next(0,multiMax.Count);
 					was_a_tie = true;
-					return multiMax[waterMark].Substring(0,1);
+					return multiMax[tieIndex].Substring(0,1);
 				}
 				// With no cross-colour tie maxColor stays set, so this substring has a value.
 				return maxColor.Substring(0,1);

@@ -10,9 +10,8 @@ namespace mtg3
 
 		public override void Resolve(Game4Shard g){
 			controller = owner;
-			double rdm_double = mtg2.Player.rnd.NextDouble();
 			// Gains one energy only on a 20% roll.
-			if(rdm_double < 0.2){
+			if(mtg2.Player.rnd.NextDouble() < 0.2){
 				controller.NRG += 1;
 			}
 		}

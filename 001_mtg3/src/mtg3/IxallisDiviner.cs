@@ -14,8 +14,7 @@ namespace mtg3
         {
             base.ETB(controller);
             //put on battlefield
-            mtg2.Player player = controller;
-            mtg3.Infrastructure.Explore.explore_ETB(player, this);
+            mtg3.Infrastructure.Explore.explore_ETB(controller, this);
         }
 
         public override double getMUOScore()
@@ -24,13 +23,11 @@ namespace mtg3
             // 4.0 gives 1.0 or 3.0.
             if (p1p1Counters <= 0)
             {
-                double a = 0.5 * base.getMUOScore();
-                return a / 2.0;
+                return 0.5 * base.getMUOScore() / 2.0;
             }
             else
             {
-                double a = 1.5 * base.getMUOScore();
-                return a / 2.0;
+                return 1.5 * base.getMUOScore() / 2.0;
             }
 
         }

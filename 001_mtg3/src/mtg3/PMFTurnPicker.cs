@@ -23,8 +23,7 @@ namespace mtg3
             double sum = 0;
             foreach (int rf in rfs)
             {
-                double lol = (double)rf;
-                sum += lol;
+                sum += rf;
             }
             // Each entry is first the weight's share of the total, then a running sum, so the last
             // entry is 1 up to rounding. Example: rfs {1,2,1} gives shares {.25,.5,.25} and cdfs

@@ -40,9 +40,9 @@ namespace mtg3
 						maxIndex = i;
 					}
 				}
-				mtg2.Card topCard = me.library.cards[maxIndex];
+				mtg2.Card pickedCard = me.library.cards[maxIndex];
 				me.library.cards.RemoveAt(maxIndex);
-				me.hand.cards.Add(topCard);
+				me.hand.cards.Add(pickedCard);
 				// The other three go to the bottom in their old order.
 				for(int i=0;i<3;i++) {
 					mtg2.Card revealed = me.library.cards[0];

@@ -56,8 +56,8 @@ namespace mtg3.Infrastructure
                 // by more than half a land. Example: 17 lands in 40 cards on turn 3 expects 4.25
                 // lands, so mill when holding 3 or fewer.
                 if (next_card_CMC > num_lands &&
-                    (double)controller.actualDeck.numberLands / (double)controller.actualDeck.cards.Count *
-                    (7 + controller.myTurns) - (double)num_lands > .5)
+                    (double)controller.actualDeck.numberLands / controller.actualDeck.cards.Count *
+                    (7 + controller.myTurns) - num_lands > .5)
                 {
                     controller.grave.drawFrom(controller.library, 1);
                 }

@@ -16,9 +16,9 @@ namespace mtg3.Infrastructure
         {
             int numLands = 0;
             // The scan stops once three lands are counted, since that already decides the result.
-            for (int x = owner.board.cards.Count, b = 0; b < x && numLands < 3; b++)
+            for (int count = owner.board.cards.Count, i = 0; i < count && numLands < 3; i++)
             {
-                if (owner.board.cards[b].isLand)
+                if (owner.board.cards[i].isLand)
                 {
                     numLands++;
                 }
