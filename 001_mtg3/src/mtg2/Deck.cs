@@ -205,7 +205,7 @@ namespace mtg2
         {
             // Needs dpr set and N above zero. With N = 0 a floating-point division gives NaN or
             // infinity rather than throwing.
-            return ((double)dpr.sum_X) / ((double)dpr.N);
+            return dpr.sum_X / dpr.N;
         }
 
         public double variance_of_score()
@@ -1184,10 +1184,9 @@ namespace mtg2
         public virtual ManaShard getMaxMana(bool actuallyTapForMana, bool lands, bool creatures, bool artifacts)
         {
             ManaShard retv = new ManaShard(0, 0, 0, 0, 0, 0, 0, 0, 0);
-            DeckType localType = this.type;
 
             // Only a BOARD-type deck yields mana. Every other type returns an all-zero shard.
-            switch (localType)
+            switch (this.type)
             {
                 case DeckType.BOARD:
                     int size = cards.Count;
