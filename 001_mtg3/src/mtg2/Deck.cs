@@ -442,11 +442,11 @@ namespace mtg2
         {
             int originalNumber = sideboard.Count();
 
-            List<Card> nonLands = sideboard.Where(c => c.hasManaModes()).ToList<Card>();
-            List<Card> lands = sideboard.Where(c => !c.hasManaModes()).ToList<Card>();
-            sideboard = nonLands;
+            List<Card> manaCards = sideboard.Where(c => c.hasManaModes()).ToList<Card>();
+            List<Card> nonManaCards = sideboard.Where(c => !c.hasManaModes()).ToList<Card>();
+            sideboard = manaCards;
 
-            return lands;
+            return nonManaCards;
         }
         /// <summary>
         /// Removes sideboard cards whose cost needs a colour that is absent from the main deck's
@@ -456,7 +456,7 @@ namespace mtg2
         {
             ManaShard manaPie = sumDeckManaCosts();
 
-            List<Card> oneManaPleaseFromSB = new List<Card>();
+            List<Card> offColorCards = new List<Card>();
 
             foreach (Card c in sideboard)
             {
@@ -465,19 +465,19 @@ namespace mtg2
                 {
                     if (ManaShard.pieMissingColors(manaPie.pieColors(), c.cost.pieColors()) > 0)
                     {
-                        oneManaPleaseFromSB.Add(c);
+                        offColorCards.Add(c);
                     }
                 }
 
             }
             // Removal happens in a second pass because removing from sideboard while the foreach
             // is enumerating it would throw.
-            foreach (Card c in oneManaPleaseFromSB)
+            foreach (Card c in offColorCards)
             {
                 sideboard.Remove(c);
             }
 
-            return oneManaPleaseFromSB;
+            return offColorCards;
         }
 
         /// <summary>
@@ -490,17 +490,17 @@ namespace mtg2
 
             int landsAdded = 0;
 
-            // If the sideboard already holds goal or more, r is zero or negative and the loop adds
+            // If the sideboard already holds goal or more, g is zero or negative and the loop adds
             // nothing.
-            int r = goal - containsCardByName_Sideboard("Forest");
+            int g = goal - containsCardByName_Sideboard("Forest");
             // With onlyMainboardColors set, a colour is skipped when the deck's weighted cost sum
             // has no shard of it.
             if (onlyMainboardColors)
             {
                 if (s.g <= 0)
-                    r = 0;
+                    g = 0;
             }
-            for (int a = 0; a < r; a++)
+            for (int a = 0; a < g; a++)
             {
                 sideboard.Add(forest);
                 landsAdded++;
@@ -638,37 +638,34 @@ namespace mtg2
 
             // Lands needed per non-land card. At 40 percent this is 0.4/0.6 ≈ 0.667, so 24
             // non-lands call for 16 lands. A target of 100 percent divides by zero.
-            double targetNumberOfLands = targetPercent / (1 - targetPercent);
-            int emptySlots = this.cards.Count - numberLands;
-            int emptyPercent = (int)Math.Ceiling(targetNumberOfLands * emptySlots);
-            int toBeAdded = emptyPercent - numberLands;
-            // The variable names do not match the colours they measure. forestOut is sized from
-            // red and adds mountains below, and mountainOut is sized from green and adds forests.
-            // Each colour's land still follows that colour's share.
-            int forestOut = (int)Math.Ceiling(colorRed * toBeAdded);
-            int mountainOut = (int)Math.Ceiling(colorGreen * toBeAdded);
+            double landsPerNonLand = targetPercent / (1 - targetPercent);
+            int nonLandCount = this.cards.Count - numberLands;
+            int targetLandCount = (int)Math.Ceiling(landsPerNonLand * nonLandCount);
+            int toBeAdded = targetLandCount - numberLands;
+            int mountainOut = (int)Math.Ceiling(colorRed * toBeAdded);
+            int forestOut = (int)Math.Ceiling(colorGreen * toBeAdded);
             int islandOut = (int)Math.Ceiling(colorBlue * toBeAdded);
             int swampOut = (int)Math.Ceiling(colorBlack * toBeAdded);
             int plainsOut = (int)Math.Ceiling(colorWhite * toBeAdded);
             int wastesOut = (int)Math.Ceiling(colorColorless * toBeAdded);
-            int summedColors = forestOut + mountainOut + islandOut + swampOut + plainsOut + wastesOut;
+            int summedColors = mountainOut + forestOut + islandOut + swampOut + plainsOut + wastesOut;
             // Rounding up each colour can overshoot toBeAdded. The overshoot is trimmed by at most
             // one per colour, in this fixed order, and never below one land of a colour.
             int diff = summedColors - toBeAdded;
             if (diff > 0)
             {
-                if (forestOut > 1)
+                if (mountainOut > 1)
                 {
-                    forestOut--;
+                    mountainOut--;
                     diff--;
                 }
 
             }
             if (diff > 0)
             {
-                if (mountainOut > 1)
+                if (forestOut > 1)
                 {
-                    mountainOut--;
+                    forestOut--;
                     diff--;
                 }
 
@@ -709,11 +706,11 @@ namespace mtg2
 
             }
 
-            for (int i = 1; i <= forestOut; i++)
+            for (int i = 1; i <= mountainOut; i++)
             {
                 cards.Add(mountain);
             }
-            for (int i = 1; i <= mountainOut; i++)
+            for (int i = 1; i <= forestOut; i++)
             {
                 cards.Add(forest);
             }
@@ -1500,7 +1497,7 @@ namespace mtg2
             //FOR SORTING
             int tries = 0;
             Card thisCard; Card nextCard;
-            double thisCMC = 0; double nextCMC = 0;
+            double thisDamage = 0; double nextDamage = 0;
             bool swapMade = false;
             int cardCount = cards.Count;
             if (cardCount <= 1) return;
@@ -1516,17 +1513,17 @@ namespace mtg2
                     {
                         thisCard = cards[j - 1];
                         nextCard = cards[j];
-                        thisCMC = thisCard.stats.sumDamageToOpponent;
-                        if (double.IsNaN(thisCMC))
-                            thisCMC = 0;
-                        nextCMC = nextCard.stats.sumDamageToOpponent;
-                        if (double.IsNaN(nextCMC))
-                            nextCMC = 0;
+                        thisDamage = thisCard.stats.sumDamageToOpponent;
+                        if (double.IsNaN(thisDamage))
+                            thisDamage = 0;
+                        nextDamage = nextCard.stats.sumDamageToOpponent;
+                        if (double.IsNaN(nextDamage))
+                            nextDamage = 0;
 
                         var name1 = thisCard.name;
                         var name2 = nextCard.name;
 
-                        if (thisCMC < nextCMC)
+                        if (thisDamage < nextDamage)
                         {
                             cards[j - 1] = nextCard;
                             cards[j] = thisCard;
@@ -1839,9 +1836,9 @@ namespace mtg2
             StringBuilder retVal = new StringBuilder();
 
             // Cards are grouped by name and listed by the CMC of the first copy.
-            var groupByLands = cards.GroupBy(c => c.name).Select(group => new
+            var groupedCards = cards.GroupBy(c => c.name).Select(group => new
             { Key = group.Key, Notices = group.ToList(), Count = group.Count() }).OrderBy(c => c.Notices.First().toCastCMC());
-            foreach (var group in groupByLands)
+            foreach (var group in groupedCards)
             {
                 String bonus = "                ";
                 if (group.Notices.First().getManaModes() != null)
@@ -1872,9 +1869,9 @@ namespace mtg2
         {
             StringBuilder retVal = new StringBuilder();
 
-            var groupedCreatures = cards.GroupBy(c => c.name).Select(group => new
+            var groupedCards = cards.GroupBy(c => c.name).Select(group => new
             { Key = group.Key, Notices = group.ToList(), Count = group.Count() }).OrderBy(c => c.Notices.First().toCastCMC());
-            foreach (var group in groupedCreatures)
+            foreach (var group in groupedCards)
             {
                 String a = group.Count.ToString();
                 String b = group.Notices.First().name;
@@ -1955,9 +1952,9 @@ namespace mtg2
         {
             StringBuilder retVal = new StringBuilder();
 
-            var groupByLands = cards.GroupBy(c => c.name).Select(group => new
+            var groupedCards = cards.GroupBy(c => c.name).Select(group => new
             { Key = group.Key, Notices = group.ToList(), Count = group.Count() }).OrderBy(c => c.Notices.First().toCastCMC());
-            foreach (var group in groupByLands)
+            foreach (var group in groupedCards)
             {
                 String a = group.Count.ToString();
                 String b = group.Notices.First().name;
