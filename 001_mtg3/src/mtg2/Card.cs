@@ -487,7 +487,7 @@ namespace mtg2
             {
                 return false;
             }
-            bool op = true;
+            bool canBlock = true;
             // The unblockable flags are checked before evasion; fliers can only be blocked by
             // fliers or creatures with reach.
             if (attacker.isUnblockable || attacker.auraIsUnbloackable || attacker.globalIsUnblockable)
@@ -500,11 +500,11 @@ namespace mtg2
                 {
                     if (!this.hasReach)
                     {
-                        op = false;
+                        canBlock = false;
                     }
                 }
             }
-            return op;
+            return canBlock;
         }
 
         public static void Main(String[] args)
@@ -659,7 +659,6 @@ namespace mtg2
         /// </summary>
         public virtual bool canEventuallyMakeColor(string color)
         {
-            bool op = false;
             ManaMode[] mods = this.getManaModes();
             if (mods != null)
             {
@@ -709,7 +708,7 @@ namespace mtg2
                     }
                 }
             }
-            return op;
+            return false;
         }
 
         //Should I cycle this card(if possible)?
