@@ -99,7 +99,7 @@ namespace mtg2
 				library.cards.Add(c);
 			}
 			library.shuffle(shuffles);
-			hand.drawFrom(library, 7);
+			hand.drawFrom(library, Constants.Game.Rules.PlayerFirstDrawCardCount);
 
 			MulliganDeciderToken token = deck.mulliganDecider.shouldIMulligan(hand.cards);
 			if (token.shouldIMulligan && !noMulligan)
