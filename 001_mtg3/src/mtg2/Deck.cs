@@ -648,7 +648,7 @@ namespace mtg2
             int swampOut = (int)Math.Ceiling(colorBlack * toBeAdded);
             int plainsOut = (int)Math.Ceiling(colorWhite * toBeAdded);
             int wastesOut = (int)Math.Ceiling(colorColorless * toBeAdded);
-            int summedColors = mountainOut + forestOut + islandOut + swampOut + plainsOut + wastesOut;
+            int summedColors = forestOut + mountainOut + islandOut + swampOut + plainsOut + wastesOut;
             // Rounding up each colour can overshoot toBeAdded. The overshoot is trimmed by at most
             // one per colour, in this fixed order, and never below one land of a colour.
             int diff = summedColors - toBeAdded;
