@@ -170,14 +170,14 @@ namespace mtg2
 				MulliganDeciderToken mulliganInfo = p1.beginGame(deck1, 2, false);
 				p1.mulligans += mulliganInfo.numMulligans;
 				numMulligans += mulliganInfo.numMulligans;
-				p1.Life = 20;
+				p1.Life = Constants.Game.Rules.PlayerStartingLife;
 
 				if (!singlePlayerGame)
 				{
 					MulliganDeciderToken mulliganToken = p2.beginGame(deck2, 2, false);
 					theirNumMulligans += mulliganToken.numMulligans;
 				}
-				p2.Life = 20;
+				p2.Life = Constants.Game.Rules.PlayerStartingLife;
 
 				// With two decks the first player alternates: odd games p1, even games p2. This is
 				// why the goes-first percentages below are doubled.
@@ -225,7 +225,7 @@ namespace mtg2
 					// probability 0.5.
 					if (turnLoops > 1 || (singlePlayerGame && rnd.NextDouble() < .5)) //goldfish player draw extra every other turn
 					{
-						active.hand.drawFrom(active.library, 1);
+						active.hand.drawFrom(active.library, Constants.Game.Rules.DefaultDrawEachTurnCardCount);
 						if (active.hand.cardsDrawn != null && active.hand.cardsDrawn.Count > 0)
 						{
 							active.hand.cardsDrawn[0].wasDrawnInGame = true;
@@ -247,8 +247,8 @@ namespace mtg2
 
 					List<Card> sorted_mana_producers = landPlayInfo_NORMAL_LAND.sortedManaProducers;
 
-					Player.FakeResources _FAKERESOURCES_ = new Player.FakeResources();
-					active.regenFakeResources(_FAKERESOURCES_);
+					Player.FakeResources fake_resources = new Player.FakeResources();
+					active.regenFakeResources(fake_resources);
 
 					int max_playable_cmc = landPlayInfo_NORMAL_LAND.maxCMC;
 					active.stats.sumPossibleMana += max_playable_cmc;
@@ -337,13 +337,13 @@ namespace mtg2
 							Card h = active.hand.cards[i];
 							if (h.isLand)//Land End of Turn Check : Last Call to Drop Lands
 							{
-								bool card_is_or_tap_or_no_wantToCycle = true;
+								bool play_this_land = true;
 								if (h.IsA("Cycler"))
 								{
 									if (h.wantToCycle())
-										card_is_or_tap_or_no_wantToCycle = false;
+										play_this_land = false;
 								}
-								if (card_is_or_tap_or_no_wantToCycle)
+								if (play_this_land)
 								{
 									active.hand.cards.Remove(h);
 									if (h is Generated_Card_Permanent_Land)
@@ -424,13 +424,13 @@ namespace mtg2
 			}
 
 			// This is the draw fraction (0..1), not a percentage, and it is not used.
-			float win_percent = drawGame / (float)numGames;
-			float p1_percent = ((float)p1Wins / (float)numGames) * 100;
-			float p2_percent = ((float)p2Wins / (float)numGames) * 100;
+			float draw_fraction = drawGame / (float)numGames;
+			float p1_percent = ((float)p1Wins / numGames) * 100;
+			float p2_percent = ((float)p2Wins / numGames) * 100;
 			// Multiplied by 2 because p1 goes first in about half the games; with one deck p1
 			// always goes first, so this can reach 200.
-			float p1_goesfirst_percent = ((float)p1WinsGoesFirst / (float)numGames) * 100 * 2;
-			float p2_goesfirst_percent = ((float)p2WinsGoesFirst / (float)numGames) * 100 * 2;
+			float p1_goesfirst_percent = ((float)p1WinsGoesFirst / numGames) * 100 * 2;
+			float p2_goesfirst_percent = ((float)p2WinsGoesFirst / numGames) * 100 * 2;
 			if (logStats)
 			{
 				if (logResults)
@@ -450,8 +450,8 @@ namespace mtg2
 				{
 					// This gives average mulligans per game ×100, rounded; 15 mulligans over 100
 					// games gives 15.
-					mulligans = (float)(Math.Round((double)(((float)numMulligans / (float)numGames) * 100)));
-					theirMulligans = (float)(Math.Round((double)(((float)theirNumMulligans / (float)numGames) * 100)));
+					mulligans = (float)(Math.Round((double)(((float)numMulligans / numGames) * 100)));
+					theirMulligans = (float)(Math.Round((double)(((float)theirNumMulligans / numGames) * 100)));
 				}
 
 				p1.deckStats.sumDeckManaCosts();
@@ -578,15 +578,15 @@ namespace mtg2
 
 		public virtual void initPlayers(Player p1, Player p2)
 		{
-			p1.Life = 20;
+			p1.Life = Constants.Game.Rules.PlayerStartingLife;
 			p1.name = "ELF";
 			p1.curGame = this;
-			p2.Life = 20;
+			p2.Life = Constants.Game.Rules.PlayerStartingLife;
 			p2.name = "RED";
 			p2.curGame = this;
 		}
 
-		public virtual void printResults(Game4Shard game, int gameLoop)
+		public virtual void printResults(Game4Shard game, int lastTurn)
 		{
 			Console.WriteLine(p1.name + " life: " + game.p1.LifeTotal + " *vs* " + p2.name + " life: " + game.p2.LifeTotal);
 			if (game.p1.LifeTotal > 0 && game.p2.LifeTotal <= 0)
@@ -599,7 +599,7 @@ namespace mtg2
 				Console.WriteLine("TIED = DRAW");
 		}
 
-		public virtual void recordResults(Game4Shard game, int gameLoop, bool p1PlayedFirst)
+		public virtual void recordResults(Game4Shard game, int lastTurn, bool p1PlayedFirst)
 		{
 			if (isSim)
 				return;
@@ -611,7 +611,7 @@ namespace mtg2
 			if (game.p1.LifeTotal > 0 && game.p2.LifeTotal <= 0)
 			{
 				game.p1Wins += 1;
-				p1.stats.TurnsToKill = p1.stats.TurnsToKill + gameLoop;
+				p1.stats.TurnsToKill = p1.stats.TurnsToKill + lastTurn;
 
 				if (p1PlayedFirst == true)
 					game.p1WinsGoesFirst++;
@@ -619,7 +619,7 @@ namespace mtg2
 			if (game.p1.LifeTotal <= 0 && game.p2.LifeTotal > 0)
 			{
 				game.p2Wins += 1;
-				p2.stats.TurnsToKill = p2.stats.TurnsToKill + gameLoop;
+				p2.stats.TurnsToKill = p2.stats.TurnsToKill + lastTurn;
 
 				if (p1PlayedFirst == false)
 					game.p2WinsGoesFirst++;
@@ -629,7 +629,7 @@ namespace mtg2
 			if (game.p1.LifeTotal > 0 && game.p2.LifeTotal > 0)
 			{
 				game.drawGame += 1;
-				p1.stats.TurnsToKill = p1.stats.TurnsToKill + gameLoop;
+				p1.stats.TurnsToKill = p1.stats.TurnsToKill + lastTurn;
 			}
 		}
 
