@@ -55,10 +55,9 @@ namespace mtg2
 			List<Card> possAttackers = new List<Card>();
 			foreach (Card c in g.active.board.cards)
 			{
-				Card c2 = c;
-				if (c2.checkCanAttack())
+				if (c.checkCanAttack())
 				{
-					possAttackers.Add(c2);
+					possAttackers.Add(c);
 				}
 			}
 			int count = possAttackers.Count;
@@ -67,22 +66,21 @@ namespace mtg2
 			{
 				count = 6; //THAT's MORE LIKE IT:  64 choices
 			}
-			int front = (int)Math.Pow(2, count);
+			int maskCount = (int)Math.Pow(2, count);
 			List<Card> possBlockers = new List<Card>();
 			foreach (Card c in g.opponent.board.cards)
 			{
-				Card c2 = c;
-				if (c2.checkCanBlock())
+				if (c.checkCanBlock())
 				{
-					possBlockers.Add(c2);
+					possBlockers.Add(c);
 				}
 			}
-			for (int mask = 0; mask < front; mask++)
+			for (int mask = 0; mask < maskCount; mask++)
 			{
-				int tmaskB = 1;
+				int attackerBit = 1;
 				foreach (Card c in possAttackers)
 				{
-					if ((tmaskB & mask) >= 1) //mask=0 correlates to no attack!
+					if ((attackerBit & mask) >= 1) //mask=0 correlates to no attack!
 					{
 						c.permAttack = true;
 						c.triggerAttack();
@@ -91,48 +89,48 @@ namespace mtg2
 					{
 						c.permAttack = false;
 					}
-					tmaskB <<= 1;
+					attackerBit <<= 1;
 				}
 				
 				Player.declareBlockers2(g.active,g.opponent);
 				//combat damage sim function
-				BattleStat dmgToPlayerHolder = permutate();
+				BattleStat battle = permutate();
 				
 				//store the permutation; on ties the last one wins
-				battles.Add(dmgToPlayerHolder);
-				updateBest(dmgToPlayerHolder, possAttackers, mask);
+				battles.Add(battle);
+				updateBest(battle, possAttackers, mask);
 				//restore all cards from their saved state
 				restoreCards();
 				
 			}
 		}
-		public virtual void updateBest(BattleStat battle, List<Card> attackers, int perm)
+		public virtual void updateBest(BattleStat battle, List<Card> attackers, int mask)
 		{
 			g.isSim = true;
 			if (battle.BigResult >= maxBigAdv)
 			{
 				maxBigAdv = battle.BigResult;
 				bestBigAdvantage_Attack = attackers;
-				maskBigAdvantage_Attack = perm;
+				maskBigAdvantage_Attack = mask;
 			}
 			if (battle.CardAdvantage >= maxCardAdv)
 			{
 				maxCardAdv = battle.CardAdvantage;
 				bestCardAdvantage_Attack = attackers;
-				maskCardAdvantage_Attack = perm;
+				maskCardAdvantage_Attack = mask;
 			}
 			if (battle.ManaAdvantage >= maxManaAdv)
 			{
 				maxManaAdv = battle.ManaAdvantage;
 				bestManaAdvantage_Attack = attackers;
-				maskManaAdvantage_Attack = perm;
+				maskManaAdvantage_Attack = mask;
 			}
 			if (battle.TurnAdvantage >= maxTTK)
 			{
 				maxTTK = battle.TurnAdvantage;
 				myTTKill = battle.MyTurnsToKill;
 				bestTurnsToKill_Attack = attackers;
-				maskTurnsToKill_Attack = perm;
+				maskTurnsToKill_Attack = mask;
 			}
 		}
 
@@ -164,26 +162,24 @@ namespace mtg2
 			battle.oppManaLost = oppCDS.manaSpent;
 			battle.myDamageDealt = dmgToPlayer;
 
-			int cb = 0;
+			int myCrackback = 0;
 			foreach (Card c in g.active.board.cards)
 			{
-				Card c2 = c;
-				if ((c2.isCreature && !c2.checkDidThisDie() && !c2.isDefender))
+				if ((c.isCreature && !c.checkDidThisDie() && !c.isDefender))
 				{
-					 cb += c2.Power;
+					 myCrackback += c.Power;
 				}
 			}
-			int ob = 0;
+			int oppCrackback = 0;
 			foreach (Card c in g.opponent.board.cards)
 			{
-				Card c2 = c;
-				if ((c2.isCreature && !c2.checkDidThisDie() && !c2.isDefender))
+				if ((c.isCreature && !c.checkDidThisDie() && !c.isDefender))
 				{
-					 ob += c2.Power;
+					 oppCrackback += c.Power;
 				}
 			}
-			battle.oppCrackback = ob;
-			battle.myCrackback = cb;
+			battle.oppCrackback = oppCrackback;
+			battle.myCrackback = myCrackback;
 			return battle;
 		
 		}
