@@ -83,7 +83,7 @@ namespace mtg2
 					state.next_return ++;
 					// This slice stops once elapsed time reaches next_return/num_returns of the
 					// budget; the third of four ends at 75%.
-					double wall_v = (double)state.next_return/(double)state.num_returns;
+					double wall_v = (double)state.next_return/state.num_returns;
 
 					int times_we_checked_T = 0;
 					while (IsBeingRandom) {
@@ -102,7 +102,7 @@ namespace mtg2
 						// Now decide if we're going random again
 						if (state.T > 0.0) {
 							// Scales a draw in [0, MaxValue) to [0, 1) and compares it with T.
-							if ((rnd.Next (0, int.MaxValue) / 2147483647.0) < state.T) {	// so, T/1 is the
+							if ((rnd.Next (0, int.MaxValue) / (double)int.MaxValue) < state.T) {	// so, T/1 is the
 																		// probability that we're gonna be being random
 								state.perturbDeck (deck);
 								count++;
@@ -165,12 +165,12 @@ namespace mtg2
 								p_value_std_error += (oponent_deck.variance_of_score()* 
 									oponent_deck.dpr.N);
 								double N_s = ((double)original_deck.dpr.N + 
-									(double)oponent_deck.dpr.N);
+									oponent_deck.dpr.N);
 								p_value_std_error /= N_s;
 
-								double variance = p_value_std_error / (double)original_deck.dpr.N 
+								double variance = p_value_std_error / original_deck.dpr.N 
 									+ p_value_std_error / 
-									(double)oponent_deck.dpr.N;
+									oponent_deck.dpr.N;
 								if (0.0 == variance) {
 									// this problem was caused by there being 
 									//  no drops
@@ -387,9 +387,9 @@ namespace mtg2
 			// Loops without end or throws if the sideboard runs out before the main deck reaches
 			// size.
 			while (deck.cards.Count < size) {
-				int random_set = rnd.Next (0, deck.sideboard.Count);
-				Card card = deck.sideboard [random_set];
-				deck.sideboard.RemoveAt (random_set);
+				int random_index = rnd.Next (0, deck.sideboard.Count);
+				Card card = deck.sideboard [random_index];
+				deck.sideboard.RemoveAt (random_index);
 				deck.cards.Add (card);
 			}
 		} // init_main_deck_to_size
@@ -416,9 +416,9 @@ namespace mtg2
 			
 			// A&S formula 7.1.26
 			double t = 1.0/(1.0 + p*x);
-			double yish = 1.0 - (((((a5*t + a4)*t) + a3)*t + a2)*t + a1)*t*System.Math.Exp(-x*x);
+			double erf = 1.0 - (((((a5*t + a4)*t) + a3)*t + a2)*t + a1)*t*System.Math.Exp(-x*x);
 			
-			return 0.5*(1.0 + sign*yish);
+			return 0.5*(1.0 + sign*erf);
 		}
 		#endregion
 	}
