@@ -32,7 +32,7 @@ namespace mtg2.decks
 				// Example: 40-17-0 gives 23 creatures; with 2 bombs and oneRatio 3, 21/3 = 7
 				// one-drops.
 				oneCC = (int)Math.Round(
-					((float)(numberCreatures - bombs) /(float) oneRatio));
+					((float)(numberCreatures - bombs) / oneRatio));
 			}
 			// Only a single decrement is applied, so this corrects rounding by one and no more.
 			if(oneCC + bombs > numberCreatures){
@@ -46,7 +46,7 @@ namespace mtg2.decks
 				twoCC = 0;
 			}else{
 				twoCC = (int)Math.Round(
-					((float)(numberCreatures - bombs) / (float)twoRatio));
+					((float)(numberCreatures - bombs) / twoRatio));
 			}
 			if(oneCC + twoCC > numberCreatures){
 				twoCC -= 1 ;

@@ -77,8 +77,8 @@ namespace mtg2.effects
 		public virtual int addSome(int amount, Card c)
 		{
 			count += amount;
-			c.Power = (int)(c.Power + (amount * power));
-			c.Toughness = (int)(c.Toughness + (amount * toughness));
+			c.Power = c.Power + (amount * power);
+			c.Toughness = c.Toughness + (amount * toughness);
             return count;
 		}
 
@@ -89,8 +89,8 @@ namespace mtg2.effects
 				amount = count;
 			}
 			count -= amount;
-			c.Power = (int)(c.Power - (amount * power));
-			c.Toughness = (int)(c.Toughness - (amount * toughness));
+			c.Power = c.Power - (amount * power);
+			c.Toughness = c.Toughness - (amount * toughness);
             return amount;
 		}
 	}

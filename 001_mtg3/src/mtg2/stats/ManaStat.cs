@@ -126,8 +126,8 @@ namespace mtg2.stats
 		public virtual void dumpStats(int games, int gamesWon)
 		{
 			float drops = (float) this.Drops / games;
-			float castables = (float) this.Castable / ((float) games);
-			float t2k = (float) this.TurnsToKill / ((float) gamesWon);
+			float castables = (float) this.Castable / games;
+			float t2k = (float) this.TurnsToKill / gamesWon;
 			Console.Write("TTKILL: " + (System.Math.Round(t2k * 10.0) / 10.0));
 			Console.Write("\tDROPS: " + (System.Math.Round(drops * 100.0) / 100.0));
 			Console.Write("\t(D/T: " + (System.Math.Round(drops * 100.0 / t2k) / 100.0) + ")");
