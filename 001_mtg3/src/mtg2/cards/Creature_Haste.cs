@@ -4,13 +4,13 @@ namespace mtg2.cards
 	/// Same as Creature except hasHaste is always set.
 	/// </summary>
 	public class Creature_Haste:Creature{
-		public Creature_Haste(string @string, ManaShard mana, int i, int i1, bool b, bool b1):
-			base(@string, mana, i, i1, b, b1){
+		public Creature_Haste(string name, ManaShard ccost, int power, int toughness, bool fly, bool wall):
+			base(name, ccost, power, toughness, fly, wall){
 			hasHaste = true;
 		}
 		
-		public Creature_Haste(string @string, ManaShard mana, int i, int i1):
-			base(@string, mana, i, i1){
+		public Creature_Haste(string name, ManaShard ccost, int power, int toughness):
+			base(name, ccost, power, toughness){
 			hasHaste = true;
 		}
 		/// <summary>
