@@ -24,12 +24,12 @@ namespace mtg2.decks
 				int lines = 0;
 				int ignores = 0;
 				int added = 0;
-				StreamReader bfr = new StreamReader("C:\\dev\\XRAY2CSharp\\mtg2\\" + file);
+				StreamReader reader = new StreamReader("C:\\dev\\XRAY2CSharp\\mtg2\\" + file);
 				try
 				{
 					lines = 0;
 					System.String defText;
-					while ((defText = bfr.ReadLine()) != null)
+					while ((defText = reader.ReadLine()) != null)
 					{
 						lines++;
 						if (lines > 30000)
@@ -209,8 +209,8 @@ namespace mtg2.decks
 				finally
 				{
 					Console.WriteLine(pair.Key + " SET (" + lines + " lines) ADDED:" + added + " IGNORED:" + ignores);
-					bfr.Close();
-					bfr = null;
+					reader.Close();
+					reader = null;
 				}
 			}
 			long then = DateTimeHelperClass.CurrentUnixTimeMillis();
@@ -265,7 +265,7 @@ namespace mtg2.decks
 				}
 			}
 			System.String guaranteedSymbols = System.Text.RegularExpressions.Regex.Replace(generics, "[^XGWUBRCxgwubrc]", "").ToUpper();
-			System.String num = System.Text.RegularExpressions.Regex.Replace(generics, "[^0-9]+", "");
+			System.String digits = System.Text.RegularExpressions.Regex.Replace(generics, "[^0-9]+", "");
 			m.r = (short)guaranteedSymbols.Count((char c) => { return c == 'R'; });
 			m.g = (short)guaranteedSymbols.Count((char c) => { return c == 'G'; });
 			m.u = (short)guaranteedSymbols.Count((char c) => { return c == 'U'; });
@@ -273,23 +273,23 @@ namespace mtg2.decks
 			m.w = (short)guaranteedSymbols.Count((char c) => { return c == 'W'; });
 			m.c = (short)guaranteedSymbols.Count((char c) => { return c == 'C'; });
 			m.x = (short)guaranteedSymbols.Count((char c) => { return c == 'X'; });
-			int re;
+			int genericAmount;
 			try
 			{
-				if ((num == null || "" == num))
+				if ((digits == null || "" == digits))
 				{
-					re = 0;
+					genericAmount = 0;
 				}
 				else
 				{
-					re = System.Int32.Parse(num);
+					genericAmount = System.Int32.Parse(digits);
 				}
 			}
 			catch (System.Exception)
 			{
-				re = 0;
+				genericAmount = 0;
 			}
-			m.generic = (short) re;
+			m.generic = (short) genericAmount;
             return m;
 		}
     }

@@ -58,7 +58,7 @@ namespace mtg2.decks
 		}
 		
 		public virtual Deck fileScanner(string filename){
-			long start1 = DateTimeHelperClass.CurrentUnixTimeMillis();
+			long start = DateTimeHelperClass.CurrentUnixTimeMillis();
 			// Reset on every call, otherwise a reader reused after a blank line would put the next
 			// file's main deck into the sideboard.
 			dpointer = DeckPointer.MAINDECK;//start with mainDeck as pointer
@@ -68,9 +68,9 @@ namespace mtg2.decks
 			deck.type = Deck.DeckType.DECKLIST;
 			try{
 				fileRead = new StreamReader(filename);
-				string line1;
+				string line;
 				int lineCount=0;
-				while((line1 = fileRead.ReadLine()) != null){
+				while((line = fileRead.ReadLine()) != null){
 					lineCount++;
 					// Caps the read at 30000 lines; anything after that is silently dropped.
 					if(lineCount > 30000){
@@ -79,34 +79,34 @@ namespace mtg2.decks
 					
 					
 					//REPLACE ALL TAB CHARACTERS WITH SPACES
-					line1 = Regex.Replace(line1, "\t"," ");
+					line = Regex.Replace(line, "\t"," ");
 					
 					// A blank or whitespace-only line switches to the sideboard for the rest of
 					// the file and never switches back.
-					if(line1.Trim().Length == 0){
+					if(line.Trim().Length == 0){
 						//SB: DELIMITER
 						dpointer = DeckPointer.SIDEBOARD;
 						
-					}else if(line1.Trim().ToUpper().StartsWith("SB:")){
+					}else if(line.Trim().ToUpper().StartsWith("SB:")){
 						// Once an "SB:" line is seen, later unprefixed lines also go to the
 						// sideboard.
 						dpointer = DeckPointer.DEC_TYPE_SIDEBOARD;
 						// The prefix is removed in any case, as the check above matches it.
-						string cleanString2 = Regex.Replace(line1, "SB:", "", RegexOptions.IgnoreCase);
-						int rtn2 = parseLine(cleanString2, deck);
-						if(rtn2 == 0){
+						string cleanLine = Regex.Replace(line, "SB:", "", RegexOptions.IgnoreCase);
+						int cardCount = parseLine(cleanLine, deck);
+						if(cardCount == 0){
 							Console.Write("CARD NOT FOUND: ");
 						}
 						
 					}else{
 						//DEFAULT: MAIN DECK
-						parseLine(line1, deck);
+						parseLine(line, deck);
 						
 					}
 				}
 				
 				
-				double time = (DateTimeHelperClass.CurrentUnixTimeMillis() - start1) / 1000.0;
+				double time = (DateTimeHelperClass.CurrentUnixTimeMillis() - start) / 1000.0;
 				Console.WriteLine("          ++++++++                ");
 				Console.WriteLine("==================================");
 				Console.WriteLine(" TIME Deck " + time);
@@ -161,16 +161,16 @@ namespace mtg2.decks
 			//DETERMINE THE CARD LETTERS STRUCTURE AND NUMBERS
 			try{
 				// The whole name after the count is matched, ignoring case.
-				String csv = String.Join(" ", lineSplit, 1, lineSplit.Length - 1);
+				String cardName = String.Join(" ", lineSplit, 1, lineSplit.Length - 1);
 				foreach(Card cc in CardConverterFile.ALLCARDS){
-					if(cc.name.ToLower().Equals(csv.ToLower())){
+					if(cc.name.ToLower().Equals(cardName.ToLower())){
 						found = true;
 						foundCard = cc;
 						break;
 					}
 				}
 				if(!found){
-					Console.WriteLine("NOT FOUND: " + csv);
+					Console.WriteLine("NOT FOUND: " + cardName);
 					return 0;
 				}	
 				
