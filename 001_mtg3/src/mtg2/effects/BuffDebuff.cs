@@ -12,42 +12,42 @@ namespace mtg2.effects
 		public static void translateAbility(Card card, System.String effect, bool reverse)
 		{
 			bool forward = !reverse;
-			Card temp = card.originalText;
+			Card original = card.originalText;
 			if (effect.ToLower().Contains("flying"))
 			{
-				card.isFlyer = forward || temp.isFlyer;
+				card.isFlyer = forward || original.isFlyer;
 			}
 			if (effect.ToLower().Contains("haste"))
 			{
-				card.hasHaste = forward || temp.hasHaste;
+				card.hasHaste = forward || original.hasHaste;
 			}
 			if (effect.ToLower().Contains("defender"))
 			{
-				card.isDefender = forward || temp.isDefender;
+				card.isDefender = forward || original.isDefender;
 			}
 			if (effect.ToLower().Contains("first strike"))
 			{
-				card.hasFirstStrike = forward || temp.hasFirstStrike;
+				card.hasFirstStrike = forward || original.hasFirstStrike;
 			}
 			if (effect.ToLower().Contains("deathtouch"))
 			{
-				card.hasDeathTouch = forward || temp.hasDeathTouch;
+				card.hasDeathTouch = forward || original.hasDeathTouch;
 			}
 			if (effect.ToLower().Contains("vigilance"))
 			{
-				card.hasVigilance = forward || temp.hasVigilance;
+				card.hasVigilance = forward || original.hasVigilance;
 			}
 			if (effect.ToLower().Contains("reach"))
 			{
-				card.hasReach = forward || temp.hasReach;
+				card.hasReach = forward || original.hasReach;
 			}
 			if (effect.ToLower().Contains("intimidate"))
 			{
-				card.hasIntimidate = forward || temp.hasIntimidate;
+				card.hasIntimidate = forward || original.hasIntimidate;
 			}
 			if (effect.ToLower().Contains("skulk"))
 			{
-				card.hasSkulk = forward || temp.hasSkulk;
+				card.hasSkulk = forward || original.hasSkulk;
 			}
 		}
 	}
