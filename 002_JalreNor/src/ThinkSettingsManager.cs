@@ -421,7 +421,7 @@ public class ThinkSettingsManager : MonoBehaviour
     }
     /// <summary>
     /// Sets the settings from sliders.
-    /// Note! This does not apply anything, that is what ApplySettingsFromSilders.
+    /// Note! This does not apply anything, that is what ApplySettingsFromSliders.
     /// This method really just gets the values and should really be private
     /// </summary>
     public void setSettingsfromSliders()
@@ -441,13 +441,13 @@ public class ThinkSettingsManager : MonoBehaviour
     /// </summary>
     public void changeSliderValues()
     {
-        MinLS.value = (float)CurrentModeSettings.minLands;
-        MaxLS.value = (float)CurrentModeSettings.maxLands;
-        MinCS.value = (float)CurrentModeSettings.minCreatures;
-        MaxCS.value = (float)CurrentModeSettings.maxCreatures;
-        GTS.value = (float)CurrentModeSettings.gameTurns;
-        TTS.value = (float)CurrentModeSettings.ThinkTimeSliderValue;
-        MTTS.value = (float)CurrentModeSettings.ManaThinkTimeSliderValue;
+        MinLS.value = CurrentModeSettings.minLands;
+        MaxLS.value = CurrentModeSettings.maxLands;
+        MinCS.value = CurrentModeSettings.minCreatures;
+        MaxCS.value = CurrentModeSettings.maxCreatures;
+        GTS.value = CurrentModeSettings.gameTurns;
+        TTS.value = CurrentModeSettings.ThinkTimeSliderValue;
+        MTTS.value = CurrentModeSettings.ManaThinkTimeSliderValue;
 
     }
     public void setDeckSize(int size)
@@ -455,7 +455,7 @@ public class ThinkSettingsManager : MonoBehaviour
         Slider[] howManyAreCardsSliders = {MaxCS, MinCS, MaxLS, MinLS};
         foreach (Slider s in howManyAreCardsSliders)
         {
-            s.maxValue = (float)size;
+            s.maxValue = size;
         }
     }
     public string SettingsLog()
