@@ -440,7 +440,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 	
 		List<Card> filteredCardList = filterCardList(filterType);
 		
-		// LOADMORE adds the next page to the visible items. Any other filter hides the current
+		// loadMore adds the next page to the visible items. Any other filter hides the current
 		// items before showing its first page.
 		var isLoadMore = filterType.Equals(Constants.FilterType.loadMore) ? true : false;
 		//load filtered cards
@@ -494,7 +494,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 
 	/// <summary>
 	/// Narrows filteredCardList in place for a single filter, or rebuilds it from completeCardList
-	/// for FILTER_ALL and a text search. Each filter except LOADMORE resets the page index. LOADMORE
+	/// for clear and a text search. Each filter except loadMore resets the page index. loadMore
 	/// returns the current list unchanged.
 	/// </summary>
 	private List<Card> filterCardList(Constants.FilterType filterType)
@@ -514,7 +514,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 				int.TryParse(numberFilter, out manaCount);
 				// Mana value 5 means "5 or more". If the label does not parse, manaCount stays 0
 				// and only zero-cost cards match.
-				filteredCardList = filteredCardList.FindAll(card =>(manaCount.Equals(5)) ? (card.convertedManaCost() >= 5) : (card.convertedManaCost().Equals(manaCount)));
+				filteredCardList = filteredCardList.FindAll(card =>(manaCount.Equals(Constants.UI.maxManaCountFilter)) ? (card.convertedManaCost() >= Constants.UI.maxManaCountFilter) : (card.convertedManaCost().Equals(manaCount)));
 				break;
 			case Constants.FilterType.type:
 				this.cardListIndex = 0;
@@ -535,8 +535,8 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 				                                            && card.type.ToLower().Contains(typeFilter.ToLower())			   
 				                                            && card.allCardText().Contains(textSearchFilter.ToLower())   
 				                                            && ((!numberFilter.Equals(string.Empty)) ? 
-															(manaCount.Equals(5)) ? 
-															(card.convertedManaCost() >= 5) : 
+															(manaCount.Equals(Constants.UI.maxManaCountFilter)) ? 
+															(card.convertedManaCost() >= Constants.UI.maxManaCountFilter) : 
 															(card.convertedManaCost().Equals(manaCount)) 
 															: 
 															(true)));
@@ -610,7 +610,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		Vector2 size = cardListContainer.GetComponent<RectTransform>().sizeDelta;
 		// The container height is 5.5% of the screen height for each shown card. For example, 40
 		// shown cards on a 1000 px screen give 2200 px.
-		cardListContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, Screen.height * 0.055f * Mathf.Min(cardListIndex, CardListCount));
+		cardListContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, Screen.height * Constants.UI.rowHeightScreenPercentage * Mathf.Min(cardListIndex, CardListCount));
 
 		float scrollBarValue = 1.0f;
 		if(cardListIndex <= CardListCount)
@@ -618,7 +618,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 			// Puts the scroll position at the start of the newly added page. With 40 shown cards
 			// the value is 20/40 = 0.5, so the position is 0.5. A first page of 20 cards or fewer,
 			// or none, stays at the top.
-			scrollBarValue = cardListIndex > 20 ? (float)(cardListIndex - 20) / (float)cardListIndex : 0f;
+			scrollBarValue = cardListIndex > Constants.UI.loadCardsCount ? (float)(cardListIndex - Constants.UI.loadCardsCount) / cardListIndex : 0f;
 		}
 
 		cardListContainer.transform.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = (1.0f - scrollBarValue);
@@ -942,9 +942,9 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 	{
 		// Eight extra rows leave room for the eight type headers, which are also children of the
 		// deck container.
-		int itemsInDeckCount = deckCards.Keys.Count + 8;
+		int itemsInDeckCount = deckCards.Keys.Count + Constants.UI.deckCardTypeHeaders;
 		Vector2 size = deckContainer.GetComponent<RectTransform>().sizeDelta;
-		deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, Screen.height * 0.055f * (itemsInDeckCount));
+		deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, Screen.height * Constants.UI.rowHeightScreenPercentage * (itemsInDeckCount));
 	}
 
 	/// <summary>
