@@ -921,7 +921,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		if(!addToSideboard && addToDeck)
 		{
 			//restore scrollView position
-			float scrollBarValue = (float)deckCards[cardName].transform.GetSiblingIndex() / (float)deckContainer.transform.childCount;
+			float scrollBarValue = (float)deckCards[cardName].transform.GetSiblingIndex() / deckContainer.transform.childCount;
 			deckContainer.transform.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = (1.0f - scrollBarValue);
 		}
 
@@ -1490,7 +1490,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		DateTime startTime = DateTime.Now;
 
 		int turnLength = ThinkSettingsManager.CurrentSettings.gameTurns;
-		string result = game.playGame( (bool) state.formula_player_damage, game, numberGames, turnLength, currentDeck.mtg2Deck, null, mtg2.Player.AttackType.AGGRO_ALL_CREATURES, mtg2.Player.AttackType.AGGRO_ALL_CREATURES);
+		string result = game.playGame( state.formula_player_damage, game, numberGames, turnLength, currentDeck.mtg2Deck, null, mtg2.Player.AttackType.AGGRO_ALL_CREATURES, mtg2.Player.AttackType.AGGRO_ALL_CREATURES);
 
 		DateTime endTime = DateTime.Now;
 		TimeSpan duration = endTime.Subtract (startTime);
@@ -1652,7 +1652,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		TimeSpan duration = endTime.Subtract (startTime);
 		mtg2.stats.ManaStat thestat = monoDeck.cumulativeStats;
 		double speed = thestat.GamesPlayed / duration.TotalSeconds;
-		speedFactor = ((double)SAMPLE_GAMES_IN_XSECS) / speed ;
+		speedFactor = SAMPLE_GAMES_IN_XSECS / speed ;
 		if (speedFactor > 6) { 
 			speedFactor = 6; 
 		}
@@ -1993,7 +1993,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 				if (loopCount > 0)
 				{
 					// Progress bar at i/loopCount. It is reset to 0 after the run.
-					loadingBarImage.fillAmount = ((float)(i)) / ((float)(loopCount));
+					loadingBarImage.fillAmount = ((float)(i)) / loopCount;
 				}
 				yield return null;
 			}
