@@ -1075,17 +1075,16 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 	/// <param name="deckString">deckString is a user passed in panel string</param>
 	private void importAdd(string deckString){
 		LoggingUtils.Log ("Start");
-		string curIn2 = deckString;
-		// string.Replace returns a new string, so these two calls leave curIn2 unchanged.
-		curIn2.Replace(",", " ");
-		curIn2.Replace ("'", string.Empty);
-		Deck cDeck = null;
+		// string.Replace returns a new string, so these two calls leave deckString unchanged.
+		deckString.Replace(",", " ");
+		deckString.Replace ("'", string.Empty);
+		Deck importedDeck = null;
 
 		string remainingDeckText = null;
-		cDeck = Deck.loadDeck_MTGGOLDFISH_clipboard (curIn2, unsortedCompleteCardList, false, out remainingDeckText);
-		cDeck.translateMtgDeck_To_UIDeck (unsortedCompleteCardList);
+		importedDeck = Deck.loadDeck_MTGGOLDFISH_clipboard (deckString, unsortedCompleteCardList, false, out remainingDeckText);
+		importedDeck.translateMtgDeck_To_UIDeck (unsortedCompleteCardList);
 
-		Dictionary<string, DeckCard>[] decks = cDeck.getAllMainDeckDictionaries ();
+		Dictionary<string, DeckCard>[] decks = importedDeck.getAllMainDeckDictionaries ();
 		foreach (var deck in decks) {
 			foreach (var c in deck.Values) {
 				for (int j = 0; j < c.cardCount; j++) {
@@ -1094,7 +1093,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 			}
 		}
 
-		foreach (var c in cDeck.sideboard.Values) {
+		foreach (var c in importedDeck.sideboard.Values) {
 			for (int j = 0; j < c.cardCount; j++) {
 				this.currentDeck.addCardToDeck (c.card, true);
 			}
@@ -1496,8 +1495,7 @@ public class DeckBuilderController : MonoBehaviour, IDeckEditor {
 		TimeSpan duration = endTime.Subtract (startTime);
 
 		// CPU Speed calc
-		mtg2.Deck item2 = currentDeck.mtg2Deck;
-		mtg2.stats.ManaStat thestat = item2.cumulativeStats;
+		mtg2.stats.ManaStat thestat = currentDeck.mtg2Deck.cumulativeStats;
 		double speed = thestat.GamesPlayed / duration.TotalSeconds;
 		speed = (int)Math.Round (speed);
 		optSpeed.text = "CPU Speed: " + speed;
