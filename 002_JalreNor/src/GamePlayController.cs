@@ -97,7 +97,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
 
     public void toggleNumber(GameObject numberToggleButton) {
         numberFilter = getToggleValue(numberToggleButton);
-        // Unticking a toggle yields an empty value, which maps to CLOSE. CLOSE rebuilds from the
+        // Unticking a toggle yields an empty value, which maps to clear. clear rebuilds from the
         // full list, because the other filter types can only narrow the current result.
         StartCoroutine(toggleCoroutine(numberFilter.Equals(string.Empty) ? Constants.FilterType.clear : Constants.FilterType.number));
     }
@@ -141,7 +141,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
         yield return null;
         {
             List<Card> newCardList = filterCardList(filterType);
-            // Only LOAD appends the next page to what is already shown. Every other filter type
+            // Only loadMore appends the next page to what is already shown. Every other filter type
             // hides the current items before showing page one.
             bool loadMore = filterType.Equals(Constants.FilterType.loadMore) ? true : false;
             this.loadMore(newCardList, false, loadMore);
@@ -180,7 +180,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
         switch (filterType) {
             case Constants.FilterType.color:
                 this.cardListIndex = 0;
-                // COLOR, MANA, TYPE and TEXT filter the current filteredCardList, so each one
+                // color, number, type and text filter the current filteredCardList, so each one
                 // narrows the previous result. Each also resets paging to the first page.
                 this.filteredCardList = filteredCardList.FindAll(card => card.manaColored.ToLower().Contains(colorFilter.ToLower()));
                 break;
@@ -189,7 +189,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
                 int.TryParse(this.numberFilter, out manaCount);
                 // A value of 5 means "5 or more". For example, "5" matches costs 5, 6 and 7, while
                 // "3" matches only cost 3. A value that does not parse leaves manaCount at 0.
-                this.filteredCardList = filteredCardList.FindAll(card => (manaCount.Equals(5) && card.convertedManaCost() >= 5 ) || card.convertedManaCost().Equals(manaCount));
+                this.filteredCardList = filteredCardList.FindAll(card => (manaCount.Equals(Constants.UI.maxManaCountFilter) && card.convertedManaCost() >= Constants.UI.maxManaCountFilter ) || card.convertedManaCost().Equals(manaCount));
                 break;
             case Constants.FilterType.type:
                 this.cardListIndex = 0;
@@ -204,14 +204,14 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
             case Constants.FilterType.clear:
                 this.cardListIndex = 0;
                 int.TryParse(this.numberFilter, out manaCount);
-                // CLOSE rebuilds from completeCardList with every filter that is still set; empty
+                // clear rebuilds from completeCardList with every filter that is still set; empty
                 // string filters match everything. The ternary skips the cost test when no number
                 // is set, or when the number is 5 and the cost is 5 or more. For example, with
                 // "5", cost 7 passes, cost 3 fails against 5, and cost 5 passes through the
                 // equality test.
-                this.filteredCardList = completeCardList.FindAll(card => card.manaColored.ToLower().Contains(colorFilter.ToLower()) && card.type.ToLower().Contains(typeFilter.ToLower()) && card.allCardText().Contains(textSearchFilter.ToLower()) && ((!numberFilter.Equals(string.Empty) && (!manaCount.Equals(5) || card.convertedManaCost() < 5)) ? card.convertedManaCost().Equals(manaCount) : true));
+                this.filteredCardList = completeCardList.FindAll(card => card.manaColored.ToLower().Contains(colorFilter.ToLower()) && card.type.ToLower().Contains(typeFilter.ToLower()) && card.allCardText().Contains(textSearchFilter.ToLower()) && ((!numberFilter.Equals(string.Empty) && (!manaCount.Equals(Constants.UI.maxManaCountFilter) || card.convertedManaCost() < Constants.UI.maxManaCountFilter)) ? card.convertedManaCost().Equals(manaCount) : true));
                 break;
-            // LOAD leaves filteredCardList and cardListIndex as they are, so loadMore continues
+            // loadMore leaves filteredCardList and cardListIndex as they are, so loadMore continues
             // from the current page.
             case Constants.FilterType.loadMore:
                 // load more cards to card list
@@ -238,7 +238,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
         // When cardListIndex equals the count, the loop adds nothing but the index still advances
         // by 20.
         if (this.cardListIndex <= cardList.Count) {
-            for (int i = this.cardListIndex; i < this.cardListIndex + 20 && i < cardList.Count; i++) {
+            for (int i = this.cardListIndex; i < this.cardListIndex + Constants.UI.loadCardsCount && i < cardList.Count; i++) {
                 // Keys are card names, so two cards with the same name share one object.
                 if (this.allCardGOs.ContainsKey(cardList[i].name)) {
                     this.allCardGOs[cardList[i].name].SetActive(true);
@@ -249,13 +249,13 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
                     allCardGOs.Add(cardList[i].name, cardInstance);
                 }
             }
-            this.cardListIndex += 20;
+            this.cardListIndex += Constants.UI.loadCardsCount;
         }
 
         Vector2 originalCardListSize = this.cardListContainer.GetComponent<RectTransform>().sizeDelta;
         // Each row gets 5.5% of the screen height, counting only rows actually shown. For example,
         // on a 1000 px screen with 40 rows loaded the height is 55 × 40 = 2200.
-        this.cardListContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * 0.055f * (Mathf.Min(this.cardListIndex, cardList.Count)));
+        this.cardListContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * Constants.UI.rowHeightScreenPercentage * (Mathf.Min(this.cardListIndex, cardList.Count)));
 
         // Adjust scroll rect to same position
         // (positions are saved from bottom -> 1 -> (top) -> 0)
@@ -264,7 +264,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
             // cardListIndex has already advanced, so this is the fraction above the new page. For
             // example, at 40 it is (40 − 20) / 40 = 0.5, and setting the position to 0.5 keeps the
             // previous bottom in view.
-            currentVertical = (cardListIndex - 20) / (float)(cardListIndex);
+            currentVertical = (cardListIndex - Constants.UI.loadCardsCount) / (float)(cardListIndex);
         }
 
         this.cardListContainer.transform.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1-currentVertical;
@@ -297,7 +297,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
             }
         }
         Vector2 originalCardListSize = this.cardListContainer.GetComponent<RectTransform>().sizeDelta;
-        this.cardListContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * 0.055f * cardList.Count);
+        this.cardListContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * Constants.UI.rowHeightScreenPercentage * cardList.Count);
         this.cardCount.text = cardList.Count.ToString();
     }    
 
@@ -347,7 +347,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
         }
         Vector2 originalCardListSize = this.deckContainer.GetComponent<RectTransform>().sizeDelta;
         // The +8 reserves rows for the eight type headers.
-        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * 0.055f * (deck.totalElementCount() + 8));
+        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * Constants.UI.rowHeightScreenPercentage * (deck.totalElementCount() + Constants.UI.deckCardTypeHeaders));
         this.deckCardCount.text = this.totalDeckCardCount.ToString();
     }
 
@@ -384,14 +384,14 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
         }
         Vector2 originalCardListSize = this.deckContainer.GetComponent<RectTransform>().sizeDelta;
         // Height is based on distinct rows plus the eight headers, not on the total card count.
-        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * 0.055f * (this.deckCards.Keys.Count + 8));
+        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * Constants.UI.rowHeightScreenPercentage * (this.deckCards.Keys.Count + Constants.UI.deckCardTypeHeaders));
 
         // Only main-deck additions scroll to the card; sideboard additions leave the scroll
         // position alone.
         if (!addToSideboard && addToDeck) {
             // Adjust scroll rect to same position
             // (positions are saved from bottom -> 1 -> (top) -> 0)
-            float currentVertical = (float)this.deckCards[prefabName].transform.GetSiblingIndex() / (float)this.deckContainer.transform.childCount;
+            float currentVertical = (float)this.deckCards[prefabName].transform.GetSiblingIndex() / this.deckContainer.transform.childCount;
             this.deckContainer.transform.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1-currentVertical;
         }
 
@@ -425,7 +425,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
             Destroy(cardGO);
         }
         Vector2 originalCardListSize = this.deckContainer.GetComponent<RectTransform>().sizeDelta;
-        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * 0.055f * (this.deckCards.Keys.Count + 8));
+        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * Constants.UI.rowHeightScreenPercentage * (this.deckCards.Keys.Count + Constants.UI.deckCardTypeHeaders));
 
         // Remove card from current deck
         if (removeFromSideboard) {
@@ -597,7 +597,7 @@ public class GamePlayController : MonoBehaviour, IDeckEditor {
         // Resize the container
         Vector2 originalCardListSize = this.deckContainer.GetComponent<RectTransform>().sizeDelta;
         // Height is for the eight headers alone, before any cards are added.
-        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * 0.055f * 8f);
+        this.deckContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(originalCardListSize.x, Screen.height * Constants.UI.rowHeightScreenPercentage * Constants.UI.deckCardTypeHeaders);
     }
     #endregion
 
