@@ -208,7 +208,7 @@ public class BattleSceneController : MonoBehaviour
         // Each card is given 18% of the screen width, so the container grows with the card count.
         // For example, 5 cards on a 1000 px wide screen give a width of 900 px, while the height
         // is kept.
-        containerPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width * .18f * cardList.Count, rectXY.y);
+        containerPanel.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width * Constants.UI.cardRowWidthScreenPercentage * cardList.Count, rectXY.y);
         countText.text = cardList.Count + string.Empty;
     }
 
@@ -276,7 +276,7 @@ public class BattleSceneController : MonoBehaviour
 
             yield return StartCoroutine(waitForNextClick());
 
-            // The card plays in Main1 run in this fixed order. Land comes first, then mana is
+            // The card plays in main_first run in this fixed order. Land comes first, then mana is
             // generated, then sorceries from hand, battlefield and graveyard, and instants come
             // last. Mana must be generated before any spells can draw on it.
             switch (GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase)
@@ -293,8 +293,7 @@ public class BattleSceneController : MonoBehaviour
                     yield return StartCoroutine(playCardList(Game.Zone.hand, GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playPossibleInstants()));
                     break;
                 case Game.Phase.combat_begin:
-                    string tempLog = GameStateManagerFactory.instance.getGameData().currentGame.combat();
-                    setCardLogText(tempLog);
+                    setCardLogText(GameStateManagerFactory.instance.getGameData().currentGame.combat());
                     break;
                 default:
                     break;
@@ -335,8 +334,8 @@ public class BattleSceneController : MonoBehaviour
     public void onNextPhaseClick()
     {
         // Each case sets the following phase and then runs that phase's entry action. Untap clears
-        // tapped state and Draw draws one card. Combat moves on to Cleanup after nextTurn, so the
-        // turn counter changes before Cleanup.
+        // tapped state and Draw draws one card. Combat moves on to end_step after nextTurn, so the
+        // turn counter changes before end_step.
         phaseStatusLog.text = string.Empty;
         autoNextPhase = false;
         switch (GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase)
@@ -349,7 +348,7 @@ public class BattleSceneController : MonoBehaviour
                 break;
             case Game.Phase.untap:
                 GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().Phase = Game.Phase.draw;
-                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().draw(1);
+                GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().draw(Game.Rules.DefaultDrawEachTurnCardCount);
                 setCardLogText(string.Empty);
                 autoNextPhase = true;
                 break;
@@ -383,7 +382,7 @@ public class BattleSceneController : MonoBehaviour
     IEnumerator autoNextPhaseMove()
     {
         // This only advances when the last phase change set autoNextPhase. That happens after
-        // Cleanup, Untap and Combat; it does not happen after Draw or Main1.
+        // end_step, Untap and Combat; it does not happen after Draw or main_first.
         if (autoNextPhase)
         {
             yield return new WaitForSeconds(1f);
