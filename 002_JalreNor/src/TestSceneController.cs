@@ -226,13 +226,13 @@ public class TestSceneController : MonoBehaviour {
     {
         CardLayoutManager cardLayout = FindObjectOfType<CardLayoutManager>();
         // Gives 1 to 4 colors, because the int maximum is excluded.
-        int noc = UnityEngine.Random.Range(1, 5);
-        Constants.Card.Color[] iColors = Singleton<DeckGenerator>.Instance.getRandomColors(noc);
+        int colorCount = UnityEngine.Random.Range(1, 5);
+        Constants.Card.Color[] iColors = Singleton<DeckGenerator>.Instance.getRandomColors(colorCount);
         string colorCombi = string.Empty;
         foreach (Constants.Card.Color c in iColors)
             colorCombi += c;
 
-        print("noc " + noc + " " + colorCombi);
+        print("noc " + colorCount + " " + colorCombi);
 
         //FIRST ITEM IS NUMBER OF LANDS
         //ARGS: mainlandCount, mainCardCounts, cardColors, artifactColors
@@ -257,10 +257,10 @@ public class TestSceneController : MonoBehaviour {
         List<mtg2.Card> allCards = Singleton<CardLibrary>.Instance.GetAllCards();
         // The cutoff is converted mana cost 8 or more. Deep copies are sorted so the library's
         // cards are left as they are.
-        List<mtg2.Card> bigCreatures = allCards.Where(c => c.cost.CMC() >= 8).Select(c => c.deepCopy()).ToList();
-        bigCreatures = bigCreatures.OrderBy(x => x.cost.CMC()).ToList();
+        List<mtg2.Card> bigCards = allCards.Where(c => c.cost.CMC() >= 8).Select(c => c.deepCopy()).ToList();
+        bigCards = bigCards.OrderBy(x => x.cost.CMC()).ToList();
         string output = string.Empty;
-        foreach (mtg2.Card c in bigCreatures)
+        foreach (mtg2.Card c in bigCards)
         {
             output += c.name + " " + c.type + " " + c.cost.CMC() + " " + c.cost + "\n";
         }
