@@ -47,12 +47,10 @@ public class AspectRatioGroup : MonoBehaviour
             Debug.Log("Error: AspectRatioGroup is not compatiable with LayoutGroups. The Layout group was disabled.");
             base.GetComponent<LayoutGroup>().enabled = false;
         }
-        float scaleto2;
         float ChildHeight;
         if(_Orientation == orientation.Horizontal)
         {
-            scaleto2 = rt.rect.height;
-            ChildHeight = scaleto2 * aspectRatio;
+            ChildHeight = rt.rect.height * aspectRatio;
             // Stretches this rect to fit all children. For example, height 100, aspectRatio 0.7,
             // spaceing 0.1 and 5 children give a 77-unit step and 385 in total, so with a parent
             // 770 wide, anchorMax.x is 0.5. childCount includes inactive children, so they still
@@ -61,8 +59,7 @@ public class AspectRatioGroup : MonoBehaviour
         }
         else
         {
-            scaleto2 = rt.rect.width;
-            ChildHeight = scaleto2 * aspectRatio;
+            ChildHeight = rt.rect.width * aspectRatio;
             // The vertical layout grows downward from the top by lowering anchorMin.y.
             rt.anchorMin = new Vector2(rt.anchorMin.x, 1-(base.transform.childCount * (ChildHeight * (spaceing + 1)) / this.transform.parent.GetComponent<RectTransform>().rect.height));
         }
