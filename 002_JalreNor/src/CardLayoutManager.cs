@@ -196,7 +196,7 @@ public class CardLayoutManager : MonoBehaviour {
             // Columns mode raises the column count, and Rows mode keeps it and raises the
             // per-column limit, e.g. 23 across 2 gives 12. Both overwrite the public fields, so
             // later calls start from the new values.
-            int NumberOfNessicaryColomns = (int)Mathf.Ceil((float)cardPanels.Count / (float)MaxCardsinColumn);
+            int NumberOfNessicaryColomns = (int)Mathf.Ceil((float)cardPanels.Count / MaxCardsinColumn);
             if (NumberOfNessicaryColomns > NumberOfColumns)
             {
                 if (overflow == Overflow.Columns)
@@ -205,7 +205,7 @@ public class CardLayoutManager : MonoBehaviour {
                 }
                 else
                 {
-                    MaxCardsinColumn = (int)Mathf.Ceil((float)cardPanels.Count / (float)NumberOfColumns);
+                    MaxCardsinColumn = (int)Mathf.Ceil((float)cardPanels.Count / NumberOfColumns);
                 }
             }
         }
@@ -225,10 +225,10 @@ public class CardLayoutManager : MonoBehaviour {
     }
     void addNewColumn()
     {
-        GameObject tmp = new GameObject("Column");
-        VerticalLayoutGroup vertRow = tmp.AddComponent<VerticalLayoutGroup>();
-        vertRow.childForceExpandHeight = false;
-        Columns.Add(tmp);
-        tmp.transform.SetParent(this.transform);
+        GameObject column = new GameObject("Column");
+        VerticalLayoutGroup columnLayout = column.AddComponent<VerticalLayoutGroup>();
+        columnLayout.childForceExpandHeight = false;
+        Columns.Add(column);
+        column.transform.SetParent(this.transform);
     }
 }
