@@ -112,8 +112,7 @@ public class CardLibrary : Singleton<CardLibrary> {
     public List<mtg2.Card> GetAllCards()
     {
         // Copies every card so callers get a list they can change freely.
-        IEnumerable<mtg2.Card> tempResult = allCards.Select(c => c.deepCopy());
-        return tempResult.ToList();
+        return allCards.Select(c => c.deepCopy()).ToList();
     }
 
     /// <summary>
@@ -126,10 +125,10 @@ public class CardLibrary : Singleton<CardLibrary> {
             source = (allCards);
         }
 
-        IEnumerable<mtg2.Card> temp = source.Where(
+        IEnumerable<mtg2.Card> matching = source.Where(
                 c => this.ColorMatches(c, colors, filtermode)
             ).Select(c => c.deepCopy());
-        return (temp.ToList());
+        return (matching.ToList());
 
     }
 
@@ -209,27 +208,27 @@ public class CardLibrary : Singleton<CardLibrary> {
 		bool unwanted = false;
 		foreach (Constants.Card.Color color in colors)
 		{
-			bool tempMatch = false;
+			bool colorFound = false;
 			for (int i = 0; i < cost.Length; i++){
 				// Colours are compared by the first letter of the enum name, which must match the
 				// letters in the cost string.
 				if (cost[i] == color.ToString()[0])
 				{
 					atLeastOne = true;
-					tempMatch = true;
+					colorFound = true;
 				}
 				else if (!unwanted){
-					bool tempunwanted = false;
-					foreach (Constants.Card.Color temp in colors){
-						if(cost[i] == temp.ToString()[0]){
-							tempunwanted = true;
+					bool isRequested = false;
+					foreach (Constants.Card.Color requestedColor in colors){
+						if(cost[i] == requestedColor.ToString()[0]){
+							isRequested = true;
 						}
 					}
-					if (!tempunwanted)
+					if (!isRequested)
 						unwanted = true;
 				}
 			}
-			if (!tempMatch)
+			if (!colorFound)
 				allmatch = false;
 		}
 
@@ -251,30 +250,30 @@ public class CardLibrary : Singleton<CardLibrary> {
         return atLeastOne;
     }
 
-    public string ToCardList(List<mtg2.Card> List)
+    public string ToCardList(List<mtg2.Card> cards)
     {
-        Dictionary<string, int> temp = new Dictionary<string, int>();
+        Dictionary<string, int> countByName = new Dictionary<string, int>();
 
-        foreach (mtg2.Card card in List)
+        foreach (mtg2.Card card in cards)
         {
             // Repeated names are counted, so two copies print as "2 Name".
-            if (temp.ContainsKey(card.name))
+            if (countByName.ContainsKey(card.name))
             {
-                temp[card.name]++;
+                countByName[card.name]++;
             }
             else
             {
-                temp.Add(card.name, 1);
+                countByName.Add(card.name, 1);
             }
         }
 
-        string tempResult = string.Empty;
-        foreach (string cardName in temp.Keys)
+        string cardListText = string.Empty;
+        foreach (string cardName in countByName.Keys)
         {
             // Each line ends with the platform newline.
-            tempResult = tempResult + temp[cardName] + " " + cardName + System.Environment.NewLine;
+            cardListText = cardListText + countByName[cardName] + " " + cardName + System.Environment.NewLine;
         }
 
-        return tempResult;
+        return cardListText;
     }
 }
