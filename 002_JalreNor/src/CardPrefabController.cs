@@ -248,9 +248,9 @@ public class CardPrefabController : MonoBehaviour
             }
             // The panel needs one child per symbol plus one for the generic cost, or GetChild
             // throws.
-            Image temp = cardColorPanel.transform.GetChild(i + imageCount).GetComponent<Image>();
-            temp.enabled = true;
-            temp.color = c;
+            Image manaImage = cardColorPanel.transform.GetChild(i + imageCount).GetComponent<Image>();
+            manaImage.enabled = true;
+            manaImage.color = c;
         }
     }
 
