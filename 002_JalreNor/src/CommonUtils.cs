@@ -13,7 +13,7 @@ public static class CommonUtils
 
 		// Diagonal in inches. A 1080 by 1920 screen at 440 dpi gives about 5.0, so it is not a
 		// tablet. A dpi of 0, meaning unknown, makes the result infinite and reports a tablet.
-		double screenInches = System.Math.Sqrt(System.Math.Pow(((double)width/(double)dpi), 2) + System.Math.Pow(((double)height/(double)dpi), 2));
+		double screenInches = System.Math.Sqrt(System.Math.Pow(((double)width/dpi), 2) + System.Math.Pow(((double)height/dpi), 2));
 		
 		return screenInches >= 6.0;
 	}
@@ -35,24 +35,24 @@ public static class CommonUtils
     public static GameObject getChildGameObject(GameObject fromGameObject, string withName)
     {
         int count = fromGameObject.transform.childCount;
-        List<Transform> withCards = new List<Transform>();
+        List<Transform> children = new List<Transform>();
         for (int i = 0; i < count; i++)
         {
-            withCards.Add(fromGameObject.transform.GetChild(i));
+            children.Add(fromGameObject.transform.GetChild(i));
         }
 
-        foreach (var card in withCards)
+        foreach (var child in children)
         {
-            if (card.gameObject.name == withName)
+            if (child.gameObject.name == withName)
             {
-                return card.gameObject;
+                return child.gameObject;
             }
             else
             {
-                GameObject ch = getChildGameObject(card.gameObject, withName);
-                if (ch != null)
+                GameObject match = getChildGameObject(child.gameObject, withName);
+                if (match != null)
                 {
-                    return ch;
+                    return match;
                 }
 
             }
