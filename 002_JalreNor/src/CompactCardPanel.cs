@@ -78,11 +78,11 @@ public class CompactCardPanel : MonoBehaviour, IPointerEnterHandler, IPointerExi
         for (int i = 0; i < ColorPanel.transform.childCount; i++)
         {
             ColorPanel.transform.GetChild(i).gameObject.SetActive(false);
-            LayoutElementExtras temp = (ColorPanel.transform.GetChild(i).GetComponent<LayoutElementExtras>());
-            temp.factor = .2f;
+            LayoutElementExtras iconLayout = (ColorPanel.transform.GetChild(i).GetComponent<LayoutElementExtras>());
+            iconLayout.factor = .2f;
             // The handler is added on every call, so calling this again stacks duplicate
             // subscriptions.
-            temp.OnSizeChangeAction += new LayoutElementExtras.action(temp.setPreferedWidthToParent);
+            iconLayout.OnSizeChangeAction += new LayoutElementExtras.action(iconLayout.setPreferedWidthToParent);
         }
 
         transform.Find("Panel").GetComponent<Image>().color = getAverageManaColor();
@@ -141,31 +141,31 @@ public class CompactCardPanel : MonoBehaviour, IPointerEnterHandler, IPointerExi
     public Color getAverageManaColor()
     {
         List<Color> colors = new List<Color>();
-        string consm;
+        string colorString;
 
         if (cardData.isLand)
         {
             if (cardData.hasManaModes())
             {
-                consm = cardData.getManaModes()[0].manaProduced.colorPieToString();
+                colorString = cardData.getManaModes()[0].manaProduced.colorPieToString();
             }
             else //If a land has no mana modes, then it should not have a mana producing color.
             {
                 // A land without mana modes is drawn as colourless.
-                consm = "C";
+                colorString = "C";
             }
         }
         else
         {
-            consm = cardData.cost.colorPieToString();
+            colorString = cardData.cost.colorPieToString();
             // Colourless spells return the generic colour at once; this branch needs a non-null
             // cost.
             if (cardData.cost.numberOfColors() == 0)
                 return Singleton<UIConstants>.Instance.ManaColors[UIConstants.Mana.Generic];
         }
-        for (int i = 0; i < consm.Length; i++)
+        for (int i = 0; i < colorString.Length; i++)
         {
-            switch (consm[i])
+            switch (colorString[i])
             {
                 case 'G':
                     colors.Add(Singleton<UIConstants>.Instance.ManaColors[UIConstants.Mana.Green]);
