@@ -51,24 +51,24 @@ public class DeckBox : Singleton<DeckBox>
         return AllDecks.ContainsKey(Name);
     }
 
-    public string RenameDeck(string Deck, string newName)
+    public string RenameDeck(string oldName, string newName)
     {
         // A blank name becomes "Unnamed Deck". Taken names get a suffix starting at (2), e.g.
         // "Foo" then "Foo (2)" then "Foo (3)".
         if (newName.Trim() == string.Empty)
             newName = "Unnamed Deck";
-        int UnnamedCount = 1;
-        string UnnamedCountStr = string.Empty;
-        while (AllDecks.ContainsKey(newName + UnnamedCountStr))
+        int suffixNumber = 1;
+        string suffix = string.Empty;
+        while (AllDecks.ContainsKey(newName + suffix))
         {
-            UnnamedCount++;
-            UnnamedCountStr = " (" + UnnamedCount + ")";
+            suffixNumber++;
+            suffix = " (" + suffixNumber + ")";
         }
-        newName += UnnamedCountStr;
+        newName += suffix;
         // The copy is stored under the new name, as it is and without validating it again, before
         // the old entry is removed. Renaming a deck to its own name therefore gives it a suffix.
-        AllDecks.Add(newName, AllDecks[Deck]);
-        DeleteDeck(Deck);
+        AllDecks.Add(newName, AllDecks[oldName]);
+        DeleteDeck(oldName);
         return newName;
     }
 
@@ -128,28 +128,28 @@ public class DeckBox : Singleton<DeckBox>
         while (index < PlayerPrefFormat.Length)
         {
             //get the next <name> tase
-            string[] buffer = getNextTag(PlayerPrefFormat, index);
+            string[] nameTag = getNextTag(PlayerPrefFormat, index);
             // A null tag ends parsing, so an empty preference string loads no decks.
-            if (buffer == null)
+            if (nameTag == null)
                 break;
-            if (buffer[0] != "Name")
+            if (nameTag[0] != "Name")
             {
                 Debug.LogError("Error Could not Parse PlayerPrefFormat");
                 return;
             }
             // The index moves by the tag's span, measured from the index to the end of its closing
             // tag.
-            index += int.Parse(buffer[2]);
+            index += int.Parse(nameTag[2]);
             //get the next <list> tase
-            string[] buffer2 = getNextTag(PlayerPrefFormat, index);
-            if (buffer2[0] != "List")
+            string[] listTag = getNextTag(PlayerPrefFormat, index);
+            if (listTag[0] != "List")
             {
                 Debug.LogError("Error Could not Parse PlayerPrefFormat");
                 return;
             }
-            index += int.Parse(buffer2[2]);
+            index += int.Parse(listTag[2]);
             // A duplicate name in the stored string makes Add throw.
-            AllDecks.Add(buffer[1], buffer2[1]);
+            AllDecks.Add(nameTag[1], listTag[1]);
         }
     }
 
@@ -257,25 +257,25 @@ public class DeckBox : Singleton<DeckBox>
         int count = 0;
         // Each line is "count name". Tabs become spaces and CRs are dropped. Lines whose first
         // word is not a number are logged and skipped, e.g. "4 Forest\n2\tShock" gives 6.
-        string[] list = cardList.Split('\n');
-        foreach (string s in list)
+        string[] lines = cardList.Split('\n');
+        foreach (string s in lines)
         {
-            string[] bufferLine = new string[2];
+            string[] countAndName = new string[2];
             string refinedLine = System.Text.RegularExpressions.Regex.Replace(s, "\t", " ");
             refinedLine = refinedLine.Replace("\r", string.Empty); ;
             if (s.Trim().Length == 0)
             {
                 continue;
             }
-            bufferLine = refinedLine.Split(" ".ToCharArray(), 2);
-            int buffer = 0;
-            if (!int.TryParse(bufferLine[0], out buffer))
+            countAndName = refinedLine.Split(" ".ToCharArray(), 2);
+            int copies = 0;
+            if (!int.TryParse(countAndName[0], out copies))
             {
                 Debug.Log("Error parsing CardCount");
             }
             else
             {
-                count += buffer;
+                count += copies;
             }
         }
         return count;
