@@ -217,7 +217,7 @@ public class GCSceneManager : MonoBehaviour {
 		GameObject info = GameObject.Find(dialogPrefab.name);
 		if (info == null)
 		{
-			info = Instantiate(dialogPrefab, new Vector3(Screen.width/2, Screen.height/2, 0), Quaternion.identity) as GameObject;
+			info = Instantiate(dialogPrefab, new Vector3(Screen.width/2, Screen.height/2, 0), Quaternion.identity);
 			info.name = dialogPrefab.name;
 			info.transform.SetParent(uiRoot.transform);
 			info.GetComponent<RectTransform>().sizeDelta = new Vector2(0 , 0);
@@ -242,7 +242,7 @@ public class GCSceneManager : MonoBehaviour {
 		// throws.
 		if (info == null)
 		{
-			info = Instantiate(dialogPrefab, new Vector3(Screen.width/2, Screen.height/2, 0), Quaternion.identity) as GameObject;
+			info = Instantiate(dialogPrefab, new Vector3(Screen.width/2, Screen.height/2, 0), Quaternion.identity);
 			info.name = dialogPrefab.name;
 			info.transform.SetParent(uiRoot.transform);
 			info.GetComponent<RectTransform>().sizeDelta = new Vector2(0 , 0);
