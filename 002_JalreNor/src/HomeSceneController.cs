@@ -57,35 +57,35 @@ public class HomeSceneController : MonoBehaviour {
     public void repopulateDeckList()
     {
         // Remove decks no longer in the deck box
-        foreach(var item in DeckPreFabs.Keys.ToList() )
+        foreach(var deckName in DeckPreFabs.Keys.ToList() )
         {
-            if(Singleton<DeckBox>.Instance.getDeckNames().Contains(item))
+            if(Singleton<DeckBox>.Instance.getDeckNames().Contains(deckName))
             {
                 continue;
             }
-            Destroy(DeckPreFabs[item].gameObject);
-            DeckPreFabs.Remove(item);
+            Destroy(DeckPreFabs[deckName].gameObject);
+            DeckPreFabs.Remove(deckName);
             
         }  
 
-        var sortedDict = from entry in Singleton<DeckBox>.Instance.getDeckNames() orderby entry ascending select entry;
-        foreach (string deck in sortedDict)
+        var sortedDeckNames = from entry in Singleton<DeckBox>.Instance.getDeckNames() orderby entry ascending select entry;
+        foreach (string deck in sortedDeckNames)
         {
-            string deckJSON = Singleton<DeckBox>.Instance.getDeck(deck);
-            string colors = Singleton<DeckBox>.Instance.getCardListColors(deckJSON);
+            string cardList = Singleton<DeckBox>.Instance.getDeck(deck);
+            string colors = Singleton<DeckBox>.Instance.getCardListColors(cardList);
             if (this.colorFilter != string.Empty)
             {
-                bool check = true;
-                foreach (char item in colors)
+                bool lacksFilterColors = true;
+                foreach (char color in colors)
                 {
-                    if (this.colorFilter.Contains(item.ToString()))
+                    if (this.colorFilter.Contains(color.ToString()))
                     {
-                        check = false;
+                        lacksFilterColors = false;
                         break;
                     }
                 }
 
-                if (check)
+                if (lacksFilterColors)
                 {
                     if (this.DeckPreFabs.ContainsKey(deck))
                     {
@@ -108,7 +108,7 @@ public class HomeSceneController : MonoBehaviour {
 
                 this.DeckPreFabs.Add(deck, deckInstance.GetComponent<DeckPrefabController>());
             }
-            deckInstance.GetComponent<DeckPrefabController>().init(deck, Singleton<DeckBox>.Instance.getCardCount(deckJSON).ToString(), colors);
+            deckInstance.GetComponent<DeckPrefabController>().init(deck, Singleton<DeckBox>.Instance.getCardCount(cardList).ToString(), colors);
         }
     }
 
