@@ -55,10 +55,10 @@ public class InfoPanelManager : MonoBehaviour {
         float perc = Mathf.InverseLerp(0, (float)RankManager.MaxRank, rank);
         // Maps rank onto a count of lit stars. InverseLerp clamps, so out-of-range ranks give none
         // or all. With MaxRank 10, ten stars and rank 4.6, five stars show.
-        int idx = Mathf.RoundToInt(Mathf.Lerp(0, stars.Count,perc));
+        int litStars = Mathf.RoundToInt(Mathf.Lerp(0, stars.Count,perc));
         for (int i = 0; i < stars.Count; i++)
         {
-            if(i < idx)
+            if(i < litStars)
             {
                 stars[i].SetActive(true);
             }
