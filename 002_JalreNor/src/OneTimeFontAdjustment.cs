@@ -33,10 +33,10 @@ public class OneTimeFontAdjustment : MonoBehaviour
         {
             // Reads 0 before the first layout pass, so the size is locked in only once a positive
             // value appears.
-            int temp = selfText.cachedTextGenerator.fontSizeUsedForBestFit;
-            if (temp > 0)
+            int bestFitSize = selfText.cachedTextGenerator.fontSizeUsedForBestFit;
+            if (bestFitSize > 0)
             {
-                selfText.fontSize = temp;
+                selfText.fontSize = bestFitSize;
                 // Turning best fit off keeps later text changes from resizing this text again.
                 selfText.resizeTextForBestFit = false;
                 referenceAdusted = true;
