@@ -48,22 +48,22 @@ public class RankManager : Singleton<RankManager>
         DirectoryInfo dirInfo = new DirectoryInfo(Application.persistentDataPath);
         FileInfo[] Files = dirInfo.GetFiles();
 
-        List<string> MyOptions = new List<string>();
+        List<string> fileNames = new List<string>();
         foreach (FileInfo file in Files)
         {
             if (file.Extension.ToLower() == ".txt" || file.Extension.ToLower() == ".xray")
             {
-                MyOptions.Add(file.Name);
+                fileNames.Add(file.Name);
             }
 
         }
 
-        List<Dropdown.OptionData> TmpOptions = new List<Dropdown.OptionData>();
-        foreach(string s in MyOptions)
+        List<Dropdown.OptionData> options = new List<Dropdown.OptionData>();
+        foreach(string s in fileNames)
         {
-            TmpOptions.Add(new Dropdown.OptionData(s));
+            options.Add(new Dropdown.OptionData(s));
         }
-        RankDropDown.AddOptions(TmpOptions);
+        RankDropDown.AddOptions(options);
         RankDropDown.value = 0;
     }
     string RankFileName;
@@ -99,11 +99,11 @@ public class RankManager : Singleton<RankManager>
             CardLibrary.Instance.setRank(RankList[name], name);
         }
     }
-    private Dictionary<string, double> ParseRankText(string RankList)
+    private Dictionary<string, double> ParseRankText(string rankText)
     {
-        string[] tmplines = RankList.Split('\n');
+        string[] lines = rankText.Split('\n');
         Dictionary<string, double> Ranks = new Dictionary<string, double>();
-        foreach (string line in tmplines)
+        foreach (string line in lines)
         {
             string parsedLine = System.Text.RegularExpressions.Regex.Replace(line, @"\t", " ").Trim();
             parsedLine = parsedLine.Replace("\r", string.Empty);
@@ -113,10 +113,10 @@ public class RankManager : Singleton<RankManager>
             {
                 continue;
             }
-            string[] parsedCards = new string[2];
-            parsedCards = parsedLine.Split(" ".ToCharArray(), 2);
+            string[] rankAndName = new string[2];
+            rankAndName = parsedLine.Split(" ".ToCharArray(), 2);
             double cardRank;
-            if (!Double.TryParse(parsedCards[0], out cardRank))
+            if (!Double.TryParse(rankAndName[0], out cardRank))
             {
                 Debug.LogError("Error: Rank value Cannot be Parsed");
             }
@@ -124,7 +124,7 @@ public class RankManager : Singleton<RankManager>
             {
                 // Each name may appear only once, because Add throws on a repeat and stops the
                 // load.
-                Ranks.Add(parsedCards[1], cardRank);
+                Ranks.Add(rankAndName[1], cardRank);
             }
         }
         return Ranks;
