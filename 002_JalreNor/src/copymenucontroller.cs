@@ -66,13 +66,13 @@ public class CopyMenuController : MonoBehaviour
         {
             start = textField.selectionAnchorPosition;
         }
-        // Despite its name this is a length, not an end index: caret 3 and anchor 8 give start 3
+        // A length, not an end index: caret 3 and anchor 8 give start 3
         // and length 5.
-        int end = Mathf.Abs(textField.caretPosition - textField.selectionAnchorPosition);
+        int length = Mathf.Abs(textField.caretPosition - textField.selectionAnchorPosition);
 
         selected = textField.text.Substring(
             start,
-            end
+            length
         );
         return;
     }
@@ -94,22 +94,22 @@ public class CopyMenuController : MonoBehaviour
 
     public void Paste()
     {
-        string tmp = string.Empty;
-        tmp = UniClipboard.GetText();
+        string clipboardText = string.Empty;
+        clipboardText = UniClipboard.GetText();
 
         if (selected.Length < 1)
         {
 
             // With no selection, the clipboard text is inserted at the cached caret position.
             textField.text = textField.text.Substring(0, start) +
-                             tmp +
+                             clipboardText +
                              textField.text.Substring(start);
         }
         else
         {
             // The selected span is replaced by the clipboard text.
             textField.text = textField.text.Substring(0, start) +
-                                 tmp +
+                                 clipboardText +
                                  textField.text.Substring(start + selected.Length);
         }
     }
