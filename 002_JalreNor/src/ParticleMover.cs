@@ -336,8 +336,8 @@ public class ParticleMover : MonoBehaviour {
     private Vector2 canvasVectorToCamera(Vector2 canvasPoint)
     {
         //what percentage of the screen the canvas is: assumes the camera and canvas are on the same screen
-        Rect cs = canvas.GetComponent<RectTransform>().rect;
-        return new Vector2((canvasPoint.x * (Cam.rect.width/cs.width)*Cam.orthographicSize*2* Cam.aspect),canvasPoint.y* (Cam.rect.height/cs.height)*Cam.orthographicSize*2);
+        Rect canvasRect = canvas.GetComponent<RectTransform>().rect;
+        return new Vector2((canvasPoint.x * (Cam.rect.width/canvasRect.width)*Cam.orthographicSize*2* Cam.aspect),canvasPoint.y* (Cam.rect.height/canvasRect.height)*Cam.orthographicSize*2);
     }
 
 }
