@@ -45,9 +45,7 @@ public class XrayFileReader : Singleton<XrayFileReader>
         // ISO-8859-1 maps every byte to one char, so reading never fails on bytes that are not
         // valid text.
         string str = File.ReadAllText(Path, System.Text.Encoding.GetEncoding("iso-8859-1"));
-        string ParseDeckerror = string.Empty;
-        Dictionary<string, List<mtg2.Card>> output = ParseDeckList(str, out ParseDeckerror);
-        outputMessage = ParseDeckerror;
+        Dictionary<string, List<mtg2.Card>> output = ParseDeckList(str, out outputMessage);
         return output;
     }
     /// <summary>
@@ -65,11 +63,11 @@ public class XrayFileReader : Singleton<XrayFileReader>
             Debug.Log("Error Looks lik this is a MTGO list, Try useing ParseDeckList() instead");
         }
 
-        string[] linesOfCode = CardList.Split('\n');
-        foreach (string line in linesOfCode)
+        string[] lines = CardList.Split('\n');
+        foreach (string line in lines)
         {
             int cardCount = 0;
-            string[] cardNameString = new string[2];
+            string[] countAndName = new string[2];
             // Tabs are turned into spaces and CRLF's \r is dropped, so "4\tWily Goblin\r" splits
             // like "4 Wily Goblin".
             string parsedLine = Regex.Replace(line, @"\t", " ");
@@ -81,22 +79,22 @@ public class XrayFileReader : Singleton<XrayFileReader>
             }
             // The line is split at the first space only: "4 Wily Goblin" gives "4" and "Wily
             // Goblin". A line with no space, a leading space or a non-numeric first token fails.
-            cardNameString = parsedLine.Split(" ".ToCharArray(), 2);
-            bool checkbrokenfile = true;
+            countAndName = parsedLine.Split(" ".ToCharArray(), 2);
+            bool lineResolved = true;
             mtg2.Card newCard = null;
-            if (cardNameString.Length != 2 || !int.TryParse(cardNameString[0], out cardCount))
+            if (countAndName.Length != 2 || !int.TryParse(countAndName[0], out cardCount))
             {
-                checkbrokenfile = false;
+                lineResolved = false;
             }
             else
             {
-                newCard = CardLibrary.Instance.getCardbyName(cardNameString[1], exactMatchOnly);
+                newCard = CardLibrary.Instance.getCardbyName(countAndName[1], exactMatchOnly);
                 if (newCard == null)
                 {
-                    checkbrokenfile = false;
+                    lineResolved = false;
                 }
             }
-            if (!checkbrokenfile)
+            if (!lineResolved)
             {
                 Debug.Log("CARD NOT FOUND: ");
                 // The header is added once, before the first line that failed.
@@ -137,9 +135,9 @@ public class XrayFileReader : Singleton<XrayFileReader>
     /// </summary>
     public bool ValidateCardList(string cardList)
     {
-        String[] tmplines = cardList.Split('\n');
+        String[] lines = cardList.Split('\n');
         MonoBehaviour.print(cardList);
-        foreach (string line in tmplines)
+        foreach (string line in lines)
         {
             if (line.Trim().Length < 1 || line.Trim()[0] == '\n' || line.Trim()[0] == '\r')
             {
@@ -180,8 +178,8 @@ public class XrayFileReader : Singleton<XrayFileReader>
     {
         string[] splitCardList = new string[2];
         bool SideBoardSection = false;
-        string[] linesOfCode = cardList.Split('\n');
-        foreach (string line in linesOfCode)
+        string[] lines = cardList.Split('\n');
+        foreach (string line in lines)
         {
             if (line.Trim().Length == 0)
             {
@@ -215,9 +213,9 @@ public class XrayFileReader : Singleton<XrayFileReader>
         {
             PossibleMTGO_Checker = true;
         }
-        string[] linesOfCode = DeckString.Split('\n');
+        string[] lines = DeckString.Split('\n');
         bool SideBoard = false;
-        foreach (string line in linesOfCode)
+        foreach (string line in lines)
         {
             // In MTGO mode only lines with CatID are card entries. Other lines are skipped without
             // being reported.
@@ -227,7 +225,7 @@ public class XrayFileReader : Singleton<XrayFileReader>
             }
             mtg2.Card newCard = null;
             int cardCount = 0;
-            string[] cardNameString = new string[2];
+            string[] countAndName = new string[2];
 
             if (PossibleMTGO_Checker)
             {
@@ -244,8 +242,8 @@ public class XrayFileReader : Singleton<XrayFileReader>
                     SideBoard = false;
                 }
 
-                cardNameString[0] = cardnum;
-                cardNameString[1] = cardName;
+                countAndName[0] = cardnum;
+                countAndName[1] = cardName;
             }
             else
             {
@@ -263,30 +261,30 @@ public class XrayFileReader : Singleton<XrayFileReader>
                     SideBoard = true;
                     // For example, "SB: 2 Wily Goblin" becomes "2 Wily Goblin".
                     string tmp = parsedLine.Replace("SB:", string.Empty).Trim();
-                    cardNameString = tmp.Split(" ".ToCharArray(), 2);
+                    countAndName = tmp.Split(" ".ToCharArray(), 2);
                 }
                 else
                 {
-                    cardNameString = parsedLine.Split(" ".ToCharArray(), 2);
+                    countAndName = parsedLine.Split(" ".ToCharArray(), 2);
                 }
 
             }
-            bool checkbrokenfile = true;
-            if (cardNameString.Length != 2 || !int.TryParse(cardNameString[0], out cardCount))
+            bool lineResolved = true;
+            if (countAndName.Length != 2 || !int.TryParse(countAndName[0], out cardCount))
             {
-                checkbrokenfile = false;
+                lineResolved = false;
             }
             else
             {
                 // Lookup here passes false for exactMatchOnly, unlike ParseCardList's default of
                 // true.
-                newCard = CardLibrary.Instance.getCardbyName(cardNameString[1], false);
+                newCard = CardLibrary.Instance.getCardbyName(countAndName[1], false);
                 if (newCard == null)
                 {
-                    checkbrokenfile = false;
+                    lineResolved = false;
                 }
             }
-            if (!checkbrokenfile)
+            if (!lineResolved)
             {
                 Debug.Log("CARD NOT FOUND: ");
                 if (outputMessage == string.Empty)
@@ -323,30 +321,30 @@ public class XrayFileReader : Singleton<XrayFileReader>
     /// </summary>
     static public List<mtg2.Card> loadAllCardsFromCSV(string cardCSVText)
     {
-        List<mtg2.Card> tmp = new List<mtg2.Card>();
+        List<mtg2.Card> cards = new List<mtg2.Card>();
         string[,] grid = CSVReader.SplitCsvGrid(cardCSVText);
-        int cardRowName = 2;
+        int nameColumn = 2;
         for (int y = 1; y < grid.GetLength(1); y++)
         {
-            string temp = grid[cardRowName, y];
-            if (temp != null)
+            string cardName = grid[nameColumn, y];
+            if (cardName != null)
             {
                 // The cleaned value is written back, so loadCardFromCSVRow reads column 2 without
                 // \r or quotes.
-                grid[cardRowName, y] = grid[cardRowName, y].Replace("\r", string.Empty);
-                grid[cardRowName, y] = grid[cardRowName, y].Replace("\"", string.Empty);
-                temp = grid[cardRowName, y];
-                if (!temp.Equals(string.Empty))
+                grid[nameColumn, y] = grid[nameColumn, y].Replace("\r", string.Empty);
+                grid[nameColumn, y] = grid[nameColumn, y].Replace("\"", string.Empty);
+                cardName = grid[nameColumn, y];
+                if (!cardName.Equals(string.Empty))
                 {
                     mtg2.Card mtg2card = loadMtg2CardFromCSVRow(grid, y);
                     if (mtg2card != null)
                     {
-                        tmp.Add(mtg2card);
+                        cards.Add(mtg2card);
                     }
                 }
             }
         }
-        return tmp;
+        return cards;
     }
     /// <summary>
     /// A blank column 13 becomes DefaultRank as text ("50"). Any exception, such as a row with too
@@ -365,15 +363,15 @@ public class XrayFileReader : Singleton<XrayFileReader>
             {
                 tmpRank = table[13, row];
             }
-            string cardName = table[0, row];
-            string cardtext = table[1, row];
-            string imageurl = table[2, row];
-            string set = table[15, row];
-            string pows = table[20, row];
-            string Format = table[6, row];
+            string id = table[0, row];
+            string multiverseId = table[1, row];
+            string cardName = table[2, row];
+            string description = table[15, row];
+            string triggerPattern = table[20, row];
+            string power = table[6, row];
             // Columns are passed out of numeric order (4 before 3, 9 before 8). Positions must
             // follow Card's constructor, not the CSV layout.
-            Card UICard = new Card(cardName, cardtext, imageurl, set, table[4, row], table[3, row], table[9, row], table[8, row], table[10, row], table[11, row], table[12, row], tmpRank, table[14, row], table[16, row], table[17, row], table[18, row], table[19, row], Format, table[7, row], table[21, row], pows, table[5, row]);
+            Card UICard = new Card(id, multiverseId, cardName, description, table[4, row], table[3, row], table[9, row], table[8, row], table[10, row], table[11, row], table[12, row], tmpRank, table[14, row], table[16, row], table[17, row], table[18, row], table[19, row], power, table[7, row], table[21, row], triggerPattern, table[5, row]);
 
             return UICard;
         }
