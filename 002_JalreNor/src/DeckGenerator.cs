@@ -110,8 +110,8 @@ public class DeckGenerator : Singleton<DeckGenerator> {
 	}
 
 	// Picks with repetition.
-	public List<Type> getRandomFromList<Type>(int howMany, List<Type> source) {
-		List<Type> picked = new List<Type>();
+	public List<T> getRandomFromList<T>(int howMany, List<T> source) {
+		List<T> picked = new List<T>();
 		for (int i = 0; i < howMany && source.Count > 0; i++) {
 			// The int Range excludes its upper bound, so the index stays below Count. An empty
 			// source gives nothing.
