@@ -28,7 +28,6 @@ public class GameCardPrefabController : MonoBehaviour
     public void onClick()
     {
 
-        string logString = string.Empty;
         // The play happens before the refreshes, so the mana, life and lists show the state after
         // this card is played.
         GameStateManagerFactory.instance.getGameData().currentGame.getCurrentGame().playCard(gameCard);
@@ -36,7 +35,7 @@ public class GameCardPrefabController : MonoBehaviour
         gamePlayControllerScript.GetComponent<BattleSceneController>().setLifeCountText();
         gamePlayControllerScript.GetComponent<BattleSceneController>().refreshAllLists();
         // The log text is always empty, so this step clears the card log.
-        gamePlayControllerScript.GetComponent<BattleSceneController>().setCardLogText(logString);
+        gamePlayControllerScript.GetComponent<BattleSceneController>().setCardLogText(string.Empty);
     }
 
     public void init(GameCard gameCard, GameObject gamePlayScript)
