@@ -185,8 +185,7 @@ namespace UnityEngine
 				return;
 			try
 			{
-				object r = m.Invoke(b, null);
-				IEnumerator routine = r as IEnumerator;
+				IEnumerator routine = m.Invoke(b, null) as IEnumerator;
 				if (routine != null && b is MonoBehaviour)
 					StartCoroutine((MonoBehaviour)b, routine, null);
 			}
