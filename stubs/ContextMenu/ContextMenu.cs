@@ -33,11 +33,10 @@ public class ContextMenu : MonoBehaviour
 	{
 		foreach (MenuItem item in items)
 		{
-			MenuItem clicked = item;
 			GameObject itemObject = new GameObject(item.label);
 			itemObject.transform.SetParent(transform);
 			itemObject.AddComponent<Text>().text = item.label;
-			itemObject.AddComponent<Button>().onClick.AddListener(() => Click(clicked, itemObject.transform));
+			itemObject.AddComponent<Button>().onClick.AddListener(() => Click(item, itemObject.transform));
 		}
 		gameObject.SetActive(false);
 	}
