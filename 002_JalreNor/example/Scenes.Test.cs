@@ -88,8 +88,7 @@ public static partial class Scenes
 		CardLayoutManager layout = CardLayoutPanel(canvas);
 		layout.cardListText = "4 Fanatical Firebrand\n4 Longtusk Cub\n4 Lightning Strike\n3 Regisaur Alpha\n2 Glorybringer\n"
 			+ "8 Mountain\n7 Forest\n\n2 Magma Spray";
-		Button layoutButton = Button("LayoutButton", canvas, layout, "loadCardListText");
-		StandIn.Bind(layoutButton.onClick, layout, "UpdateLayout");
+		StandIn.Bind(Button("LayoutButton", canvas, layout, "loadCardListText").onClick, layout, "UpdateLayout");
 
 		GameObject overlay = Obj("ParticleOverlay", null);
 		overlay.AddComponent<OverlayParticleManager>();
