@@ -37,7 +37,7 @@ public class GameStateManagerGE  : IGameStateManager
 	public void purchased(ItemCategory item) { }
 	public bool isPurchased(ItemCategory item) { return true; }
 	public void purchaseExpired(ItemCategory item) { }
-	public void doSomething(string sceneName) { }
+	public void loadScene(string sceneName) { }
 
 	public bool canShowAds() { return true; }
 	public bool isCanShowAdsDialogAlreadyShown() { return true; }

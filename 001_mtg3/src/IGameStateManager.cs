@@ -21,7 +21,7 @@ public interface IGameStateManager
     /// </summary>
     void purchaseExpired(ItemCategory item);
     
-    void doSomething(string sceneName);
+    void loadScene(string sceneName);
     
     bool canShowAds();
 

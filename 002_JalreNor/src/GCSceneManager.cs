@@ -42,7 +42,7 @@ public class GCSceneManager : MonoBehaviour {
 		// The scene being left is stored first, so switchToLastScene can return to it; this needs
 		// a GCSceneManager in the current scene.
 		GameStateManagerFactory.instance.getGameStateManager().setLastLoadedLevel(FindObjectOfType<GCSceneManager>().sceneName);
-		GameStateManagerFactory.instance.doSomething(sceneName);
+		GameStateManagerFactory.instance.loadScene(sceneName);
 	}
 
 	public void switchScene (string sceneName)

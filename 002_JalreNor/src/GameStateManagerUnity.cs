@@ -142,7 +142,7 @@ public class GameStateManagerUnity : MonoBehaviour, IGameStateManager
     }
 
     // Starts loader coroutine.
-    public void doSomething(string sceneName)
+    public void loadScene(string sceneName)
     {
         StartCoroutine(Load(sceneName));
     }
